@@ -883,7 +883,7 @@ namespace PelnoDor {
             SetProgressStatus(0, 0, "Discovering modified objects in schema " + schemaNode.Text);
             dtAlteredObjectSchemas = sc.ReadAlteredObjectSchemas(schemaNode.Parent.Text, schemaNode.Text);
 
-            RefreshObjectsForSchema(schemaNode, forceRefresh: true);
+            RefreshObjectsForSchema(schemaNode, 0, 0, true);
 
             IAsyncResult invokeResult = dbTreeView.BeginInvoke(new MyDelegateSchemaGeneric(SortFoldersInTreeSchema), new object[] { schemaNode });
             dbTreeView.EndInvoke(invokeResult);

@@ -521,7 +521,7 @@ namespace PelnoDor
 
         /// <summary>
         /// Styles each new ERD link with a straight-line head, then validates it. An invalid link
-        /// is only reported and stays on the diagram; a valid one is removed again unless the
+        /// is removed by ValidateLink and reported; a valid one is removed again unless the
         /// details dialog is confirmed with OK.
         /// </summary>
         private void diagramERD_LinkCreated(object sender, LinkEventArgs e)

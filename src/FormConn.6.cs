@@ -4,7 +4,6 @@ using Microsoft.Win32;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Data.Common;
-using System.Windows;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming;
 using MindFusion.Drawing;

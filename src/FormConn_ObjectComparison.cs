@@ -11,8 +11,6 @@ using System.Text.RegularExpressions;
 using ScintillaNET;
 using System.Threading.Tasks;
 using PelnoDor.Properties;
-using PelnoDor.Extensions.Text.Actions;
-using PelnoDor.Extensions.Text.Views;
 using System.Drawing.Text;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming;

@@ -68,7 +68,7 @@ namespace PelnoDor
 
             ConfigureDarkMode();
 
-            listChatSessions = Session.ReadChatSessions(account, out showingChat);
+            listChatSessions = Session.ReadChatSessions(account, ref showingChat);
             labelElapsedTime.Text = "";
             checkAddBeginning.Checked = Config.GetBoolean("NlqAddBeginning", true);
 
@@ -288,7 +288,7 @@ namespace PelnoDor
             string[] components = objectName.Split('.');
             string tableOrView = s.Substring(s.IndexOf("(") + 1).Replace(")", "").ToUpper();
             string err = "";
-            string ddl = sc.GetDDL(objectName, tableOrView, out err);
+            string ddl = sc.GetDDL(objectName, tableOrView, ref err);
 
             ddl = Parser.GetFullyQualifiedDDLTableOrView(ddl, components[0], components[1]);
             return ddl;

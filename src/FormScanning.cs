@@ -20,8 +20,6 @@ using static PelnoDor.ScanningMap;
 using static PelnoDor.ScannedTables;
 using System.Linq;
 using Newtonsoft.Json;
-using autocompleter.Parser;
-using PelnoDor.Controls;
 using static System.Windows.Forms.ListView;
 using static System.Windows.Forms.LinkLabel;
 

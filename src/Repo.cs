@@ -368,7 +368,7 @@ namespace PelnoDor
             try {
                 // Clone
                 CloneOptions cloneOptions = new CloneOptions();
-                cloneOptions.CredentialsProvider = (_url, _user, _cred) =>
+                cloneOptions.FetchOptions.CredentialsProvider = (_url, _user, _cred) =>
                 {
                     return new UsernamePasswordCredentials { Username = this.gitUsername, Password = this.gitPassword };
                 };
