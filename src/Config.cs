@@ -25,9 +25,9 @@ namespace PelnoDor
                 // IgnoreNullValues leaves out a null KeyValues, and the Load step then has no
                 // dictionary to fall back on.
                 var jsonOptions = new JsonSerializerOptions { WriteIndented = true, IgnoreNullValues = true };
-                // The file is written over completely each time, and nothing creates the folder.
-                // If the folder does not exist yet, the save is silently lost.
+                // The file is written over completely each time, in a folder made when missing.
                 string jsonString = JsonSerializer.Serialize(config, jsonOptions);
+                System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\PelnoDor");
 
                 System.IO.File.WriteAllText(targetPath, jsonString);
             }

@@ -41,6 +41,8 @@ namespace PelnoDor
         /// </summary>
         public string lastDatabase = "";
         public string lastSchema = "";
+        public string lastRole = "";
+        public string lastWarehouse = "";
 
         /// <summary>
         /// Only builds the connection object. Nothing is opened until the first call that goes
@@ -55,8 +57,8 @@ namespace PelnoDor
 
         /// <summary>
         /// Returns true without doing anything when the connection is already open. Otherwise it
-        /// opens a fresh connection and restores the session: database first, then schema, then a
-        /// warehouse. The schema has to come after the database because "use schema" resolves
+        /// opens a fresh connection and restores the session: role, database, schema, then the
+        /// warehouse last used (or one picked by GetWarehouse). The schema has to come after the database because "use schema" resolves
         /// against the current database.
         /// </summary>
         public bool Connect(ref string errorMessage)
@@ -72,12 +74,15 @@ namespace PelnoDor
 
                     // UseDatabase, UseSchema and GetWarehouse each call Connect again. By then the
                     // state is Open, so the inner call returns at once and does not recurse here.
+                    if (!string.IsNullOrEmpty(lastRole))
+                        UseRole(lastRole);
                     if (!string.IsNullOrEmpty(lastDatabase))
                         UseDatabase(lastDatabase);
                     if (!string.IsNullOrEmpty(lastSchema))
                         UseSchema(lastSchema);
 
-                    GetWarehouse();
+                    if (string.IsNullOrEmpty(lastWarehouse) || !UseWarehouse(lastWarehouse))
+                        GetWarehouse();
                 }
 
                 return true;
@@ -1325,7 +1330,7 @@ namespace PelnoDor
                 OdbcCommand c = new OdbcCommand(qry, conn);
                 // This LIKE is only a rough filter on the table name. The regexes below make the
                 // real decision.
-                c.Parameters.AddWithValue("@table", "%INTO %" + tokens[2] + "%");
+                c.Parameters.AddWithValue("@table", "%INTO %" + tokens[2].ToUpper() + "%");
 
                 OdbcDataReader r = c.ExecuteReader();
                 dt.Load(r);
@@ -1335,14 +1340,13 @@ namespace PelnoDor
                     RegexOptions options = RegexOptions.None;
                     options = RegexOptions.IgnoreCase | RegexOptions.Singleline;
 
-                    // The name parts are placed into the pattern without Regex.Escape, so any
-                    // regex metacharacters in them change the match. regex1 matches a fully
-                    // qualified target. regex2 matches schema.table and also needs the row's
-                    // database to match. regex3 matches a bare table name and needs both the row's
-                    // database and schema to match.
-                    Regex regex1 = new Regex(@"insert[ \t\r\n]+into[ \t\r\n]+(""?" + tokens[0] + @"""?\.""?" + tokens[1] + @"""?\.""?" + tokens[2] + @"""?)", options);
-                    Regex regex2 = new Regex(@"insert[ \t\r\n]+into[ \t\r\n]+(""?" + tokens[1] + @"""?\.""?" + tokens[2] + @"""?)", options);
-                    Regex regex3 = new Regex(@"insert[ \t\r\n]+into[ \t\r\n]+(""?" + tokens[2] + @"""?)", options);
+                    // regex1 matches a fully qualified target. regex2 matches schema.table and also
+                    // needs the row's database to match. regex3 matches a bare table name and needs
+                    // both the row's database and schema to match. A name must end where the table
+                    // name ends, so ORDERS does not match ORDERS_ARCHIVE.
+                    Regex regex1 = new Regex(@"insert[ \t\r\n]+into[ \t\r\n]+(""?" + Regex.Escape(tokens[0]) + @"""?\.""?" + Regex.Escape(tokens[1]) + @"""?\.""?" + Regex.Escape(tokens[2]) + @"""?)(?![\w$])", options);
+                    Regex regex2 = new Regex(@"insert[ \t\r\n]+into[ \t\r\n]+(""?" + Regex.Escape(tokens[1]) + @"""?\.""?" + Regex.Escape(tokens[2]) + @"""?)(?![\w$])", options);
+                    Regex regex3 = new Regex(@"insert[ \t\r\n]+into[ \t\r\n]+(""?" + Regex.Escape(tokens[2]) + @"""?)(?![\w$.])", options);
 
                     Match match1 = regex1.Match(row["QUERY_TEXT"].ToString());
                     Match match2 = regex2.Match(row["QUERY_TEXT"].ToString());
@@ -1505,12 +1509,12 @@ namespace PelnoDor
         }
 
         /// <summary>
-        /// The role is not stored for reconnects. After a dropped session the new connection has
-        /// the default role from the connection string.
+        /// The role is stored, like the database, so a reconnect takes it again.
         /// </summary>
         public bool UseRole(string role)
         {
             role = Utils.AddQuotesWhenNeeded(role);
+            lastRole = role;
 
             try
             {
@@ -1536,6 +1540,7 @@ namespace PelnoDor
         public bool UseWarehouse(string warehouse)
         {
             warehouse = Utils.AddQuotesWhenNeeded(warehouse);
+            lastWarehouse = warehouse;
 
             try
             {

@@ -536,17 +536,12 @@ namespace PelnoDor
 
                     }
 
-                    // The node border toggles black and dark gray on every call rather than
-                    // following the mode, so calling twice in the same mode undoes it.
+                    // A black or dark gray node border follows the mode: dark gray in dark mode.
                     if (dn.Pen != null)
                     {
-                        if (dn.Pen.Color.ToArgb() == Color.Black.ToArgb())
+                        if (dn.Pen.Color.ToArgb() == Color.Black.ToArgb() || dn.Pen.Color.ToArgb() == Color.DarkGray.ToArgb())
                         {
-                            dn.Pen.Color = Color.DarkGray;
-                        }
-                        else if (dn.Pen.Color.ToArgb() == Color.DarkGray.ToArgb())
-                        {
-                            dn.Pen.Color = Color.Black;
+                            dn.Pen.Color = bDarkMode ? Color.DarkGray : Color.Black;
                         }
                     }
                 }

@@ -573,8 +573,11 @@ namespace PelnoDor
         }
 
         /// <summary>
-        /// Links the table added last to the first table already in the diagram that has columns
-        /// of the same name, one link per such column; pkOnly takes only key (bold) columns.
+        /// Links the table added last with each table already in the diagram: a column named
+        /// after the other table (ORDER_ITEMS.ORDER_ID for ORDERS.ID) is joined from the other
+        /// table's column; without such a pair, columns of the same name are joined from the
+        /// older table. pkOnly takes only pairs of the same name with a key (bold) column.
+        /// Each link is validated, so none makes a cycle.
         /// </summary>
         private void TriggerAutoLink(bool pkOnly)
         {
@@ -591,25 +594,49 @@ namespace PelnoDor
                 if (existing == null)
                     continue;
 
-                bool linked = false;
+                if (AutoLinkSimilar(builder, existing, added) + AutoLinkSimilar(builder, added, existing) > 0)
+                    continue;
                 for (int i = 0; i < existing.Rows.Count; i++)
                 {
-                    for (int j = 0; j < added.Rows.Count; j++)
-                    {
-                        if (!existing[0, i].Text.Equals(added[0, j].Text))
-                            continue;
-                        if (pkOnly && !(IsBold(existing[0, i].Font) || IsBold(added[0, j].Font)))
-                            continue;
-
-                        DiagramLink link = existing.AddRelation(i, Relationship.OneToMany, added, j);
-                        string error = "";
-                        if (builder.ValidateLink(link, existing, i, added, j, ref error))
-                            linked = true;
-                    }
+                    int j = FindBuilderRow(added, existing[0, i].PlainText);
+                    if (j >= 0 && (!pkOnly || IsBold(existing[0, i].Font) || IsBold(added[0, j].Font)))
+                        AutoLink(builder, existing, i, added, j);
                 }
-                if (linked)
-                    return;
             }
+        }
+
+        /// <summary>
+        /// Joins each key (bold) column of origin to the column of destination named after
+        /// origin's table and that column. Returns the number of links kept.
+        /// </summary>
+        private int AutoLinkSimilar(QueryBuilder builder, TableNode origin, TableNode destination)
+        {
+            string originTable = Utils.GetObjectFromPossibleQualified(new TableNodeMetadata(origin.Tag.ToString()).FullyQualifiedName).Replace("\"", "");
+            int count = 0;
+            for (int i = 0; i < origin.Rows.Count; i++)
+            {
+                if (!IsBold(origin[0, i].Font))
+                    continue;
+                string similar = DiagUtils.GetSimilarColumn(destination, originTable, origin[0, i].PlainText);
+                if (similar.Length > 0 && !similar.Equals(origin[0, i].PlainText) && AutoLink(builder, origin, i, destination, FindBuilderRow(destination, similar)))
+                    count++;
+            }
+            return count;
+        }
+
+        private bool AutoLink(QueryBuilder builder, TableNode origin, int originRow, TableNode destination, int destinationRow)
+        {
+            DiagramLink link = origin.AddRelation(originRow, Relationship.OneToMany, destination, destinationRow);
+            string error = "";
+            return builder.ValidateLink(link, origin, originRow, destination, destinationRow, ref error);
+        }
+
+        private static int FindBuilderRow(TableNode table, string column)
+        {
+            for (int i = 0; i < table.Rows.Count; i++)
+                if (table[0, i].PlainText.Equals(column))
+                    return i;
+            return -1;
         }
 
         private static bool IsBold(Font font)
@@ -635,7 +662,112 @@ namespace PelnoDor
             if (!(e.Node is TableNode) || e.MouseButton != MouseButtons.Right)
                 return;
             lastClickedPoint = new Point(Control.MousePosition.X, Control.MousePosition.Y);
+            bool onField = GetBuilderField(out TableNode table) >= 0;
+            changeFieldFilter.Visible = onField;
+            changeFieldAggregation.Visible = onField;
             contextMenuBuilder.Show(lastClickedPoint);
+        }
+
+        /// <summary>
+        /// The table and the field row under lastClickedPoint; -1 on the caption or off a table.
+        /// </summary>
+        private int GetBuilderField(out TableNode table)
+        {
+            PointF docPoint = diagramView.ClientToDoc(diagramView.PointToClient(lastClickedPoint));
+            table = diagramControl.GetNodeAt(docPoint) as TableNode;
+            return table == null ? -1 : table.RowAt(docPoint);
+        }
+
+        private static readonly System.Text.RegularExpressions.Regex builderCondition = new System.Text.RegularExpressions.Regex(
+            @"^(not\s+like|not\s+in|is|like|ilike|in|between|<>|!=|>=|<=|=|>|<)\s*(.+)$",
+            System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+
+        /// <summary>
+        /// Asks for an operator and a value, such as "= 'A'" or "> 10". Returns false when the
+        /// user cancels or the text does not start with an operator; empty text gives op "".
+        /// </summary>
+        private bool AskBuilderCondition(string prompt, string title, string current, out string op, out string value)
+        {
+            op = "";
+            value = "";
+            FormInputBox input = new FormInputBox(prompt, title, false, current);
+            if (input.ShowDialog() != DialogResult.OK)
+                return false;
+            if (input.Result.Trim().Length == 0)
+                return true;
+            var m = builderCondition.Match(input.Result.Trim());
+            if (!m.Success)
+            {
+                MessageBox.Show("A condition starts with an operator (=, <>, >, >=, <, <=, like, in, is, between) followed by the value.", "Error");
+                return false;
+            }
+            op = m.Groups[1].Value;
+            value = m.Groups[2].Value;
+            return true;
+        }
+
+        private void changeFieldFilter_Click(object sender, EventArgs e)
+        {
+            int row = GetBuilderField(out TableNode table);
+            if (row < 0)
+                return;
+            QueryColMetadata meta = new QueryColMetadata(table[0, row].Tag.ToString());
+            if (!AskBuilderCondition("Filter on " + table[0, row].PlainText + ", such as = 'A', > 10, like 'A%' or is null (empty removes it):",
+                "Field filter", meta.FilterExists ? meta.FilterOperator + " " + meta.FilterValue : "", out string op, out string value))
+                return;
+            meta.RemoveFilter();
+            if (op.Length > 0)
+            {
+                meta.FilterExists = true;
+                meta.FilterOperator = op;
+                meta.FilterValue = value;
+            }
+            SetBuilderField(table, row, meta);
+        }
+
+        /// <summary>
+        /// Asks for the aggregate expression of the field, then for an optional having condition
+        /// on it. An aggregated field is always selected.
+        /// </summary>
+        private void changeFieldAggregation_Click(object sender, EventArgs e)
+        {
+            int row = GetBuilderField(out TableNode table);
+            if (row < 0)
+                return;
+            QueryColMetadata meta = new QueryColMetadata(table[0, row].Tag.ToString());
+            string column = QueryBuilder.QuotesIf(table[0, row].PlainText);
+            FormInputBox input = new FormInputBox("Aggregation of " + column + ", such as sum(" + column + "), max(" + column + ") or count(distinct " + column + ") (empty removes it):",
+                "Field aggregation", false, meta.AggregationExists ? meta.AggregationFunction : "sum(" + column + ")");
+            if (input.ShowDialog() != DialogResult.OK)
+                return;
+            if (input.Result.Trim().Length == 0)
+            {
+                meta.RemoveAggregate();
+                SetBuilderField(table, row, meta);
+                return;
+            }
+            if (!AskBuilderCondition("Having condition on " + input.Result.Trim() + ", such as > 100 (empty for none):",
+                "Having", meta.HavingExists ? meta.HavingOperator + " " + meta.HavingValue : "", out string op, out string value))
+                return;
+            meta.FieldSelected = true;
+            meta.AggregationExists = true;
+            meta.AggregationFunction = input.Result.Trim();
+            meta.RemoveHaving();
+            if (op.Length > 0)
+            {
+                meta.HavingExists = true;
+                meta.HavingOperator = op;
+                meta.HavingValue = value;
+            }
+            SetBuilderField(table, row, meta);
+        }
+
+        private void SetBuilderField(TableNode table, int row, QueryColMetadata meta)
+        {
+            table[0, row].Tag = meta.Serialize();
+            table[0, row].ImageAlign = MindFusion.Drawing.ImageAlign.MiddleRight;
+            table[0, row].Image = meta.GetImage(imageList);
+            table[0, row].TextBrush = meta.GetTextColor();
         }
 
         /// <summary>

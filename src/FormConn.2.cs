@@ -109,6 +109,8 @@ namespace PelnoDor {
             ShowDiagramInfo();
             ShowLineageInfo();
             ShowERDInfo();
+            // DDL tracking switched on for this server's repository goes on again.
+            SwitchGitIsTracking(GetGitStatus().trackingDDL, true);
 
             ThisFormIsClosed = false;
 
@@ -800,10 +802,8 @@ namespace PelnoDor {
                 for (int schemaCounter = (dbTreeView.Nodes[root.Name].Nodes.Count - 1); schemaCounter >= 0; schemaCounter--) {
                     TreeNode schemaNode = dbTreeView.Nodes[root.Name].Nodes[schemaCounter];
 
-                    // The filter uses SCHEMA_NAME, while the insert loop above reads NAME. Both
-                    // columns must exist in the ReadSchemas result, or Select throws and the catch
-                    // ends the removal.
-                    if ((dtSchemas.Select("SCHEMA_NAME='" + schemaNode.Name.Replace("'", "''") + "'").Length == 0)) {
+                    // SHOW SCHEMAS names the schema in NAME, as the insert loop above reads it.
+                    if ((dtSchemas.Select("NAME='" + schemaNode.Name.Replace("'", "''") + "'").Length == 0)) {
                         // The removal is marshalled to the UI thread because the tree is changed
                         // from a background caller.
                         IAsyncResult invokeResult = dbTreeView.BeginInvoke(new MyDelegateSchemaGeneric(DeleteSchema), new object[] { schemaNode });

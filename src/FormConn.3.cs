@@ -404,8 +404,9 @@ namespace PelnoDor
         {
             try
             {
+                SaveWindowState();
                 ThisFormIsClosed = true;
-                ((FormMain)this.ParentForm).SetConnectionStatus();
+                ((FormMain)this.MdiParent).SetConnectionStatus();
             }
             catch (Exception) { }
         }

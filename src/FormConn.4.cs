@@ -805,6 +805,7 @@ namespace PelnoDor
         {
             Cursor.Current = Cursors.WaitCursor;
             sc.UseSchema(comboSchema.Text);
+            AutoCompleteSchemasAndObjects(comboDB.Text, comboSchema.Text);
             Cursor.Current = Cursors.Default;
         }
 

@@ -499,8 +499,9 @@ namespace PelnoDor
             {
                 string columnName = listViewAnalysis.SelectedItems[i].SubItems[1].Text;
                 // Names that are not all upper case are wrapped in double quotes so the server
-                // keeps their case; all-upper names are left bare.
-                if(!columnName.Equals(columnName.ToUpper()))
+                // keeps their case; all-upper names and names ReadColumns already quoted are left
+                // as they are.
+                if(!columnName.Equals(columnName.ToUpper()) && !columnName.StartsWith("\""))
                 {
                     columnName = "\"" + columnName + "\"";
                 }
@@ -660,6 +661,9 @@ namespace PelnoDor
             // schema, folder, object.
             comboDataDB.Text = dbTreeView.SelectedNode.Parent.Parent.Parent.Text;
             comboDataSchema.Text = dbTreeView.SelectedNode.Parent.Parent.Text;
+            // The object list is read again from the tree, which a scan may have filled since the
+            // schema was picked.
+            comboDataSchema_SelectedIndexChanged(sender, e);
             comboDataObject.Text = dbTreeView.SelectedNode.Text;
         }
 
@@ -802,15 +806,13 @@ namespace PelnoDor
             BackgroundCancelRequested(false);
 
             // A separate connection is opened with the current role and database; if either cannot
-            // be set the scan simply ends.
+            // be set the scan ends and frees the background flag.
             SnowflakeConnection localConnection = new SnowflakeConnection(myConnectionString.GetConnectionString(myLicenseStatus), globalTimeout);
-            if (!localConnection.UseRole(currentRole))
+            if (!localConnection.UseRole(currentRole) || !localConnection.UseDatabase(folder.Parent.Parent.Text))
             {
-                 return;
-            }
-            if (!localConnection.UseDatabase(folder.Parent.Parent.Text))
-            {
-                 return;
+                localConnection.Disconnect();
+                SetNothingIsRunning();
+                return;
             }
             string result = "";
             string errorMessage = "";
@@ -863,12 +865,10 @@ namespace PelnoDor
             BackgroundCancelRequested(false);
 
             SnowflakeConnection localConnection = new SnowflakeConnection(myConnectionString.GetConnectionString(myLicenseStatus), globalTimeout);
-            if (!localConnection.UseRole(currentRole))
+            if (!localConnection.UseRole(currentRole) || !localConnection.UseDatabase(folder.Parent.Parent.Text))
             {
-                return;
-            }
-            if (!localConnection.UseDatabase(folder.Parent.Parent.Text))
-            {
+                localConnection.Disconnect();
+                SetNothingIsRunning();
                 return;
             }
             string result = "";

@@ -111,27 +111,27 @@ namespace PelnoDor
                 listViewAnalysis.BackColor = Color.Empty;
                 listViewAnalysis.ForeColor = Color.Empty;
                 dataGridAnalysis.BackgroundColor = SystemColors.ButtonFace;
-                // A null Renderer makes the strip fall back to its default renderer, which undoes
-                // the custom colour table set in the dark branch.
-                contextMenuBranch.Renderer = null;
-                contextMenuTable.Renderer = null;
-                contextMenuProc.Renderer = null;
-                contextMenuSQL.Renderer = null;
-                contextMenuBuilder.Renderer = null;
-                contextMenuLineage.Renderer = null;
-                contextMenuERD.Renderer = null;
-                contextMenuEmptyERD.Renderer = null;
-                toolStripMain.Renderer = null;
-                toolStripScreen.Renderer = null;
-                toolStripSQL.Renderer = null;
-                toolStripBottom.Renderer = null;
-                toolStripBuilder.Renderer = null;
-                toolStripHistory.Renderer = null;
-                toolStripAnalysis.Renderer = null;
-                toolStripAnalysisInput.Renderer = null;
-                toolStripAnalysisOutput.Renderer = null;
-                toolStripLineage.Renderer = null;
-                toolStripERD.Renderer = null;
+                // Back to the manager's renderer (a null Renderer leaves Mono's strips with none),
+                // which undoes the custom colour table set in the dark branch.
+                contextMenuBranch.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                contextMenuTable.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                contextMenuProc.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                contextMenuSQL.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                contextMenuBuilder.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                contextMenuLineage.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                contextMenuERD.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                contextMenuEmptyERD.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                toolStripMain.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                toolStripScreen.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                toolStripSQL.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                toolStripBottom.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                toolStripBuilder.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                toolStripHistory.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                toolStripAnalysis.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                toolStripAnalysisInput.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                toolStripAnalysisOutput.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                toolStripLineage.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                toolStripERD.RenderMode = ToolStripRenderMode.ManagerRenderMode;
                 toolStripBottom.BackColor = Color.Empty;
                 labelStatus.BackColor = Color.WhiteSmoke;
                 labelStatus.ForeColor = Color.Empty;

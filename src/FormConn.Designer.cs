@@ -576,6 +576,7 @@ namespace PelnoDor
             // textFilter
             // 
             this.textFilter.Size = new System.Drawing.Size(100, 27);
+            this.textFilter.TextBox.MinimumSize = new System.Drawing.Size(100, 0);
             this.textFilter.Name = "textFilter";
             this.textFilter.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textFilter_KeyDown);
             // 
@@ -617,6 +618,7 @@ namespace PelnoDor
             // 
             this.ScriptThisBranch.Text = "Script this branch";
             this.ScriptThisBranch.Name = "ScriptThisBranch";
+            this.ScriptThisBranch.Click += new System.EventHandler(this.ScriptThisBranch_Click);
             // 
             // timeTravelToolStripMenuItem
             // 
@@ -1085,6 +1087,7 @@ namespace PelnoDor
             this.changeFieldFilter.Visible = false;
             this.changeFieldFilter.Text = "Change field filter";
             this.changeFieldFilter.Name = "changeFieldFilter";
+            this.changeFieldFilter.Click += new System.EventHandler(this.changeFieldFilter_Click);
             // 
             // removeAllFilters
             // 
@@ -1123,6 +1126,7 @@ namespace PelnoDor
             this.changeFieldAggregation.Visible = false;
             this.changeFieldAggregation.Text = "Change field aggregation";
             this.changeFieldAggregation.Name = "changeFieldAggregation";
+            this.changeFieldAggregation.Click += new System.EventHandler(this.changeFieldAggregation_Click);
             // 
             // removeAllAggregates
             // 
@@ -1267,6 +1271,7 @@ namespace PelnoDor
             // 
             this.comboRoles.Size = new System.Drawing.Size(150, 28);
             this.comboRoles.Name = "comboRoles";
+            this.comboRoles.SelectedIndexChanged += new System.EventHandler(this.comboRoles_SelectedIndexChanged);
             // 
             // toolStripLabel5
             // 
@@ -2209,7 +2214,6 @@ namespace PelnoDor
             // 
             this.scriptToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ScriptThisBranch});
-            this.scriptToolStripMenuItem.Visible = false;
             this.scriptToolStripMenuItem.Text = "Script";
             this.scriptToolStripMenuItem.Name = "scriptToolStripMenuItem";
             // 
@@ -2423,9 +2427,9 @@ namespace PelnoDor
             // 
             // CallSQLProc
             // 
-            this.CallSQLProc.Visible = false;
             this.CallSQLProc.Text = "Call";
             this.CallSQLProc.Name = "CallSQLProc";
+            this.CallSQLProc.Click += new System.EventHandler(this.CallSQLProc_Click);
             // 
             // editDDL
             // 

@@ -383,7 +383,7 @@ namespace PelnoDor
 
                         // Turns the tag into the folder name, for example ".TABLES" becomes
                         // "Tables".
-                        myFolder = myObjectType.Substring(1,1).ToUpper() + myObjectType.Substring(2);
+                        myFolder = myObjectType.Substring(1,1).ToUpper() + myObjectType.Substring(2).ToLower();
                         break;
                     default:
                         break;
@@ -602,8 +602,8 @@ namespace PelnoDor
             }
 
             // Pass two is skipped after a cancel, so a partial run never reports objects as "Not
-            // found in source".
-            if (keepGoing)
+            // found in source", and when the destination tree lacks the database or schema.
+            if (keepGoing && destConn.tv.Nodes[destDB]?.Nodes[destSchema] != null)
             {
                 foreach (TreeNode tn in destConn.tv.Nodes[destDB].Nodes[destSchema].Nodes)
                 {

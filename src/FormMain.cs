@@ -88,6 +88,7 @@ namespace PelnoDor
             if (bNone)
             {
                 ConnectButton.Image = imageList.Images["connectEmpty"];
+                EnableShortcuts();
             }
             else
             {
@@ -284,9 +285,9 @@ namespace PelnoDor
         {
             if (MessageBox.Show("Are you sure you want to cancel this process?", "Confirm action", MessageBoxButtons.YesNo)== DialogResult.Yes)
             {
-                // Only sets the flag. The work stops when its next SetProgressStatus call returns
-                // false.
-                cancelNow = true;
+                // Sets both flags: the work stops when its next SetProgressStatus call returns
+                // false or when it polls BackgroundTaskCancelRequested.
+                cancelNow = BackgroundTaskCancelRequested = true;
             }
         }
 
@@ -448,7 +449,7 @@ namespace PelnoDor
             Utils.InvokeHelp("contents.html"); 
         }
         /// <summary>
-        /// Must be paired with EnableShortcuts, which restores F1.
+        /// Paired with EnableShortcuts, which restores F1 once no connection window is open.
         /// </summary>
         public void DisableShortcuts()
         {
@@ -475,11 +476,11 @@ namespace PelnoDor
                 mainToolStrip.Renderer = new ToolStripProfessionalRenderer(new CustomColorTable());
                 SetMdiBackColor(Color.DimGray);
             } else {
-                // Color.Empty and a null renderer put back the default look.
+                // Color.Empty and the manager's renderer put back the default look.
                 mainMenuStrip.BackColor = Color.Empty;
                 this.BackColor = Color.Empty;
-                mainMenuStrip.Renderer = null;
-                mainToolStrip.Renderer = null;
+                mainMenuStrip.RenderMode = ToolStripRenderMode.ManagerRenderMode;
+                mainToolStrip.RenderMode = ToolStripRenderMode.ManagerRenderMode;
                 SetMdiBackColor(Color.DarkGray);
             }
             // Open connection windows follow the same mode.

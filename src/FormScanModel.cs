@@ -310,7 +310,7 @@ namespace PelnoDor
 
             if (File.Exists(localFilename))
             {
-                pictureScan.Image = new Bitmap(localFilename);
+                pictureScan.Image = new Bitmap(File.OpenRead(localFilename));
                 labelImageNumber.Text = $"Image {id}";
             }
             else
@@ -323,7 +323,7 @@ namespace PelnoDor
                     WebClient myWebClient = new WebClient();
                     myWebClient.DownloadFile(urlBlob, localFilename);
 
-                    pictureScan.Image = new Bitmap(localFilename);
+                    pictureScan.Image = new Bitmap(File.OpenRead(localFilename));
                     labelImageNumber.Text = $"Image {id}";
                 }
                 catch (Exception)
@@ -379,9 +379,10 @@ namespace PelnoDor
                 scannedObjects.RemoveInvalidObjects();
                 scannedObjects.ClusterizeObjects();
 
-                if (!dtImageList.Rows[lastIndex]["SCANNED_OBJECTS"].ToString().Equals(existingObjects))
+                string clusteredObjects = JsonConvert.SerializeObject(scannedObjects);
+                if (!dtImageList.Rows[lastIndex]["SCANNED_OBJECTS"].ToString().Equals(clusteredObjects))
                 {
-                    dtImageList.Rows[lastIndex]["SCANNED_OBJECTS"] = existingObjects;
+                    dtImageList.Rows[lastIndex]["SCANNED_OBJECTS"] = clusteredObjects;
                     dtImageList.Rows[lastIndex]["DIRTY"] = true;
                 }
             }

@@ -94,7 +94,7 @@ namespace PelnoDor
 			if (string.IsNullOrWhiteSpace(textPassword.Text) || connString.Sso) {
 				connString.Password = "";
 			} else {
-				connString.Password = Cripto.Encrypt(textPassword.Text.Trim(), "<encryption-key>");
+				connString.Password = Cripto.Encrypt(textPassword.Text, "");
 			}
 			connString.Role = textRole.Text.Trim();
 			connString.Warehouse = textWh.Text.Trim();
@@ -337,10 +337,10 @@ namespace PelnoDor
 		private bool IsSnowflakeDriverPresent()
 		{
 			string rk = "HKEY_LOCAL_MACHINE\\SOFTWARE\\ODBC\\ODBCINST.INI\\ODBC Drivers";
-			// A missing value returns the default "", so only the exact text "Installed" counts as
-			// present.
+			// A missing value returns the default "" and a missing key null, so only the exact text
+			// "Installed" counts as present.
 			object regVal = Microsoft.Win32.Registry.GetValue(rk, "SnowflakeDSIIDriver", "");
-			if(regVal.Equals("Installed")) {
+			if("Installed".Equals(regVal)) {
 				return true;
 			}
 

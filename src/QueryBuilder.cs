@@ -145,12 +145,13 @@ namespace PelnoDor
                         queryFields.Add("      " + tableAlias + colName);
                     if (colInfo.FieldSelected && colInfo.AggregationExists)
                     {
-                        // Puts the alias in front of the column by text replacement inside the
+                        // Puts the alias in front of each whole-word use of the column inside the
                         // aggregate expression. With colName "AMOUNT", "sum(AMOUNT)" becomes
-                        // "sum(T2.AMOUNT)".
-                        aggQueryFields.Add("      " + colInfo.AggregationFunction.Replace(colName, tableAlias + colName));
+                        // "sum(T2.AMOUNT)"; "MAX(A)" becomes "MAX(T1.A)".
+                        string aggregate = Regex.Replace(colInfo.AggregationFunction, "(?<![\\w.\"$])" + Regex.Escape(colName) + "(?![\\w\"$])", m => tableAlias + colName);
+                        aggQueryFields.Add("      " + aggregate);
                         if (colInfo.HavingExists)
-                            havingClauses.Add("      " + colInfo.AggregationFunction.Replace(colName, tableAlias + colName) + " " +
+                            havingClauses.Add("      " + aggregate + " " +
                                               colInfo.HavingOperator + " " + colInfo.HavingValue);
                     }
                     if (colInfo.FilterExists)
@@ -188,11 +189,10 @@ namespace PelnoDor
                 TableNode tbl = (TableNode)diagramControl.Nodes[tableId];
                 TableNodeMetadata tblInfo = new TableNodeMetadata(tbl.Tag.ToString());
                 query += Environment.NewLine;
-                // The join type comes from the node image. Only nodes with the outer-join flag
-                // carry an image, so a null image means INNER JOIN. The padding is 2*j spaces,
-                // which indents each later join further.
+                // The join type comes from the outer-join flag (a count(*) image is no outer
+                // join). The padding is 2*j spaces, which indents each later join further.
                 query += "      " + string.Format("{0," + (2 * j).ToString() + "}", " ") +
-                         (tbl.Image == null ? "INNER JOIN " : "LEFT OUTER JOIN ") + QuotesIf(tblInfo.FullyQualifiedName, true) +
+                         (!tblInfo.ApplyOuterJoin ? "INNER JOIN " : "LEFT OUTER JOIN ") + QuotesIf(tblInfo.FullyQualifiedName, true) +
                          " T" + (j + 1).ToString() + " ON" + Environment.NewLine;
                 List<string> joinConditions = new List<string>();
                 string originColName = "";

@@ -312,7 +312,7 @@ namespace MindFusion.Diagramming
         }
 
         /// <summary>Row under a document point, or -1 on the caption or below the last visible row.</summary>
-        internal int RowAt(PointF p)
+        public int RowAt(PointF p)
         {
             var b = GetBounds();
             if (!b.Contains(p) || p.Y < b.Top + CaptionHeight) return -1;

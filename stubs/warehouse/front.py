@@ -342,7 +342,7 @@ def COMMIT_TS(xmin):
     return "pg_xact_commit_timestamp(%s)::timestamp" % xmin
 
 
-USER_SCHEMAS = "n.nspname not like 'pg\\_%' and n.nspname <> 'information_schema'"
+USER_SCHEMAS = "n.nspname not like 'pg\\_%' and n.nspname not in ('information_schema', 'sf$dropped')"
 
 # Row count and time of the last change of a table, read from its rows (commit timestamps of xmin).
 TABLE_STATS = ("(case when c.relkind in ('r','p') and has_table_privilege(c.oid, 'SELECT') then "
@@ -733,6 +733,10 @@ class Session:
             r.error = e.fields
         finally:
             self.running = None
+        denied = re.search(r'permission denied for \w+ (\S+)', r.error.get('M', '')) if r.error else None
+        if denied:      # Snowflake does not tell a missing object from one the role may not see
+            r.error = SFError("SQL compilation error:\nObject '%s' does not exist or not authorized."
+                              % sf_name(denied.group(1))).fields
         self.record(sql, ctx, start, r)
         return r
 
@@ -767,6 +771,11 @@ class Session:
             return self.show(s, words, sql)
         if words[0] in ('describe', 'desc') and len(s) > 2 and words[1] in ('table', 'view'):
             return self.describe(text(s[2:]))
+        renamed = re.search(r'(?is)\brename\s+to\s+(\S+)\s*$', sql) if words[:2] == ['alter', 'table'] else None
+        if renamed and len(split_name(renamed.group(1))) > 1:     # Snowflake names the new table in full
+            return self.rewrite(tokenize(sql[:renamed.start(1)] + split_name(renamed.group(1))[-1]))
+        if words[:2] in (['drop', 'table'], ['undrop', 'table']):
+            return Plan(local=('status', self.drop_table, words[0], text(s[2:])))
         if words[:3] == ['select', 'get_ddl', '('] and s[-1].text == ')':
             a, end = args_of(s, 2)
             if end == len(s) - 1 and len(a) == 2:
@@ -876,6 +885,7 @@ class Session:
         toks = out
         toks = alias_subqueries(toks)
         toks = having_aliases(toks)
+        toks = qualify_rows(toks)
         return Plan(text(toks), target)
 
     def history_function(self, s):
@@ -890,7 +900,7 @@ class Session:
                 pos.append(self.rewrite(a).sql)
         for k, v in zip(('end_time_range_start', 'end_time_range_end', 'result_limit'), pos):
             named[k] = v
-        return ("(select * from account_usage.query_history where user_name = %s and end_time >= coalesce(%s, "
+        return ("(select * from account_usage.user_query_history where user_name = %s and end_time >= coalesce(%s, "
                 "now() - interval '7 days') and end_time <= coalesce(%s, now()) order by end_time desc limit %s)" % (
                     literal(sf_name(self.user)), named.get('end_time_range_start', 'NULL') + '::timestamptz',
                     named.get('end_time_range_end', 'NULL') + '::timestamptz', named.get('result_limit', '100')))
@@ -935,6 +945,37 @@ class Session:
         self.control().query('update account_usage.sessions set role_name = $1, database_name = $2, schema_name = $3 '
                              'where session_id = $4', [sf_name(self.role) if self.role else None, sf_name(self.db),
                                                        sf_name(self.schema) if self.schema else None, self.id])
+        return ok
+
+    def drop_table(self, how, name):
+        """DROP TABLE keeps the table (Time Travel) in the database's schema sf$dropped, named
+        schema.table.<microseconds>; UNDROP TABLE brings the latest one of that name back."""
+        m = re.match(r'(?is)\s*if\s+exists\s+(.*)', name)
+        name = m.group(1) if m else name
+        ok = ([('status', 25)], [['Statement executed successfully.']])
+        parts = split_name(name)
+        be = self.backend(pg_name(parts[0]) if len(parts) == 3 else None)
+        schema = pg_name(parts[-2]) if len(parts) > 1 else be.query('select current_schema()')[0][0]
+        rel = pg_name(parts[-1])
+        exists = be.query('select 1 from pg_tables where schemaname = $1 and tablename = $2', [schema, rel])
+        if how == 'drop':
+            if not exists:
+                if m:
+                    return ok
+                raise SFError("SQL compilation error:\nTable '%s' does not exist or not authorized." % name.strip().upper())
+            kept = '%s.%s.%d' % (schema, rel, time.time() * 1e6)
+            be.query('create schema if not exists "sf$dropped"')
+            be.query('alter table %s.%s rename to %s' % (quote_pg(schema), quote_pg(rel), quote_pg(kept)))
+            be.query('alter table %s.%s set schema "sf$dropped"' % (quote_pg(schema), quote_pg(kept)))
+            return ok
+        if exists:
+            raise SFError("Object '%s' already exists." % name.strip().upper())
+        kept = be.query("select tablename from pg_tables where schemaname = 'sf$dropped' and starts_with(tablename, $1) "
+                        "order by tablename desc limit 1", ['%s.%s.' % (schema, rel)])
+        if not kept:
+            raise SFError('Table %s did not exist or was purged.' % name.strip().upper())
+        be.query('alter table "sf$dropped".%s set schema %s' % (quote_pg(kept[0][0]), quote_pg(schema)))
+        be.query('alter table %s.%s rename to %s' % (quote_pg(schema), quote_pg(kept[0][0]), quote_pg(rel)))
         return ok
 
     def show(self, s, words, sql):
@@ -1040,13 +1081,15 @@ class Session:
             rows = be.query("select c.oid, c.relkind, n.nspname from pg_class c join pg_namespace n on n.oid = "
                             "c.relnamespace where c.relname = $1 and (n.nspname = $2 or ($2 is null and "
                             "pg_table_is_visible(c.oid))) and c.relkind in ('r','p','v')", [obj, schema])
-            if not rows or (kind == 'VIEW') != (rows[0][1] == 'v'):
+            if not rows or (kind == 'VIEW' and rows[0][1] != 'v'):     # TABLE also answers for a view
                 raise missing
             oid = rows[0][0]
-            if kind == 'VIEW':
+            if rows[0][1] == 'v':
                 cols = be.query("select attname from pg_attribute where attrelid = $1 and attnum > 0 and not "
                                 "attisdropped order by attnum", [oid])
-                body = be.query('select pg_get_viewdef($1::oid)', [oid])[0][0].strip().rstrip(';')
+                body = be.query("select pg_get_viewdef($1::oid) from (select set_config('search_path', '', true)) "
+                                "qualified", [oid])[0][0].strip().rstrip(';')
+                body = unwrap_joins(body)
                 return [('GET_DDL', 25)], [['create or replace view %s(\n%s\n) as\n%s;' % (
                     sf_ident(obj), ',\n'.join('\t' + sf_ident(c[0]) for c in cols), body)]]
             lines = []
@@ -1100,9 +1143,33 @@ class Session:
             ddl = re.sub(r'^(CREATE OR REPLACE (?:PROCEDURE|FUNCTION) )(?:"(?:[^"]|"")*"|[^.(]+)\.(?:"(?:[^"]|"")*"|[^(]+)\(',
                          lambda mm: mm.group(1) + '"' + sf_name(obj) + '"(', ddl, count=1)
             return [('GET_DDL', 25)], [[ddl.rstrip() + ';']]
-        if kind in ('SCHEMA', 'DATABASE'):
-            raise SFError("SQL compilation error: GET_DDL of a %s is not supported by this stand-in" % kind.lower(),
-                          '0A000')
+        if kind == 'SCHEMA' and len(parts) <= 2:
+            # the schema and the DDL of every table, view, procedure and function in it
+            schema = obj
+            if len(parts) == 2:
+                be = self.backend(pg_name(parts[0]))
+            if not be.query("select 1 from pg_namespace where nspname = $1", [schema]):
+                raise missing
+            dbs = sf_ident(parts[0]) + '.' if len(parts) == 2 else ''
+            out = ['create or replace schema %s;' % sf_ident(schema)]
+            for rel, relkind in be.query("select c.relname, c.relkind from pg_class c join pg_namespace n on n.oid = "
+                                         "c.relnamespace where n.nspname = $1 and c.relkind in ('r','p','v') order by "
+                                         "c.relkind <> 'v' desc, c.relname", [schema]):
+                out.append(self.get_ddl('VIEW' if relkind == 'v' else 'TABLE', dbs + sf_ident(schema) + '.' +
+                                        sf_ident(rel))[1][0][0])
+            for proname, prokind in be.query("select p.proname, p.prokind from pg_proc p join pg_namespace n on n.oid = "
+                                             "p.pronamespace where n.nspname = $1 and p.prokind in ('p','f') order by "
+                                             "p.prokind desc, p.proname", [schema]):
+                out.append(self.get_ddl('PROCEDURE' if prokind == 'p' else 'FUNCTION', dbs + sf_ident(schema) + '.' +
+                                        sf_ident(proname))[1][0][0])
+            return [('GET_DDL', 25)], [['\n\n'.join(out)]]
+        if kind == 'DATABASE' and len(parts) == 1:
+            be = self.backend(obj)
+            out = ['create or replace database %s;' % sf_ident(obj)]
+            for (nsp,) in be.query("select nspname from pg_namespace where nspname not like 'pg\\_%' and nspname <> "
+                                   "'information_schema' order by nspname"):
+                out.append(self.get_ddl('SCHEMA', sf_ident(obj) + '.' + sf_ident(nsp))[1][0][0])
+            return [('GET_DDL', 25)], [['\n\n'.join(out)]]
         raise SFError("SQL compilation error:\nInvalid object type '%s'." % kind, '22023')
 
 
@@ -1202,6 +1269,46 @@ def having_aliases(toks):
                     (k is None or toks[k].text not in ('(', '.')):
                 out[i] = Tok('raw', aliases[toks[i].low])
     return out
+
+
+def qualify_rows(toks):
+    """Snowflake's QUALIFY (a filter on window functions) over one table: the rows it keeps, by ctid."""
+    level, d = [], 0
+    for t in toks:
+        d += t.text == '('
+        level.append(d)
+        d -= t.text == ')'
+    for q, t in enumerate(toks):
+        if t.low != 'qualify':
+            continue
+        d = level[q]
+        sel = max((i for i in range(q) if toks[i].low == 'select' and level[i] == d), default=None)
+        frm = next((i for i in range(sel or 0, q) if toks[i].low == 'from' and level[i] == d), None)
+        if sel is None or frm is None:
+            continue
+        end = next((i for i in range(q + 1, len(toks)) if level[i] < d or (level[i] == d and toks[i].text in ');')),
+                   len(toks))
+        where = next((i for i in range(frm, q) if toks[i].low == 'where' and level[i] == d), q)
+        keep = Tok('raw', ' ctid in (select ctid from (select ctid, (%s) as keep from %s) qualified where keep) '
+                   % (text(toks[q + 1:end]), text(toks[frm + 1:q])))
+        cond = [Tok('raw', ' where (')] + toks[where + 1:q] + [Tok('raw', ') and')] if where < q else [Tok('raw', ' where')]
+        return toks[:where] + cond + [keep] + toks[end:]
+    return toks
+
+
+def unwrap_joins(sql):
+    """FROM (a JOIN b ON ...) as PostgreSQL prints a view, written as Snowflake keeps it: FROM a JOIN b ON ..."""
+    toks = tokenize(sql)
+    i = 0
+    while i < len(toks):
+        j = next_sig(toks, i)
+        if toks[i].text == '(' and prev_sig_low(toks[:i]) in ('from', 'join') and j is not None and \
+                toks[j].low not in ('select', 'with'):
+            end = close_paren(toks, i)
+            toks = toks[:i] + toks[i + 1:end] + toks[end + 1:]
+            continue
+        i += 1
+    return text(toks)
 
 
 class Handler(socketserver.BaseRequestHandler):

@@ -28,8 +28,12 @@ create table account_usage.query_history (
     warehouse_type text, query_tag text, execution_status text, error_code text, error_message text,
     start_time timestamptz, end_time timestamptz, total_elapsed_time bigint, bytes_scanned bigint,
     rows_produced bigint);
+-- INFORMATION_SCHEMA.QUERY_HISTORY shows every user their own statements; ACCOUNT_USAGE needs SYSADMIN
+create view account_usage.user_query_history as select * from account_usage.query_history
+    where user_name = case when session_user = lower(session_user) then upper(session_user) else session_user end;
 grant usage on schema account_usage to public;
-grant select on account_usage.warehouses, account_usage.sessions, account_usage.query_history to public;
+grant select on account_usage.warehouses, account_usage.sessions, account_usage.user_query_history to public;
+grant select on account_usage.query_history to sysadmin;
 drop schema public;
 insert into account_usage.warehouses (name, state, size, max_cluster_count, started_clusters, owner, comment) values
     ('COMPUTE_WH', 'STARTED', 'X-Small', 1, 1, 'SYSADMIN', 'Default warehouse'),

@@ -1,0 +1,379 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MindFusion.Diagramming;
+using MindFusion.Diagramming.WinForms;
+using PelnoDor;
+using Xunit;
+
+namespace PelnoDor.Tests
+{
+    /// <summary>
+    /// The jobs of the Query Builder and Data Modeler tabs, run through the connection window's
+    /// own handlers on the warehouse stand-in. No file dialog is opened: a diagram is saved to its
+    /// current file as saving before opening another does.
+    /// </summary>
+    [Collection("SqlWindow")]
+    public class BuilderAndModelerTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        static readonly string n = Environment.NewLine;
+        readonly SqlWindow w;
+        readonly Diagram builder, erd;
+        readonly DiagramView builderView, erdView;
+
+        public BuilderAndModelerTests(SqlWindow window)
+        {
+            w = window;
+            builder = w.Get<Diagram>("diagramControl");
+            builderView = w.Get<DiagramView>("diagramView");
+            erd = w.Get<Diagram>("diagramERD");
+            erdView = w.Get<DiagramView>("diagramViewERD");
+            builder.ClearAll();
+            erd.ClearAll();
+            w.Get<ToolStripComboBox>("comboMatch").Text = "Auto-link";
+        }
+
+        object Run(string method, params object[] args) => typeof(FormConn).GetMethod(method, Any).Invoke(w.Conn, args);
+
+        void Click(string handler) => Run(handler, null, EventArgs.Empty);
+
+        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, Any).GetValue(o);
+
+        static void Press(Form f, string handler) => f.GetType().GetMethod(handler, Any).Invoke(f, new object[] { null, EventArgs.Empty });
+
+        /// <summary>
+        /// Runs the action while the modal dialogs it opens get the given steps in turn; a dialog
+        /// beyond the steps is cancelled (so nothing hangs) and fails the test.
+        /// </summary>
+        List<string> Answer(Action run, params Action<Form>[] steps)
+        {
+            Queue<Action<Form>> queue = new Queue<Action<Form>>(steps);
+            List<string> titles = new List<string>(), unexpected = new List<string>();
+            Form last = null;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (dialog == null || dialog == last)
+                    return;
+                last = dialog;
+                titles.Add(dialog.Text);
+                if (queue.Count > 0)
+                {
+                    Action<Form> step = queue.Dequeue();
+                    dialog.BeginInvoke((Action)(() => step(dialog)));
+                }
+                else
+                {
+                    unexpected.Add(dialog.Text);
+                    dialog.DialogResult = DialogResult.Cancel;
+                }
+            };
+            timer.Start();
+            try { run(); }
+            finally { timer.Stop(); timer.Dispose(); }
+            Assert.Empty(unexpected);
+            Assert.Empty(queue);
+            return titles;
+        }
+
+        static Action<Form> Ok => f => f.DialogResult = DialogResult.OK;
+
+        static Action<Form> Input(string text) => f => { ((FormInputBox)f).Result = text; f.DialogResult = DialogResult.OK; };
+
+        /// <summary>Where a right click on the row of the table (-1: its caption) leaves lastClickedPoint.</summary>
+        void RightClick(DiagramView view, TableNode table, int row)
+        {
+            PointF origin = view.ClientToDoc(Point.Empty);
+            float unitsPerPixel = (view.ClientToDoc(new Point(100, 0)).X - origin.X) / 100f;
+            RectangleF b = table.GetBounds();
+            float y = row < 0 ? b.Top + 2 : b.Top + table.CaptionHeight + 6 * row + 3;
+            w.Conn.GetType().GetField("lastClickedPoint", Any).SetValue(w.Conn,
+                view.PointToScreen(new Point((int)((b.X + 5 - origin.X) / unitsPerPixel), (int)((y - origin.Y) / unitsPerPixel))));
+        }
+
+        static int Row(TableNode table, string column) => Enumerable.Range(0, table.Rows.Count).First(i => table[0, i].PlainText == column);
+
+        // QUERY BUILDER
+
+        /// <summary>Adds the table from the tree's menu, as "Add to Query Builder" does.</summary>
+        TableNode Add(string name)
+        {
+            w.Select("DEMO_DB", "SALES", "Tables", name);
+            Click("AddObjToQueryBuilder_Click");
+            return (TableNode)builder.Nodes[builder.Nodes.Count - 1];
+        }
+
+        string Query()
+        {
+            string query = "", error = "";
+            Assert.True(new QueryBuilder(builder).BuildQuery(ref query, ref error), error);
+            return query;
+        }
+
+        void Select(TableNode table, string column) =>
+            Run("diagramControl_CellDoubleClicked", builder, new CellEventArgs(table, Row(table, column), MouseButtons.Left));
+
+        [Fact]
+        public void TablesFromTheTreeAreAutoLinkedByTheirMatchingColumns()
+        {
+            TableNode orders = Add("ORDERS");
+            TableNode items = Add("ORDER_ITEMS");
+
+            DiagramLink link = Assert.Single(builder.Links);
+            Assert.Same(orders, link.Origin);
+            Assert.Equal("ID", orders[0, link.OriginIndex].PlainText);
+            Assert.Equal("ORDER_ID", items[0, link.DestinationIndex].PlainText);
+        }
+
+        [Fact]
+        public void LinkClosingACycleIsRemovedAndTheQueryStillBuilds()
+        {
+            TableNode orders = Add("ORDERS");
+            TableNode items = Add("ORDER_ITEMS");
+            Select(orders, "AMOUNT");
+            DiagramLink back = items.AddRelation(0, Relationship.OneToMany, orders, 0);
+
+            Timer answer = new Timer { Interval = 100 };
+            answer.Tick += (s, e) => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible)?.Close();
+            answer.Start();
+            try { Run("diagramControl_LinkCreated", builder, new LinkEventArgs(back)); }
+            finally { answer.Dispose(); }
+
+            Assert.Single(builder.Links);
+            Assert.Contains("FROM" + n + "      DEMO_DB.SALES.ORDERS T1", Query());
+        }
+
+        [Fact]
+        public void SelectingAllAndNoFieldsOfATable()
+        {
+            TableNode orders = Add("ORDERS");
+            RightClick(builderView, orders, -1);
+            Click("builderSelectAll_Click");
+            Assert.StartsWith("SELECT" + n + "      T1.ID," + n + "      T1.CUSTOMER_ID,", Query());
+
+            Click("builderDeselectAll_Click");
+            string query = "", error = "";
+            Assert.False(new QueryBuilder(builder).BuildQuery(ref query, ref error));
+            Assert.StartsWith("No fields selected", error);
+        }
+
+        [Fact]
+        public void FilterAggregationAndHavingSetFromTheFieldMenu()
+        {
+            TableNode orders = Add("ORDERS");
+            Select(orders, "CUSTOMER_ID");
+            RightClick(builderView, orders, Row(orders, "ORDERED_ON"));
+            Answer(() => Click("changeFieldFilter_Click"), Input("> '2024-01-31'"));
+            RightClick(builderView, orders, Row(orders, "AMOUNT"));
+            Answer(() => Click("changeFieldAggregation_Click"), Input("sum(AMOUNT)"), Input(">= 50"));
+
+            Assert.Equal("SELECT" + n + "      T1.CUSTOMER_ID," + n + "      sum(T1.AMOUNT)" + n + "FROM" + n + "      DEMO_DB.SALES.ORDERS T1" + n +
+                         "WHERE" + n + "      T1.ORDERED_ON > '2024-01-31'" + n + "GROUP BY" + n + "      T1.CUSTOMER_ID" + n +
+                         "HAVING" + n + "      sum(T1.AMOUNT) >= 50" + n + ";", Query());
+        }
+
+        [Fact]
+        public void OuterJoinAndCountStarFromTheTableMenu()
+        {
+            TableNode orders = Add("ORDERS");
+            TableNode items = Add("ORDER_ITEMS");
+            Select(items, "PRODUCT");
+            RightClick(builderView, items, -1);
+            Click("setOuterJoin_Click");
+            RightClick(builderView, orders, -1);
+            Click("addCountStar_Click");
+
+            string query = Query();
+            Assert.Contains("LEFT OUTER JOIN DEMO_DB.SALES.ORDER_ITEMS T2 ON", query);
+            Assert.Contains("count(*)", query);
+            Assert.Contains("GROUP BY" + n + "      T2.PRODUCT", query);
+        }
+
+        [Fact]
+        public void InvertingOutgoingLinksSwapsTheStartingTable()
+        {
+            TableNode orders = Add("ORDERS");
+            TableNode items = Add("ORDER_ITEMS");
+            Select(orders, "ID");
+            RightClick(builderView, orders, -1);
+            Click("builderInvertOutgoing_Click");
+
+            Assert.Same(items, Assert.Single(builder.Links).Origin);
+            Assert.Contains("DEMO_DB.SALES.ORDER_ITEMS T1", Query());
+        }
+
+        [Fact]
+        public void QueryGoesToTheSqlTabAndRunsIntoTheResults()
+        {
+            Add("ORDERS");
+            TableNode items = Add("ORDER_ITEMS");
+            Select(items, "PRODUCT");
+            Click("buttonMoveScriptToSQL_Click");
+            Assert.Equal(Query(), w.Get<ScintillaNET.Scintilla>("sqlBox").Text);
+            Assert.Same(w.Get<TabPage>("tabSQL"), w.Get<TabControl>("tabControl").SelectedTab);
+
+            Click("buttonExecuteBuilder_Click");
+            Assert.Equal(4, w.Get<DataGridView>("dataGridResult").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+        }
+
+        [Fact]
+        public void BuilderDiagramIsSavedAndReadBack()
+        {
+            TableNode orders = Add("ORDERS");
+            Add("ORDER_ITEMS");
+            Select(orders, "AMOUNT");
+            string expected = Query();
+            string file = Path.Combine(Path.GetTempPath(), "builder-" + Guid.NewGuid() + ".qbr");
+            w.Conn.GetType().GetField("currentFileDiagram", Any).SetValue(w.Conn, file);
+            Run("SaveDiagram", true);
+            Assert.False(builder.Dirty);
+
+            builder.ClearAll();
+            builder.LoadFromJson(File.ReadAllText(file));
+            File.Delete(file);
+            Assert.Equal(expected, Query());
+        }
+
+        [Fact]
+        public void ZoomAndRightClickMenu()
+        {
+            float zoom = builderView.ZoomFactor;
+            Click("buttonZoomIn_Click");
+            Assert.Equal(zoom + 10, builderView.ZoomFactor);
+            Click("buttonZoomOut_Click");
+            Assert.Equal(zoom, builderView.ZoomFactor);
+
+            TableNode orders = Add("ORDERS");
+            RightClick(builderView, orders, 1);
+            Cursor.Position = w.Conn.GetType().GetField("lastClickedPoint", Any).GetValue(w.Conn) is Point p ? p : Point.Empty;
+            Run("diagramControl_NodeClicked", builder, new NodeEventArgs(orders, MouseButtons.Right));
+            ContextMenuStrip menu = w.Get<ContextMenuStrip>("contextMenuBuilder");
+            Assert.True(menu.Visible);
+            Assert.True(w.Get<ToolStripMenuItem>("changeFieldFilter").Visible);
+            menu.Close();
+        }
+
+        // DATA MODELER
+
+        /// <summary>Adds the schema's tables from the tree's menu, as "Add to Data Modeler" does.</summary>
+        TableNode Table(string name) => erd.Nodes.OfType<TableNode>().First(t => new TableNodeMetadata(t.Tag.ToString()).GetTableName() == name);
+
+        void AddSales()
+        {
+            w.Select("DEMO_DB", "SALES");
+            Click("AddToERD_Click");
+        }
+
+        string Ddl()
+        {
+            string ddl = "", error = "";
+            Assert.True(new ErdBuilder(erd).BuildDDL(ref ddl, ref error), error);
+            return ddl;
+        }
+
+        [Fact]
+        public void SchemaFromTheTreeBringsItsTablesAndForeignKeyLinksWithTheirTexts()
+        {
+            AddSales();
+            Assert.Same(w.Get<TabPage>("tabDataModeler"), w.Get<TabControl>("tabControl").SelectedTab);
+            DiagramLink link = Assert.Single(erd.Links);
+            Assert.Same(Table("ORDER_ITEMS"), link.Origin);
+            Assert.Same(Table("ORDERS"), link.Destination);
+
+            Click("ButtonToggleLink_Click");
+            Assert.Equal("ORDER_ID=ID", link.Text);
+            Click("buttonOrthogonalLayout_Click");
+            Click("ButtonToggleLink_Click");
+            Assert.Equal("", link.Text);
+        }
+
+        /// <summary>Fills the new or edit table dialog: name, then rows of name, type, length, not null.</summary>
+        static Action<Form> FillTable(string name, params (string column, string type, string length, bool notNull)[] rows) => f =>
+        {
+            Field<TextBox>(f, "textTableName").Text = name;
+            DataGridView grid = Field<DataGridView>(f, "dataGridTable");
+            foreach (var r in rows)
+            {
+                int i = grid.Rows.Add();
+                grid[0, i].Value = r.column;
+                grid[3, i].Value = r.type;
+                grid[4, i].Value = r.length;
+                grid[2, i].Value = r.notNull;
+            }
+            Press(f, "buttonOK_Click");
+        };
+
+        [Fact]
+        public void NewTableIsDrawnAndATakenNameIsRefused()
+        {
+            AddSales();
+            List<string> titles = Answer(() => Click("buttonAddTable_Click"), FillTable("ORDERS", ("ID", "NUMBER", "10", true)), Ok, f => f.Close());
+            Assert.Equal("Error", titles[1]);
+            Assert.Equal(2, erd.Nodes.Count);
+
+            Answer(() => Click("buttonAddTable_Click"), FillTable("RETURNS", ("ID", "NUMBER", "10", true), ("REASON", "VARCHAR", "100", false)));
+            Assert.Contains("CREATE TABLE DEMO_DB.SALES.RETURNS", Ddl().ToUpper());
+        }
+        [Fact]
+        public void EditedTableGivesItsAlterDdlInTheSqlTab()
+        {
+            AddSales();
+            RightClick(erdView, Table("ORDERS"), -1);
+            Answer(() => Click("erdEditTable_Click"), FillTable("PURCHASES", ("NOTE", "VARCHAR", "200", false)));
+            Click("buttonMoveDDLScriptToSQL_Click");
+
+            string sql = w.Get<ScintillaNET.Scintilla>("sqlBox").Text.ToUpper();
+            Assert.Same(w.Get<TabPage>("tabSQL"), w.Get<TabControl>("tabControl").SelectedTab);
+            Assert.Contains("RENAME TO DEMO_DB.SALES.PURCHASES", sql);
+            Assert.Contains("ADD COLUMN NOTE VARCHAR(200)", sql);
+        }
+
+        [Fact]
+        public void PrimaryKeyIsSetFromTheTableMenu()
+        {
+            AddSales();
+            RightClick(erdView, Table("ORDERS"), -1);
+            Answer(() => Click("setPrimaryKey_Click"), f => { Field<ListView>(f, "listFields").Items[1].Checked = true; Press(f, "buttonOK_Click"); });
+
+            Assert.Contains("PRIMARY KEY (ID, CUSTOMER_ID)", Ddl().ToUpper());
+        }
+
+        [Fact]
+        public void LinkDrawnByHandTakesItsColumnsFromTheDetails()
+        {
+            AddSales();
+            w.Select("DEMO_DB", "PUBLIC", "Tables", "CUSTOMERS");
+            Click("AddObjToERD_Click");
+            Assert.Equal(2, erd.Links.Count);
+            DiagramLink link = Table("ORDER_ITEMS").AddRelation(0, Relationship.OneToMany, Table("CUSTOMERS"), 0);
+
+            Answer(() => Run("diagramERD_LinkCreated", erd, new LinkEventArgs(link)), f => { Field<DataGridView>(f, "gridColumns")[1, 0].Value = "ORDER_ID"; Press(f, "buttonOK_Click"); });
+            Assert.Contains(link, erd.Links);
+            Assert.Contains("FOREIGN KEY (ORDER_ID) REFERENCES DEMO_DB.PUBLIC.CUSTOMERS (ID)", Ddl().ToUpper());
+        }
+
+        [Fact]
+        public void TablesAreRemovedSearchedAndResized()
+        {
+            AddSales();
+            Answer(() => Click("buttonRemoveERD_Click"), f => { Field<CheckedListBox>(f, "listTables").SetItemChecked(0, true); Press(f, "buttonOK_Click"); });
+            TableNode left = (TableNode)Assert.Single(erd.Nodes);
+            Assert.Empty(erd.Links);
+
+            Color found = Color.Empty;
+            Answer(() => Click("buttonSearchERD_Click"), Input("ORDER"), f => { found = ((MindFusion.Drawing.SolidBrush)left.Brush).Color; f.Close(); });
+            Assert.Equal(Color.LightBlue.ToArgb(), found.ToArgb());
+
+            left.Resize(left.GetBounds().Width, 12);
+            RightClick(erdView, left, -1);
+            Click("increaseTableHeightERD_Click");
+            Assert.Equal(6 + 6 * left.Rows.Count, left.GetBounds().Height);
+        }
+    }
+}

@@ -1,0 +1,339 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using PelnoDor;
+using Xunit;
+
+namespace PelnoDor.Tests
+{
+    /// <summary>
+    /// One connection window on the warehouse stand-in (port in PGPORT), opened behind the licence
+    /// check as the connect dialog does, shared by the tests of its jobs.
+    /// </summary>
+    public class SqlWindow : IDisposable
+    {
+        public readonly LicensingStatus License;
+        public readonly ConnectionString Cs;
+        public readonly FormMain Main;
+        public readonly FormConn Conn;
+
+        public SqlWindow()
+        {
+            License = new LicensingStatus
+            {
+                Ds2 = "Driver={SnowflakeDSIIDriver};Server=<server>;Port=" + (Environment.GetEnvironmentVariable("PGPORT") ?? "54329") + ";Database=<database>;Uid=<username>;Pwd=<password>;"
+            };
+            Cs = new ConnectionString
+            {
+                Name = "Demo", Server = "localhost", Database = "", Username = "DEMO_USER",
+                Password = Cripto.Encrypt("Demo-2024", ""), Role = "", Warehouse = ""
+            };
+            string account = Utils.GetAccountFromServer(Cs.Server);
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PelnoDor"));
+            AllFavorites.Write(account, "SYSADMIN", new List<Favorite> { new Favorite { Database = "DEMO_DB", Schema = "SALES" }, new Favorite { Database = "DEMO_DB", Schema = "PUBLIC" } });
+            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PelnoDor", "Cache", "Tree", account + ".SYSADMIN.json"));
+            Config.SetString("LastDatabase", "DEMO_DB");
+            Config.SetString("LastSchema", "SALES");
+
+            // Shown as Program shows it: no update check or change log, the connect dialog closed.
+            Config.SetString("CheckForUpdates", "None");
+            Config.SetString("PreviousExecutionVersion", Utils.GetVersion());
+            Main = new FormMain();
+            Answering(DialogResult.Cancel, () => Main.Show());
+            Conn = Open();
+        }
+
+        public FormConn Open()
+        {
+            int before = Main.MdiChildren.Length;
+            Main.GenerateSQLWindow(Cs, License);
+            FormConn conn = Main.MdiChildren.OfType<FormConn>().Last();
+            Assert.Equal(before + 1, Main.MdiChildren.Length);
+            WaitFor(() => conn.tvOriginal.Nodes["DEMO_DB"]?.Nodes["SALES"]?.Nodes["Tables"] != null && !Main.BackgroundTaskIsRunning);
+            return conn;
+        }
+
+        public void WaitFor(Func<bool> done)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(60), "timed out " + Main.MdiChildren.Length + " " + Main.BackgroundTaskIsRunning + " " + string.Join(",", Main.MdiChildren.OfType<FormConn>().Last().tvOriginal.Nodes.Cast<TreeNode>().Select(n => n.Text + "(" + string.Join("/", n.Nodes.Cast<TreeNode>().Select(c => c.Text + c.Nodes.Count)) + ")")));
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        public T Get<T>(string field, FormConn conn = null)
+        {
+            return (T)typeof(FormConn).GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(conn ?? Conn);
+        }
+
+        public void Click(string item)
+        {
+            Get<ToolStripItem>(item).PerformClick();
+        }
+
+        public TreeNode Select(params string[] path)
+        {
+            TreeView tree = Get<TreeView>("dbTreeView");
+            TreeNode node = tree.Nodes[path[0]];
+            foreach (string name in path.Skip(1))
+                node = node.Nodes[name];
+            tree.SelectedNode = node;
+            return node;
+        }
+
+        public List<ResultSet> Results => Get<List<ResultSet>>("listResults");
+
+        /// <summary>Answers the next message boxes with the given result while action runs.</summary>
+        public void Answering(DialogResult answer, Action action)
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!f.Modal || !f.Visible)
+                        continue;
+                    Button b = Buttons(f).FirstOrDefault(x => x.Visible && x.DialogResult == answer);
+                    f.BeginInvoke((Action)(() => { if (b != null) b.PerformClick(); else f.DialogResult = answer; }));
+                }
+            };
+            timer.Start();
+            try { action(); } finally { timer.Stop(); timer.Dispose(); }
+        }
+
+        private static IEnumerable<Button> Buttons(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => (x is Button ? new[] { (Button)x } : new Button[0]).Concat(Buttons(x)));
+        }
+
+        public SnowflakeConnection Warehouse()
+        {
+            return new SnowflakeConnection(Cs.GetConnectionString(License), 30);
+        }
+
+        public void Dispose()
+        {
+            Main.Dispose();
+        }
+    }
+
+    [CollectionDefinition("SqlWindow")]
+    public class SqlWindowCollection : ICollectionFixture<SqlWindow> { }
+
+    [Collection("SqlWindow")]
+    public class ConnectionWindowTests
+    {
+        private readonly SqlWindow w;
+
+        public ConnectionWindowTests(SqlWindow window)
+        {
+            w = window;
+        }
+
+        [Fact]
+        public void BranchRefreshFollowsDroppedSchemaAndFilterKeepsMatches()
+        {
+            w.WaitFor(() => !w.Main.BackgroundTaskIsRunning);
+            SnowflakeConnection other = w.Warehouse();
+            other.UseDatabase("DEMO_DB");
+            Assert.Equal("", other.ExecuteQuery("create schema TMP_BRANCH").exceptionMessage);
+
+            w.Select("DEMO_DB");
+            w.Click("RefreshThisBranch");
+            w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["TMP_BRANCH"] != null && !w.Main.BackgroundTaskIsRunning);
+
+            Assert.Equal("", other.ExecuteQuery("drop schema TMP_BRANCH").exceptionMessage);
+            w.Select("DEMO_DB");
+            w.Click("RefreshThisBranch");
+            w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["TMP_BRANCH"] == null && !w.Main.BackgroundTaskIsRunning);
+            Assert.NotNull(w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["SALES"].Nodes["Tables"].Nodes["ORDERS"]);
+
+            // The filter keeps the matching leaves; an empty filter gives the whole tree back.
+            TreeView tree = w.Get<TreeView>("dbTreeView");
+            w.Get<ToolStripTextBox>("textFilter").Text = "order";
+            w.Click("buttonFilter");
+            List<string> leaves = Leaves(tree.Nodes).ToList();
+            Assert.Contains("ORDER_ITEMS", leaves);
+            Assert.All(leaves, l => Assert.Contains("ORDER", l.ToUpperInvariant()));
+
+            w.Get<ToolStripTextBox>("textFilter").Text = "";
+            w.Click("buttonFilter");
+            Assert.Equal(Leaves(w.Conn.tvOriginal.Nodes), Leaves(tree.Nodes));
+        }
+
+        private static IEnumerable<string> Leaves(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode n in nodes)
+            {
+                if (n.Nodes.Count == 0)
+                    yield return n.Text;
+                foreach (string l in Leaves(n.Nodes))
+                    yield return l;
+            }
+        }
+
+        [Fact]
+        public void TreeMenusQueryAndScriptObjects()
+        {
+            ScintillaNET.Scintilla sqlBox = w.Get<ScintillaNET.Scintilla>("sqlBox");
+
+            w.Select("DEMO_DB", "SALES", "Tables", "ORDERS");
+            w.Click("SelectTopSQLTable");
+            Assert.Equal(3, w.Results.Single().dt.Rows.Count);
+
+            w.Select("DEMO_DB", "SALES", "Tables", "ORDER_ITEMS");
+            w.Click("SelectCountSQLTab");
+            Assert.Equal("4", w.Results.Single().dt.Rows[0][0].ToString());
+
+            w.Select("DEMO_DB", "SALES", "Tables", "ORDERS");
+            w.Click("OpenDefinitionSQLTableEmpty");
+            Assert.Contains("create or replace TABLE ORDERS", sqlBox.Text);
+
+            w.Select("DEMO_DB", "SALES");
+            w.Click("ScriptThisBranch");
+            Assert.Contains("create or replace schema SALES", sqlBox.Text);
+            Assert.Contains("create or replace view CUSTOMER_TOTALS", sqlBox.Text);
+
+            TreeNode proc = w.Select("DEMO_DB", "SALES", "Procedures").Nodes[0];
+            w.Get<TreeView>("dbTreeView").SelectedNode = proc;
+            w.Click("CallSQLProc");
+            Assert.StartsWith("call DEMO_DB.SALES.ADD_CUSTOMER(", sqlBox.Text);
+        }
+
+        [Fact]
+        public void EditorRunsEachStatementAndKeepsTheFailingOne()
+        {
+            w.Click("buttonAddSQL");
+            ScintillaNET.Scintilla sqlBox = w.Get<ScintillaNET.Scintilla>("sqlBox");
+            sqlBox.Text = "select 1 as A;\nselect * from DEMO_DB.SALES.NO_SUCH_TABLE;\nselect 2 as B;";
+            w.Click("buttonExecute");
+
+            Assert.Equal(3, w.Results.Count);
+            Assert.Equal("", w.Results[0].exceptionMessage);
+            Assert.Contains("NO_SUCH_TABLE", w.Results[1].exceptionMessage.ToUpperInvariant());
+            Assert.Equal("2", w.Results[2].dt.Rows[0][0].ToString());
+
+            w.Click("buttonQueryNext");
+            w.Click("buttonQueryNext");
+            Assert.Equal(2, w.Get<int>("showingResults"));
+            Assert.Same(w.Results[2].dt, w.Get<DataGridView>("dataGridResult").DataSource);
+        }
+
+        [Fact]
+        public void EditModeWritesRowsAndIsRefusedForJoins()
+        {
+            SnowflakeConnection other = w.Warehouse();
+            other.UseDatabase("DEMO_DB");
+            other.ExecuteQuery("create table PUBLIC.EDIT_ME (ID integer primary key, NAME varchar(20))");
+            other.ExecuteQuery("insert into PUBLIC.EDIT_ME values (1, 'one'), (2, 'two')");
+            w.WaitFor(() => !w.Main.BackgroundTaskIsRunning);
+            w.Select("DEMO_DB");
+            w.Click("RefreshThisBranch");
+            w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["PUBLIC"].Nodes["Tables"]?.Nodes["EDIT_ME"] != null && !w.Main.BackgroundTaskIsRunning);
+            w.Get<ToolStripComboBox>("comboDB").Text = "DEMO_DB";
+            w.Get<ToolStripComboBox>("comboSchema").Text = "PUBLIC";
+
+            ScintillaNET.Scintilla sqlBox = w.Get<ScintillaNET.Scintilla>("sqlBox");
+            w.Click("buttonAddSQL");
+            sqlBox.Text = "select o.ID, c.NAME from DEMO_DB.SALES.ORDERS o join DEMO_DB.PUBLIC.CUSTOMERS c on c.ID = o.CUSTOMER_ID";
+            w.Click("buttonExecute");
+            Assert.Equal("", w.Results.Single().exceptionMessage);
+            Assert.False(w.Results.Single().editionQueryIsSuitable);
+            Assert.False(w.Get<ToolStripButton>("buttonEdit").Enabled, "edit offered on a join");
+
+            sqlBox.Text = "select * from DEMO_DB.PUBLIC.EDIT_ME";
+            w.Click("buttonExecute");
+            ToolStripButton edit = w.Get<ToolStripButton>("buttonEdit");
+            Assert.True(edit.Enabled);
+            w.Answering(DialogResult.Yes, () => edit.PerformClick());
+            DataGridView grid = w.Get<DataGridView>("dataGridResult");
+            Assert.False(grid.ReadOnly, "grid read-only in edit mode: " + edit.Checked + " " + w.Get<Label>("labelStatus").Text);
+
+            // update: change a row, then leave it
+            grid.CurrentCell = grid.Rows[0].Cells[1];
+            grid.Rows[0].Cells[1].Value = "uno";
+            grid.CurrentCell = grid.Rows[1].Cells[1];
+            // delete: select a row and press Delete
+            grid.ClearSelection();
+            grid.Rows[1].Selected = true;
+            w.Answering(DialogResult.Yes, () => w.Get<DataGridView>("dataGridResult").GetType()
+                .GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Delete) }));
+
+            DataTable dt = other.ExecuteQuery("select ID, NAME from PUBLIC.EDIT_ME order by ID").dt;
+            Assert.Equal(new[] { "1:uno" }, dt.Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1]));
+            other.ExecuteQuery("drop table PUBLIC.EDIT_ME");
+        }
+
+        [Fact]
+        public void PickersChangeTheSessionAndSurviveAReconnect()
+        {
+            ToolStripComboBox warehouses = w.Get<ToolStripComboBox>("comboWarehouses");
+            ToolStripComboBox roles = w.Get<ToolStripComboBox>("comboRoles");
+            Assert.Contains("REPORTING_WH", warehouses.Items.Cast<string>());
+            warehouses.SelectedItem = "REPORTING_WH";
+            roles.SelectedItem = "ANALYST";
+            w.Get<ToolStripComboBox>("comboTimeout").SelectedItem = "1 minute";
+
+            w.Conn.sc.Disconnect();
+            Assert.Equal("REPORTING_WH", w.Conn.sc.GetCurrentWarehouse());
+            Assert.Equal("ANALYST", w.Conn.sc.GetCurrentRole());
+            Assert.Equal("1 minute", Config.GetString("QueryTimeout", ""));
+
+            warehouses.SelectedItem = "COMPUTE_WH";
+            roles.SelectedItem = "SYSADMIN";
+            Assert.Equal("SYSADMIN", w.Conn.sc.GetCurrentRole());
+        }
+
+        [Fact]
+        public void QueryHistoryFiltersAndConvertsUnits()
+        {
+            w.Conn.sc.ExecuteQuery("select 'history marker' as M");
+            w.Get<ToolStripComboBox>("comboQueryHistorySource").Text = "INFORMATION_SCHEMA";
+            w.Get<ComboBox>("comboHistoryDate").Text = "Last hour";
+            w.Get<TextBox>("textHistorySQL").Text = "history marker";
+            w.Get<CheckBox>("checkConvertTime").Checked = true;
+            w.Get<CheckBox>("checkWarehouseCosts").Checked = true;
+            w.Click("buttonExecuteHistory");
+
+            DataTable dt = w.Results.Single().dt;
+            Assert.True(dt.Rows.Count >= 1, w.Results.Single().exceptionMessage);
+            Assert.All(dt.Rows.Cast<DataRow>(), r => Assert.Contains("history marker", r["QUERY_TEXT"].ToString()));
+            Assert.Contains("TOTAL_ELAPSED_TIME_MINS", dt.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.Contains("WH_CREDITS", dt.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+
+            // a filter that matches nothing gives an empty result, not an error
+            w.Get<TextBox>("textHistorySQL").Text = Guid.NewGuid().ToString("N");
+            w.Click("buttonExecuteHistory");
+            Assert.Equal("", w.Results.Single().exceptionMessage);
+            Assert.Equal(0, w.Results.Single().dt.Rows.Count);
+        }
+
+        [Fact]
+        public void ClosingKeepsTabsAndSettingsForTheNextWindow()
+        {
+            FormConn second = w.Open();
+            ScintillaNET.Scintilla sqlBox = w.Get<ScintillaNET.Scintilla>("sqlBox", second);
+            w.Get<ToolStripItem>("buttonAddSQL", second).PerformClick();
+            sqlBox.Text = "select 'kept across runs';";
+            w.Get<ToolStripComboBox>("comboAutoRefresh", second).Text = "Off";
+            w.Get<CheckBox>("checkConvertBytes", second).Checked = true;
+            second.Close();
+
+            int active = 0;
+            List<SqlScript> scripts = Session.ReadSqlScripts(Utils.GetAccountFromServer("localhost"), ref active);
+            Assert.Equal("select 'kept across runs';", scripts[active].sqlBox.Text);
+            Assert.Equal("Off", Config.GetString("AutoRefreshSchemas", ""));
+            Assert.True(Config.GetBoolean("HistoryConvertBytes", false));
+            Config.SetString("AutoRefreshSchemas", "On");
+            Config.SetBoolean("HistoryConvertBytes", false);
+        }
+    }
+}

@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using MindFusion.Diagramming;
+using MindFusion.Diagramming.WinForms;
+using PelnoDor;
+using Xunit;
+
+namespace PelnoDor.Tests
+{
+    /// <summary>
+    /// Lineage, data analysis, duplicate keys, de-duplication and recovery scripts on the warehouse
+    /// stand-in (port in PGPORT); the window tests need an X display.
+    /// </summary>
+    public class LineageAndAnalysisTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        static readonly string port = Environment.GetEnvironmentVariable("PGPORT") ?? "54329";
+        // Objects of one run get their own names, so runs on the same warehouse do not meet.
+        static readonly string run = (DateTime.Now.Ticks % 100000000).ToString();
+
+        static SnowflakeConnection Warehouse()
+        {
+            return new SnowflakeConnection("Driver={SnowflakeDSIIDriver};Server=localhost;Port=" + port + ";Database=SALES_DB;Uid=DEMO_USER;Pwd=Demo-2024;", 30);
+        }
+
+        static void Run(SnowflakeConnection sc, string script)
+        {
+            foreach (string statement in Parser.SplitStatements(script).Where(s => !string.IsNullOrWhiteSpace(s)))
+                Assert.Equal("", sc.ExecuteQuery(statement).exceptionMessage);
+        }
+
+        static T Field<T>(object o, string name) { return (T)typeof(FormConn).GetField(name, Any).GetValue(o); }
+
+        static void Handler(FormConn conn, string name) { typeof(FormConn).GetMethod(name, Any).Invoke(conn, new object[] { conn, EventArgs.Empty }); }
+
+        [Fact]
+        public void LineageFollowsViewDefinitionAndLastInsertOfTable()
+        {
+            SnowflakeConnection sc = Warehouse();
+            string table = "SALES_DB.STAGING.REGION_SALES_" + run, view = "SALES_DB.STAGING.REGION_REPORT_" + run;
+            // An earlier insert into a table whose name only starts with the table's name must not
+            // count, and the insert that counts is written in lower case.
+            Run(sc, "create table " + table + " (region varchar(40), total numeric(12,2));" +
+                    "create table " + table + "_OLD (region varchar(40), total numeric(12,2));" +
+                    "insert into " + table + "_OLD select code, 0 from SALES_DB.PUBLIC.REGIONS;" +
+                    "insert into " + table.ToLower() + " select r.name, sum(s.total) from SALES_DB.STAGING.RAW_SALES s join SALES_DB.PUBLIC.STORES st on st.id = s.store_id " +
+                    "join SALES_DB.PUBLIC.REGIONS r on r.code = st.region_code group by r.name;" +
+                    "create view " + view + " as select region, total from " + table + " where total > 0;");
+
+            FormConn conn = (FormConn)FormatterServices.GetUninitializedObject(typeof(FormConn));
+            DiagramView diagramView = new DiagramView { Diagram = new Diagram() };
+            new LineageBuilder(conn, sc, diagramView, new ImageList(), false, 3, false).AddObjToLineage(view, "VIEW", new PointF(10f, 10f));
+
+            List<DiagramNode> nodes = diagramView.Diagram.Nodes.Cast<DiagramNode>().ToList();
+            Assert.Equal(new[] { "INSERT statement", "Table RAW_SALES", "Table REGIONS", "Table REGION_SALES_" + run, "Table STORES", "View REGION_REPORT_" + run },
+                nodes.Select(n => n.Text.Replace(Environment.NewLine, " ")).OrderBy(t => t, StringComparer.Ordinal));
+            // Node details: the view keeps its DDL, the INSERT node the statement that filled the table.
+            Assert.Contains("create or replace view REGION_REPORT_" + run, Utils.GetMetadata(nodes[0].Tag.ToString()));
+            Assert.Contains("insert into " + table.ToLower() + " select", nodes.Single(n => n.Text.StartsWith("INSERT")).Tag.ToString());
+            sc.Disconnect();
+        }
+
+        [Fact]
+        public void LineageWithoutAccessToAccountUsageSaysSo()
+        {
+            SnowflakeConnection sc = Warehouse();
+            Assert.True(sc.UseRole("ANALYST"));
+            string database = "", schema = "", error = "";
+            DateTime end = DateTime.MinValue;
+            Assert.Equal("", sc.GetLastInsertForTable("SALES_DB.STAGING.RAW_SALES", ref database, ref schema, ref end, true, ref error));
+            Assert.StartsWith("You are not authorized to read from ACCOUNT_USAGE", error);
+            sc.Disconnect();
+        }
+
+        [Fact]
+        public void DeduplicateScriptLeavesOneRowPerKeyAndRecoveryScriptUndropsReplacedTable()
+        {
+            SnowflakeConnection sc = Warehouse();
+            string copy = "SALES_DB.STAGING.STORES_" + run, replaced = "SALES_DB.STAGING.SALES_" + run;
+            Run(sc, "create table " + copy + " as select * from SALES_DB.PUBLIC.STORES;");
+
+            // The key chosen for the table: two stores share region S.
+            ParsedTable pt = new ParsedTable();
+            pt.pkConstraint.listPK.Add("REGION_CODE");
+            pt.tableName = copy;
+            string error = "";
+            Assert.Contains("1 keys have been found in 2 records", SQLFunctions.FindDuplicatesForTable(sc, copy, ref pt, ref error));
+            Run(sc, SQLFunctions.ScriptDeduplicate(sc, copy, true, pt, ref error));
+            Assert.Equal("", error);
+            Assert.Equal("", SQLFunctions.FindDuplicatesForTable(sc, copy, ref pt, ref error));
+            Assert.Equal(2L, sc.GetCount(copy, ref error));
+
+            // A table replaced by another of the same name comes back; the replacement is kept aside.
+            Run(sc, "create table " + replaced + " as select * from SALES_DB.STAGING.RAW_SALES; drop table " + replaced + ";" +
+                    "create table " + replaced + " (store_id integer);");
+            Run(sc, SQLFunctions.ScriptRecoveryForTable(replaced));
+            Assert.Equal(2L, sc.GetCount(replaced, ref error));
+            Assert.Equal("", error);
+            sc.Disconnect();
+        }
+
+        [Fact]
+        public void DuplicatesOfTableWithoutKeyAreRefused()
+        {
+            SnowflakeConnection sc = Warehouse();
+            ParsedTable pt = new ParsedTable();
+            string error = "";
+            Assert.Equal("", SQLFunctions.FindDuplicatesForTable(sc, "SALES_DB.STAGING.RAW_SALES", ref pt, ref error));
+            Assert.Equal("Table SALES_DB.STAGING.RAW_SALES does not have a defined Primary Key.", error);
+            error = "";
+            Assert.Equal("", SQLFunctions.ScriptDeduplicate(sc, "SALES_DB.STAGING.RAW_SALES", true, new ParsedTable(), ref error));
+            Assert.Equal("Table SALES_DB.STAGING.RAW_SALES does not have a defined Primary Key.", error);
+            sc.Disconnect();
+        }
+
+        /// <summary>
+        /// From the connection window: data analysis of a table from its tree menu, duplicates of a
+        /// key picked in the key dialog, and a schema scan that cannot set its role and must free
+        /// the background flag.
+        /// </summary>
+        [Fact]
+        public void AnalysisAndDuplicatesRunFromConnectionWindow()
+        {
+            LicensingStatus license = new LicensingStatus
+            {
+                Ds2 = "Driver={SnowflakeDSIIDriver};Server=<server>;Port=" + port + ";Database=<database>;Uid=<username>;Pwd=<password>;"
+            };
+            ConnectionString cs = new ConnectionString
+            {
+                Name = "Analysis", Server = "localhost", Database = "DEMO_DB", Username = "DEMO_USER",
+                Password = Cripto.Encrypt("Demo-2024", ""), Role = "", Warehouse = ""
+            };
+            SnowflakeConnection check = new SnowflakeConnection(cs.GetConnectionString(license), 30);
+            string error = "";
+            Assert.True(check.Connect(ref error), error);
+            string role = check.GetCurrentRole();
+            check.Disconnect();
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PelnoDor"));
+            AllFavorites.Write(Utils.GetAccountFromServer(cs.Server), role, new List<Favorite> { new Favorite { Database = "DEMO_DB", Schema = "SALES" } });
+
+            FormMain main = new FormMain();
+            using (Dialogs dialogs = new Dialogs())
+            {
+                // The shell's own dialogs on load (connect, changelog) are closed as they come up.
+                dialogs.Handler = f => { f.Close(); return true; };
+                try
+                {
+                    main.Show();
+                    main.GenerateSQLWindow(cs, license);
+                    FormConn conn = main.MdiChildren.OfType<FormConn>().Single();
+                    dialogs.WaitFor(() => !main.BackgroundTaskIsRunning && conn.tvOriginal.Nodes["DEMO_DB"]?.Nodes["SALES"]?.Nodes["Tables"]?.Nodes.Count >= 2, 90);
+                    TreeView tree = Field<TreeView>(conn, "dbTreeView");
+                    TreeNode tables = tree.Nodes["DEMO_DB"].Nodes["SALES"].Nodes["Tables"];
+                    tree.SelectedNode = tables.Nodes.Cast<TreeNode>().Single(n => n.Text == "ORDERS");
+
+                    // Row count, columns, and the distribution of one column within the distinct limit.
+                    Handler(conn, "OpenDataAnalysis_Click");
+                    Assert.Equal("Number of rows: 3", Field<ToolStripLabel>(conn, "labelNumberOfRows").Text);
+                    ListView columns = Field<ListView>(conn, "listViewAnalysis");
+                    Assert.Equal(new[] { "ID", "CUSTOMER_ID", "AMOUNT", "ORDERED_ON" }, columns.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+                    Field<ToolStripComboBox>(conn, "comboDataDistinctLimit").Text = "1";
+                    columns.Items[1].Selected = true;
+                    DataGridView distribution = Field<DataGridView>(conn, "dataGridAnalysis");
+                    dialogs.WaitFor(() => distribution.Rows.Count == 1);
+                    Assert.Equal(new object[] { "1", 2L, 100d }, distribution.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
+
+                    // Duplicates of a key chosen in the key dialog.
+                    dialogs.Handler = f =>
+                    {
+                        if (!(f is FormERDSetPrimaryKey))
+                            return false;
+                        foreach (ListViewItem item in ((ListView)f.Controls.Find("listFields", true)[0]).Items)
+                            item.Checked = item.Text == "CUSTOMER_ID";
+                        ((Button)f.Controls.Find("buttonOK", true)[0]).PerformClick();
+                        return true;
+                    };
+                    Handler(conn, "FindObjDuplicates_Click");
+                    Assert.Contains("DEMO_DB.SALES.ORDERS:" + Environment.NewLine + "Duplicates found for key [CUSTOMER_ID]: 1 keys have been found in 2 records", dialogs.Messages);
+
+                    // A scan whose role cannot be set ends and leaves the next scan free to start.
+                    typeof(FormConn).GetField("currentRole", Any).SetValue(conn, "NO_SUCH_ROLE");
+                    typeof(FormConn).GetMethod("FindDuplicatesInBackground", Any).Invoke(conn, new object[] { tables });
+                    Assert.False(main.BackgroundTaskIsRunning);
+                    conn.Close();
+                }
+                finally
+                {
+                    main.Dispose();
+                }
+            }
+        }
+    }
+}
