@@ -275,9 +275,8 @@ namespace PelnoDor
             if (FormMain.darkMode) { DiagUtils.ConfigureDarkDiagram(diagramERD, DiagUtils.DiagType.ERD, false); }
             diagramERD.BackBrush = bg;
 
+            // The image is not disposed: Mono's clipboard keeps this instance and reads it when pasted.
             System.Windows.Forms.Clipboard.SetImage(i);
-            // The clipboard holds its own copy of the image, so the local one can be disposed.
-            i.Dispose();
 
             if (copySelection)
 

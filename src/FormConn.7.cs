@@ -148,8 +148,8 @@ namespace PelnoDor
             }
 
             diagramControl.BackBrush = oldBrush;
+            // The image is not disposed: Mono's clipboard keeps this instance and reads it when pasted.
             Clipboard.SetImage(b);
-            b.Dispose();
             MessageBox.Show("Diagram copied to Clipboard.", "Information");
         }
         private void comboDataDB_SelectedIndexChanged(object sender, EventArgs e)

@@ -707,10 +707,8 @@ namespace PelnoDor {
             }
 
             diagramLineage.BackBrush = oldColor;
-            // The image is disposed right after SetImage, so the clipboard must not depend on this
-            // instance.
+            // The image is not disposed: Mono's clipboard keeps this instance and reads it when pasted.
             Clipboard.SetImage(selBmp);
-            selBmp.Dispose();
 
             if (onlySelection) {
                 MessageBox.Show("Selection copied to clipboard.", "Information");

@@ -482,6 +482,8 @@ namespace PelnoDor
                 mainMenuStrip.RenderMode = ToolStripRenderMode.ManagerRenderMode;
                 mainToolStrip.RenderMode = ToolStripRenderMode.ManagerRenderMode;
                 SetMdiBackColor(Color.DarkGray);
+                // Mono does not repaint a strip when only its RenderMode changes.
+                Invalidate(true);
             }
             // Open connection windows follow the same mode.
             foreach (Form mdiForm in MdiChildren)

@@ -134,6 +134,25 @@ namespace ScintillaNET
             }
         }
 
+        /// <summary>Ctrl+Add / Ctrl+Subtract and Ctrl+wheel zoom in and out, as Scintilla's own bindings do.</summary>
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (!e.Handled && e.Control && (e.KeyCode == Keys.Add || e.KeyCode == Keys.Subtract))
+            {
+                Zoom += e.KeyCode == Keys.Add ? 1 : -1;
+                e.Handled = true;
+            }
+        }
+
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            if ((ModifierKeys & Keys.Control) != 0)
+                Zoom += Math.Sign(e.Delta);
+            else
+                base.OnMouseWheel(e);
+        }
+
         public int CharPositionFromPoint(int x, int y)
         {
             return GetCharIndexFromPosition(new Point(x, y));

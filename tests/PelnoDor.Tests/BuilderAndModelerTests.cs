@@ -375,5 +375,25 @@ namespace PelnoDor.Tests
             Click("increaseTableHeightERD_Click");
             Assert.Equal(6 + 6 * left.Rows.Count, left.GetBounds().Height);
         }
+
+        [Fact]
+        public void DarkModeFromTheMainMenuReachesTheOpenWindowAndIsUndone()
+        {
+            TabControl tabs = w.Get<TabControl>("tabControl");
+            TabPage was = tabs.SelectedTab;
+            foreach (bool dark in new[] { !FormMain.darkMode, FormMain.darkMode })
+            {
+                typeof(FormMain).GetMethod("toggleDarkMode_Click", Any).Invoke(w.Main, new object[] { null, EventArgs.Empty });
+                Assert.Equal(dark, w.Get<ToolStrip>("toolStripERD").Renderer is ToolStripProfessionalRenderer r && r.ColorTable is CustomColorTable);
+                // Each tab paints in either mode.
+                foreach (TabPage page in tabs.TabPages)
+                {
+                    tabs.SelectTab(page);
+                    using (Bitmap bmp = new Bitmap(w.Conn.Width, w.Conn.Height))
+                        w.Conn.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
+                }
+            }
+            tabs.SelectTab(was);
+        }
     }
 }

@@ -335,5 +335,102 @@ namespace PelnoDor.Tests
             Config.SetString("AutoRefreshSchemas", "On");
             Config.SetBoolean("HistoryConvertBytes", false);
         }
+
+        [Fact]
+        public void CancelStopsARunningQuery()
+        {
+            w.Click("buttonAddSQL");
+            w.Get<ScintillaNET.Scintilla>("sqlBox").Text = "select pg_sleep(5);\nselect 1 as A;";
+            Timer timer = new Timer { Interval = 500 };
+            timer.Tick += (s, e) => { timer.Stop(); w.Click("buttonCancel"); };
+            timer.Start();
+            Stopwatch watch = Stopwatch.StartNew();
+            w.Click("buttonExecute");
+            timer.Dispose();
+
+            Assert.True(watch.Elapsed < TimeSpan.FromSeconds(4), "ran " + watch.Elapsed);
+            Assert.NotEqual("", w.Results.Single().exceptionMessage);
+            Assert.True(w.Get<ToolStripButton>("buttonExecute").Enabled);
+        }
+
+        [Fact]
+        public void EditorFindsWrapsAndZooms()
+        {
+            ScintillaNET.Scintilla sqlBox = w.Get<ScintillaNET.Scintilla>("sqlBox");
+            w.Click("buttonAddSQL");
+            sqlBox.Text = "select a from t;\nselect b from t;";
+            w.Click("buttonSearch");
+            Form find = Application.OpenForms.OfType<ScintillaNET.FindReplaceDialog.FindReplaceForm>().Single();
+            Assert.True(find.Visible);
+            Assert.Equal(2, w.Get<ScintillaNET_FindReplaceDialog.FindReplace>("sqlFindReplace").ReplaceAll("from t", "from u", false));
+            Assert.Equal("select a from u;\nselect b from u;", sqlBox.Text);
+            find.Close();
+
+            w.Click("buttonWordWrap");
+            Assert.Equal(ScintillaNET.WrapMode.Word, sqlBox.WrapMode);
+            w.Click("buttonWordWrap");
+            Assert.Equal(ScintillaNET.WrapMode.None, sqlBox.WrapMode);
+
+            int zoom = sqlBox.Zoom;
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sqlBox, new object[] { new KeyEventArgs(Keys.Control | Keys.Add) });
+            Assert.Equal(zoom + 1, sqlBox.Zoom);
+        }
+
+        [Fact]
+        public void SelectingAnObjectPreviewsItsDdl()
+        {
+            ScintillaNET.Scintilla defBox = w.Get<ScintillaNET.Scintilla>("defBox");
+            w.Click("buttonToggleDDLPanel");
+            try
+            {
+                w.Select("DEMO_DB", "SALES", "Tables", "ORDER_ITEMS");
+                w.Select("DEMO_DB", "SALES", "Tables", "ORDERS");
+                Assert.Contains("-- Rows  : 3", defBox.Text);
+                Assert.Contains("create or replace TABLE ORDERS", defBox.Text);
+            }
+            finally
+            {
+                w.Click("buttonToggleDDLPanel");
+            }
+        }
+
+        [Fact]
+        public void FavoritesChooseTheSchemasAndTheScanCanBeCancelled()
+        {
+            w.WaitFor(() => !w.Main.BackgroundTaskIsRunning);
+            string account = Utils.GetAccountFromServer(w.Cs.Server);
+            List<Favorite> before = AllFavorites.Read(account, "SYSADMIN");
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                FormFavorites dialog = Application.OpenForms.OfType<FormFavorites>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                TreeView choices = (TreeView)dialog.Controls.Find("treeFavorites", true).Single();
+                choices.Nodes["SALES_DB"].Checked = true;
+                ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
+            };
+            timer.Start();
+            w.Click("buttonFavorites");
+            timer.Dispose();
+            try
+            {
+                Assert.Contains(AllFavorites.Read(account, "SYSADMIN"), f => f.Database == "SALES_DB");
+                Assert.NotNull(w.Get<TreeView>("dbTreeView").Nodes["SALES_DB"]);
+
+                // Cancel the scan from the main window's progress bar, as the user does.
+                ToolStripItem cancel = (ToolStripItem)typeof(FormMain).GetField("buttonCancel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w.Main);
+                w.WaitFor(() => cancel.Visible || !w.Main.BackgroundTaskIsRunning);
+                Assert.True(w.Main.BackgroundTaskIsRunning, "scan already over");
+                w.Answering(DialogResult.Yes, () => cancel.PerformClick());
+                w.WaitFor(() => !w.Main.BackgroundTaskIsRunning);
+                Assert.Contains(w.Get<TreeView>("dbTreeView").Nodes["SALES_DB"].Nodes.Cast<TreeNode>(), n => n.Nodes["Tables"] == null);
+            }
+            finally
+            {
+                AllFavorites.Write(account, "SYSADMIN", before);
+            }
+        }
     }
 }

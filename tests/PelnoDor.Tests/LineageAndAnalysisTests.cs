@@ -196,4 +196,59 @@ namespace PelnoDor.Tests
             }
         }
     }
+
+    /// <summary>The Lineage tab of the shared connection window, driven through its handlers.</summary>
+    [Collection("SqlWindow")]
+    public class LineageTabTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        readonly SqlWindow w;
+
+        public LineageTabTests(SqlWindow window) { w = window; }
+
+        void Run(string method, params object[] args) => typeof(FormConn).GetMethod(method, Any).Invoke(w.Conn, args);
+
+        [Fact]
+        public void LineageFromTheTreeIsLaidOutShownRerunFromANodeAndCopied()
+        {
+            Diagram diagram = w.Get<Diagram>("diagramLineage");
+            DiagramView view = w.Get<DiagramView>("diagramViewLineage");
+            using (Dialogs dialogs = new Dialogs())
+            {
+                List<string> shown = new List<string>();
+                dialogs.Handler = f => { shown.Add(f.Text + ": " + f.Controls.Find("textSQL", true)[0].Text); f.Close(); return true; };
+                w.Select("DEMO_DB", "SALES", "Views", "CUSTOMER_TOTALS");
+                Run("OpenDataLineage_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "Table CUSTOMERS", "Table ORDERS", "View CUSTOMER_TOTALS" }, diagram.Nodes.Select(n => n.Text.Replace(Environment.NewLine, " ")).OrderBy(t => t, StringComparer.Ordinal));
+
+                // The other layout moves the nodes, and toggling again puts them back.
+                List<RectangleF> layout = diagram.Nodes.Select(n => n.GetBounds()).ToList();
+                Run("buttonToggleLayoutLineage_Click", null, EventArgs.Empty);
+                Assert.NotEqual(layout, diagram.Nodes.Select(n => n.GetBounds()));
+                Run("buttonToggleLayoutLineage_Click", null, EventArgs.Empty);
+                Assert.Equal(layout, diagram.Nodes.Select(n => n.GetBounds()));
+
+                // Node details: the DDL of the double-clicked table.
+                DiagramNode orders = diagram.Nodes.Single(n => n.Text.EndsWith("ORDERS"));
+                Run("diagramLineage_NodeDoubleClicked", diagram, new NodeEventArgs(orders, MouseButtons.Left));
+                Assert.StartsWith("DDL Script: -- Object name: DEMO_DB.SALES.ORDERS", Assert.Single(shown));
+                Assert.Contains("create or replace TABLE ORDERS", shown[0]);
+
+                // Re-run from the node under the last right click.
+                RectangleF b = orders.GetBounds();
+                PointF origin = view.ClientToDoc(Point.Empty);
+                float unitsPerPixel = (view.ClientToDoc(new Point(100, 0)).X - origin.X) / 100f;
+                typeof(FormConn).GetField("lastClickedPoint", Any).SetValue(w.Conn,
+                    view.PointToScreen(new Point((int)((b.X + b.Width / 2 - origin.X) / unitsPerPixel), (int)((b.Y + b.Height / 2 - origin.Y) / unitsPerPixel))));
+                Run("reRunLineage_Click", null, EventArgs.Empty);
+                Assert.Equal("Table ORDERS", diagram.Nodes[0].Text.Replace(Environment.NewLine, " "));
+                Assert.DoesNotContain(diagram.Nodes, n => n.Text.StartsWith("View"));
+
+                // Mono's clipboard keeps the image itself (reading it back in-process gives null).
+                Run("copyToClipboardLineage_Click", null, EventArgs.Empty);
+                Assert.Contains("Diagram copied to Clipboard. You can also copy part of the diagram by selecting it.", dialogs.Messages);
+                Assert.True(Clipboard.ContainsImage());
+            }
+        }
+    }
 }
