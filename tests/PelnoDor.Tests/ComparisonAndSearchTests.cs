@@ -292,11 +292,10 @@ namespace PelnoDor.Tests
                 });
                 Click(conn, "whereUsedListTable");
                 Done(t2);
-                WaitFor(() => !main.BackgroundTaskIsRunning && grid.Columns.Contains("ACTION"));
+                Func<int> gone = () => grid.Columns.Contains("OBJECT") ? grid.Rows.Cast<DataGridViewRow>().ToList().FindIndex(r => r.Cells["OBJECT"].Value?.ToString() == "WU_GONE") : -1;
+                WaitFor(() => !main.BackgroundTaskIsRunning && grid.Columns.Contains("ACTION") && gone() >= 0);
                 sc.ExecuteQuery("drop table DEMO_DB.HR.WU_GONE");
-                int gone = grid.Rows.Cast<DataGridViewRow>().ToList().FindIndex(r => r.Cells["OBJECT"].Value.ToString() == "WU_GONE");
-                Assert.True(gone >= 0);
-                Assert.Null(Details(conn, gone));
+                Assert.Null(Details(conn, gone()));
                 Assert.Contains("does not exist", messages.Last());
             }
             finally
