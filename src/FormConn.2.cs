@@ -98,6 +98,7 @@ namespace PelnoDor {
             LoadRoles();
 
             ConfigureAutoComplete();
+            AutoCompleteSchemasAndObjects(comboDB.Text, comboSchema.Text);
 
             defBox.Text = Environment.NewLine
                           + Environment.NewLine

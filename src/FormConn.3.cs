@@ -326,6 +326,7 @@ namespace PelnoDor
                 splitTree.SplitterDistance = Convert.ToInt32(splitTree.Height * 0.65);
                 splitSQL.SplitterDistance = splitTree.SplitterDistance;
                 splitterDistanceCanonic = Convert.ToInt32(splitTree.Height * 0.65);
+                ToggleSplitterDDLWindowForce(splitterHideDDLWindow);
             }
             catch (Exception) { }
         }

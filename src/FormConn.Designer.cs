@@ -1872,6 +1872,7 @@ namespace PelnoDor
             this.dataGridAnalysis.AllowUserToAddRows = false;
             this.dataGridAnalysis.AllowUserToDeleteRows = false;
             this.dataGridAnalysis.ReadOnly = true;
+            this.dataGridAnalysis.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dataGridAnalysis.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridAnalysis.Name = "dataGridAnalysis";
             this.dataGridAnalysis.SelectionChanged += new System.EventHandler(this.dataGridAnalysis_SelectionChanged);

@@ -67,6 +67,7 @@ namespace PelnoDor
             xfrm.Show();
             // Maximized after Show, once the child is attached to this MDI parent.
             xfrm.WindowState = FormWindowState.Maximized;
+            xfrm.ResizeOnce();
         }
 
         public void SetConnectionStatus()

@@ -395,6 +395,48 @@ namespace PelnoDor.Tests
         }
 
         [Fact]
+        public void DdlPaneOpensHiddenAsTheSettingSays()
+        {
+            SplitContainer tree = w.Get<SplitContainer>("splitTree");
+            Assert.True(tree.Panel2.Height <= tree.Panel2MinSize, tree.Panel2.Height + " of " + tree.Height);
+        }
+
+        [Fact]
+        public void EditorAndTreeKeepTheirHeightAfterExecuteAndDdlToggle()
+        {
+            SplitContainer editor = w.Get<SplitContainer>("splitSQL"), tree = w.Get<SplitContainer>("splitTree");
+            w.Click("buttonAddSQL");
+            w.Get<ScintillaNET.Scintilla>("sqlBox").Text = "select 1 as A;";
+            w.Click("buttonExecute");
+            w.Click("buttonToggleDDLPanel");
+            try
+            {
+                Assert.True(editor.Panel1.Height > editor.Height / 2, editor.Panel1.Height + " of " + editor.Height);
+                Assert.True(tree.Panel1.Height > tree.Height / 2, tree.Panel1.Height + " of " + tree.Height);
+            }
+            finally
+            {
+                w.Click("buttonToggleDDLPanel");
+            }
+        }
+
+        [Fact]
+        public void TypingTheStartOfACurrentSchemaTableOffersIt()
+        {
+            FormConn second = w.Open();
+            ScintillaNET.Scintilla sqlBox = w.Get<ScintillaNET.Scintilla>("sqlBox", second);
+            w.Get<ToolStripItem>("buttonAddSQL", second).PerformClick();
+            sqlBox.Text = "select * from ORDER_I";
+            sqlBox.SelectionStart = sqlBox.TextLength;
+            MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            keyDown.Invoke(sqlBox, new object[] { new KeyEventArgs(Keys.Control | Keys.Space) });
+            keyDown.Invoke(sqlBox, new object[] { new KeyEventArgs(Keys.Enter) });
+            string typed = sqlBox.Text;
+            second.Close();
+            Assert.Equal("select * from ORDER_ITEMS", typed);
+        }
+
+        [Fact]
         public void FavoritesChooseTheSchemasAndTheScanCanBeCancelled()
         {
             w.WaitFor(() => !w.Main.BackgroundTaskIsRunning);

@@ -197,7 +197,7 @@ namespace PelnoDor.Tests
         }
     }
 
-    /// <summary>The Lineage tab of the shared connection window, driven through its handlers.</summary>
+    /// <summary>The Lineage and Data Analysis tabs of the shared connection window, driven through their handlers.</summary>
     [Collection("SqlWindow")]
     public class LineageTabTests
     {
@@ -249,6 +249,23 @@ namespace PelnoDor.Tests
                 Assert.Contains("Diagram copied to Clipboard. You can also copy part of the diagram by selecting it.", dialogs.Messages);
                 Assert.True(Clipboard.ContainsImage());
             }
+        }
+
+        [Fact]
+        public void ClickingAValueInTheAnalysisGridSamplesItsRows()
+        {
+            w.Select("DEMO_DB", "SALES", "Tables", "ORDERS");
+            Run("OpenDataAnalysis_Click", null, EventArgs.Empty);
+            w.Get<ToolStripComboBox>("comboDataDistinctLimit").Text = "1000";
+            w.Get<ListView>("listViewAnalysis").Items[1].Selected = true;
+            DataGridView grid = w.Get<DataGridView>("dataGridAnalysis");
+            Assert.Equal(2, grid.Rows.Count);
+            Rectangle cell = grid.GetCellDisplayRectangle(0, 1, false);
+            MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0);
+            typeof(Control).GetMethod("OnMouseDown", Any).Invoke(grid, new object[] { click });
+            typeof(Control).GetMethod("OnMouseUp", Any).Invoke(grid, new object[] { click });
+            Assert.Same(grid.Rows[1], grid.SelectedRows.Cast<DataGridViewRow>().Single());
+            Assert.StartsWith("select * from DEMO_DB.SALES.ORDERS where $2 = ", w.Results.Single().query);
         }
     }
 }
