@@ -220,7 +220,7 @@ def extended(sql, values, types=(), formats=(), result_formats=(), describe=True
 TOKEN = re.compile(r"""
    (?P<ws>\s+)
  | (?P<comment>--[^\n]*|/\*.*?\*/)
- | (?P<str>[eE]?'(?:[^']|'')*')
+ | (?P<str>[eE]?'(?:[^'\\]|''|\\.)*')
  | (?P<dollar>\$(?P<tag>[A-Za-z_]\w*)?\$.*?\$(?P=tag)?\$)
  | (?P<param>\$\d+)
  | (?P<qident>"(?:[^"]|"")*")
@@ -682,7 +682,7 @@ class Session:
         if name not in self.stmts:
             raise SFError('prepared statement "%s" does not exist' % name.decode(), '26000')
         sql, types = self.stmts[name]
-        plan = self.translate(sql)
+        plan = self.translate(sql, types)
         if plan.local:
             n = max([int(t.text[1:]) for t in tokenize(sql) if t.kind == 'param'] + [0])
             self.send(msg(b't', struct.pack('!h', n) + b''.join(struct.pack('!i', (types[i] if i < len(types) and types[i]
@@ -708,7 +708,7 @@ class Session:
                sf_name(self.role) if self.role else None)
         r = Result()
         try:
-            plan = self.translate(sql)
+            plan = self.translate(sql, types or values)
             if plan.local:
                 args = [bind_value(v, f) for v, f in zip(values, (formats * len(values)) if len(formats) == 1 else
                                                          formats or [0] * len(values))]
@@ -753,11 +753,11 @@ class Session:
             "$9::text, $10, case when $9::text is null then null else 'STANDARD' end, '', $11, $12, $13, "
             "to_timestamp($14::float8), to_timestamp($15::float8), $16, 0, $17)",
             [str(uuid.uuid4()), shown, ctx[0], ctx[1], query_type(sql), self.id, sf_name(self.user), ctx[2], wh, size,
-             'FAILED_WITH_ERROR' if r.error else 'SUCCESS', r.error.get('C') if r.error else None,
+             'FAIL' if r.error else 'SUCCESS', r.error.get('C') if r.error else None,
              r.error.get('M') if r.error else None, '%.6f' % start, '%.6f' % end, int((end - start) * 1000), rows])
 
     # -- the Snowflake statements
-    def translate(self, sql):
+    def translate(self, sql, binds=True):
         toks = tokenize(sql)
         s = sig(toks)
         words = [t.low for t in s]
@@ -776,11 +776,31 @@ class Session:
             return self.rewrite(tokenize(sql[:renamed.start(1)] + split_name(renamed.group(1))[-1]))
         if words[:2] in (['drop', 'table'], ['undrop', 'table']):
             return Plan(local=('status', self.drop_table, words[0], text(s[2:])))
+        schema = re.match(r'(?is)(\s*(?:create|drop)\s+schema\s+(?:if\s+(?:not\s+)?exists\s+)?)'
+                          r'("(?:[^"]|"")*"|[^."\s]+)\s*\.', sql)
+        if schema:      # db.schema: made or dropped in that database
+            return Plan(self.rewrite(tokenize(schema.group(1) + sql[schema.end():])).sql, pg_name(schema.group(2)))
         if words[:3] == ['select', 'get_ddl', '('] and s[-1].text == ')':
             a, end = args_of(s, 2)
             if end == len(s) - 1 and len(a) == 2:
                 return Plan(local=('GET_DDL', self.get_ddl, arg_getter(a[0]), arg_getter(a[1])))
-        return self.rewrite(toks)
+        plan = self.rewrite(column_types(toks))
+        return plan if binds else self.positional(plan)
+
+    def positional(self, plan):
+        """$n in a statement sent without binds: the n-th column of the table in FROM, as in Snowflake."""
+        toks = tokenize(plan.sql)
+        s = sig(toks)
+        f = e = next((k for k, t in enumerate(s) if t.low == 'from'), len(s) - 1) + 1
+        while e + 2 < len(s) and s[e + 1].text == '.':
+            e += 2
+        name = text(s[f:e + 1]) if f < len(s) and s[f].kind in ('ident', 'qident') else ''
+        if not name or not any(t.kind == 'param' for t in s):
+            return plan
+        cols = [c[0] for c in self.backend(plan.db).query("select attname from pg_attribute where attrelid = $1::regclass "
+                                                          "and attnum > 0 and not attisdropped order by attnum", [name])]
+        return Plan(''.join(quote_pg(cols[int(t.text[1:]) - 1]) if t.kind == 'param' and int(t.text[1:]) <= len(cols)
+                            else t.text for t in toks), plan.db, upper=plan.upper)
 
     def rewrite(self, toks):
         """SQL that PostgreSQL runs as it is, once the Snowflake-only pieces are replaced."""
@@ -845,6 +865,8 @@ class Session:
                     continue
                 i = end + 1
                 continue
+            elif t.kind == 'str' and t.text[0] == "'" and '\\' in t.text:
+                out.append(Tok('raw', ' E' + t.text))     # Snowflake reads backslash escapes in '...', as E'...' does
             elif t.kind == 'qident' or (t.kind == 'ident' and low not in CLAUSE_WORDS):
                 # a dotted name: db.schema.object and information_schema views
                 chain, j = [t], i
@@ -1207,6 +1229,42 @@ def prev_sig_low(toks):
         if t.kind not in ('ws', 'comment'):
             return t.low
     return None
+
+
+# Snowflake's type names PelnoDor writes (Data Modeler) and reads back (GET_DDL), as PostgreSQL's types
+SF_TYPES = {'number': 'numeric', 'decimal': 'numeric', 'string': 'varchar', 'text': 'varchar', 'double': 'float8',
+            'tinyint': 'smallint', 'byteint': 'smallint', 'datetime': 'timestamp', 'timestamp_ntz': 'timestamp',
+            'timestamp_ltz': 'timestamptz', 'timestamp_tz': 'timestamptz', 'binary': 'bytea', 'varbinary': 'bytea',
+            'variant': 'jsonb', 'object': 'jsonb', 'array': 'jsonb', 'geography': 'text'}
+
+
+def column_types(toks):
+    """The column types of CREATE / ALTER TABLE in PostgreSQL's names: NUMBER alone is NUMBER(38,0); PostgreSQL
+    takes no length for BINARY, nor one above 10485760 (Snowflake's VARCHAR(16777216)) for VARCHAR."""
+    s = [i for i, t in enumerate(toks) if t.kind not in ('ws', 'comment')]
+    words = [toks[i].low for i in s]
+    if words[:1] not in (['create'], ['alter']) or 'table' not in words[:5]:
+        return toks
+    out, depth = list(toks), 0
+    for k, i in enumerate(s):
+        depth += (words[k] == '(') - (words[k] == ')')
+        if depth == 0 and words[k] in ('as', 'select'):     # CREATE TABLE ... AS SELECT: no column types after this
+            break
+        nxt = s[k + 1] if k + 1 < len(s) else None
+        if toks[i].kind != 'ident' or k < 2 or not (words[k - 1] == 'type' or toks[s[k - 1]].kind in ('ident', 'qident')
+                                                     and words[k - 2] in ('(', ',', 'column', 'add')) or \
+                (words[k] == 'double' and nxt is not None and words[k + 1] == 'precision'):
+            continue
+        pg = SF_TYPES.get(words[k], words[k])
+        end = close_paren(toks, nxt) if nxt is not None and toks[nxt].text == '(' else None
+        size = text(sig(toks[nxt + 1:end])) if end else ''
+        if end and (pg == 'bytea' or pg == 'varchar' and size.isdigit() and int(size) > 10485760):
+            out[nxt:end + 1] = [Tok('raw', '')] * (end + 1 - nxt)
+        elif end is None and pg == 'numeric':
+            pg = 'numeric(38,0)'
+        if pg != words[k]:
+            out[i] = Tok('raw', pg)
+    return out
 
 
 def alias_subqueries(toks):

@@ -28,8 +28,13 @@ create table account_usage.query_history (
     warehouse_type text, query_tag text, execution_status text, error_code text, error_message text,
     start_time timestamptz, end_time timestamptz, total_elapsed_time bigint, bytes_scanned bigint,
     rows_produced bigint);
--- INFORMATION_SCHEMA.QUERY_HISTORY shows every user their own statements; ACCOUNT_USAGE needs SYSADMIN
-create view account_usage.user_query_history as select * from account_usage.query_history
+-- INFORMATION_SCHEMA.QUERY_HISTORY shows every user their own statements, a failed one as FAILED_WITH_ERROR where
+-- ACCOUNT_USAGE (which needs SYSADMIN) says FAIL
+create view account_usage.user_query_history as select query_id, query_text, database_name, schema_name, query_type,
+    session_id, user_name, role_name, warehouse_name, warehouse_size, warehouse_type, query_tag,
+    case execution_status when 'FAIL' then 'FAILED_WITH_ERROR' else execution_status end as execution_status,
+    error_code, error_message, start_time, end_time, total_elapsed_time, bytes_scanned, rows_produced
+    from account_usage.query_history
     where user_name = case when session_user = lower(session_user) then upper(session_user) else session_user end;
 grant usage on schema account_usage to public;
 grant select on account_usage.warehouses, account_usage.sessions, account_usage.user_query_history to public;

@@ -228,6 +228,19 @@ namespace PelnoDor.Tests
         }
 
         [Fact]
+        public void EditorRunsSnowflakeDdlOnQualifiedSchemaWithSnowflakeTypes()
+        {
+            string run = Guid.NewGuid().ToString("N").Substring(0, 8), table = "DEMO_DB.PUBLIC.TYPES_" + run;
+            w.Click("buttonAddSQL");
+            w.Get<ScintillaNET.Scintilla>("sqlBox").Text = "create schema SALES_DB.S" + run + ";\ndrop schema SALES_DB.S" + run + ";\ncreate table " + table +
+                " (AMOUNT number(8,2), QTY number, NOTE varchar(16777216), SEEN timestamp_ntz(9));\ndesc table " + table + ";\ndrop table " + table + ";";
+            w.Click("buttonExecute");
+
+            Assert.Equal(new[] { "", "", "", "", "" }, w.Results.Select(r => r.exceptionMessage));
+            Assert.Equal(new[] { "NUMBER(8,2)", "NUMBER(38,0)", "VARCHAR(16777216)", "TIMESTAMP_NTZ(9)" }, w.Results[3].dt.Rows.Cast<DataRow>().Select(r => r["type"]));
+        }
+
+        [Fact]
         public void EditModeWritesRowsAndIsRefusedForJoins()
         {
             SnowflakeConnection other = w.Warehouse();
@@ -314,6 +327,27 @@ namespace PelnoDor.Tests
             w.Click("buttonExecuteHistory");
             Assert.Equal("", w.Results.Single().exceptionMessage);
             Assert.Equal(0, w.Results.Single().dt.Rows.Count);
+        }
+
+        [Fact]
+        public void AccountUsageHistoryFindsFailedStatementsByTextWithUnderscores()
+        {
+            string table = "NO_SUCH_" + Guid.NewGuid().ToString("N");
+            w.Conn.sc.ExecuteQuery("select * from DEMO_DB.SALES." + table);
+            w.Answering(DialogResult.OK, () => w.Get<ToolStripComboBox>("comboQueryHistorySource").Text = "ACCOUNT_USAGE");
+            w.Get<ComboBox>("comboHistoryStatus").Text = "FAIL";
+            w.Get<TextBox>("textHistorySQL").Text = table;
+            try
+            {
+                w.Click("buttonExecuteHistory");
+                Assert.Equal("", w.Results.Single().exceptionMessage);
+                Assert.Equal("FAIL", Assert.Single(w.Results.Single().dt.Rows.Cast<DataRow>())["EXECUTION_STATUS"]);
+            }
+            finally
+            {
+                w.Get<ComboBox>("comboHistoryStatus").Text = "";
+                w.Answering(DialogResult.OK, () => w.Get<ToolStripComboBox>("comboQueryHistorySource").Text = "INFORMATION_SCHEMA");
+            }
         }
 
         [Fact]

@@ -169,6 +169,12 @@ namespace PelnoDor.Tests
                     DataGridView distribution = Field<DataGridView>(conn, "dataGridAnalysis");
                     dialogs.WaitFor(() => distribution.Rows.Count == 1);
                     Assert.Equal(new object[] { "1", 2L, 100d }, distribution.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
+                    // Selecting a value's whole row (as a click on its header does) samples its rows; the SQL names the column by position ($2).
+                    distribution.CurrentCell = distribution.Rows[0].Cells[0];
+                    distribution.Rows[0].Selected = true;
+                    ResultSet sample = Field<List<ResultSet>>(conn, "listResults").Single();
+                    Assert.Equal("", sample.exceptionMessage);
+                    Assert.Equal(new object[] { 10, 11 }, sample.dt.Select().Select(r => r["ID"]));
 
                     // Duplicates of a key chosen in the key dialog.
                     dialogs.Handler = f =>
