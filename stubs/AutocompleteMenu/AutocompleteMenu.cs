@@ -229,7 +229,9 @@ namespace AutocompleteMenuNS
 
             Control target = current.TargetControl;
             Point position = current.GetPositionFromCharIndex(start);
-            popup.Show(target, new Point(position.X, position.Y + target.Font.Height + 2));
+            // Shown through Visible: Show() would give the popup the keyboard under Mono, away from the target.
+            popup.Location = target.PointToScreen(new Point(position.X, position.Y + target.Font.Height + 2));
+            popup.Visible = true;
             target.Focus();
         }
 
@@ -245,7 +247,7 @@ namespace AutocompleteMenuNS
             };
             list.DrawItem += List_DrawItem;
             list.MouseDoubleClick += (s, e) => Choose();
-            ToolStripControlHost host = new ToolStripControlHost(list) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty };
+            ToolStripControlHost host = new ToolStripControlHost(list) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty, ControlAlign = ContentAlignment.TopLeft };
             list.SizeChanged += (s, e) => host.Size = list.Size;
             popup = new ToolStripDropDown { AutoClose = false, Padding = Padding.Empty };
             popup.Items.Add(host);

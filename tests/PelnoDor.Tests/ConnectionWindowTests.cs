@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using PelnoDor;
 using Xunit;
@@ -112,6 +113,35 @@ namespace PelnoDor.Tests
         private static IEnumerable<Button> Buttons(Control c)
         {
             return c.Controls.Cast<Control>().SelectMany(x => (x is Button ? new[] { (Button)x } : new Button[0]).Concat(Buttons(x)));
+        }
+
+        [DllImport("libX11")] static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11")] static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
+        [DllImport("libX11")] static extern int XCloseDisplay(IntPtr display);
+
+        /// <summary>
+        /// Types keys (SendKeys notation) into target one at a time, each read by a message loop as the program's
+        /// own loop reads them; with no window manager on the display, its window is given the X input focus first.
+        /// </summary>
+        public static void Type(Control target, params string[] keys)
+        {
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            XSetInputFocus(display, target.TopLevelControl.Handle, 2, IntPtr.Zero);
+            XCloseDisplay(display);
+            target.Focus();
+            ApplicationContext loop = new ApplicationContext();
+            Queue<string> left = new Queue<string>(keys);
+            Timer timer = new Timer { Interval = 150 };
+            timer.Tick += (s, e) => { if (left.Count == 0) loop.ExitThread(); else SendKeys.Send(left.Dequeue()); };
+            timer.Start();
+            Exception error = null;
+            System.Threading.ThreadExceptionEventHandler failed = (s, e) => { error = error ?? e.Exception; loop.ExitThread(); };
+            Application.ThreadException += failed;
+            Application.Run(loop);
+            Application.ThreadException -= failed;
+            timer.Dispose();
+            if (error != null)
+                throw new Exception("while typing", error);
         }
 
         public SnowflakeConnection Warehouse()
@@ -385,6 +415,20 @@ namespace PelnoDor.Tests
             Assert.True(watch.Elapsed < TimeSpan.FromSeconds(4), "ran " + watch.Elapsed);
             Assert.NotEqual("", w.Results.Single().exceptionMessage);
             Assert.True(w.Get<ToolStripButton>("buttonExecute").Enabled);
+        }
+
+        [Fact]
+        public void AutocompleteFollowsTheTypingAndReturnTakesTheName()
+        {
+            // Picking the schema puts its objects in the list.
+            w.Get<ToolStripComboBox>("comboSchema").SelectedItem = "PUBLIC";
+            w.Get<ToolStripComboBox>("comboSchema").SelectedItem = "SALES";
+            ScintillaNET.Scintilla sqlBox = w.Get<ScintillaNET.Scintilla>("sqlBox");
+            w.Click("buttonAddSQL");
+            sqlBox.Text = "select * from ";
+            sqlBox.Select(sqlBox.TextLength, 0);
+            SqlWindow.Type(sqlBox, "O", "R", "D", "{DOWN}", "{ENTER}");
+            Assert.Equal("select * from ORDERS", sqlBox.Text);
         }
 
         [Fact]
