@@ -316,12 +316,9 @@ namespace PelnoDor.Tests
                 {
                     sessions = Field<System.Collections.IList>(f, "listChatSessions").Count;
                     Field<ToolStripButton>(f, "buttonAddSession").PerformClick();
-                    // The supporting object is picked from the autocomplete list of the tree.
-                    AutocompleteMenuNS.AutocompleteMenu menu = Field<AutocompleteMenuNS.AutocompleteMenu>(f, "autoComplete");
-                    AutocompleteMenuNS.SelectedEventArgs pick = new AutocompleteMenuNS.SelectedEventArgs();
-                    pick.GetType().GetProperty("Item").SetValue(pick, Field<IEnumerable<AutocompleteMenuNS.AutocompleteItem>>(menu, "items")
-                        .Single(i => i.Text.Equals("DEMO_DB.SALES.ORDERS", StringComparison.OrdinalIgnoreCase)));
-                    typeof(FormNlqToSql).GetMethod("autoComplete_Selected", Any).Invoke(f, new object[] { menu, pick });
+                    // The supporting object is picked from the autocomplete list of the tree with the keyboard.
+                    SqlWindow.Type(Field<TextBox>(f, "textSupportingObject"), "O", "R", "D", "{DOWN}", "{ENTER}");
+                    Assert.Equal(new[] { "DEMO_DB.SALES.ORDERS (table)" }, Field<ListBox>(f, "listObjects").Items.Cast<string>());
                     ddl = Field<ScintillaNET.Scintilla>(f, "showDDL").Text;
                     Field<ComboBox>(f, "comboType").SelectedItem = "SELECT";
                     Field<TextBox>(f, "textNlq").Text += "every order";
