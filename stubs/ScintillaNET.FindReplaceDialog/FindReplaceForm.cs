@@ -51,11 +51,11 @@ namespace ScintillaNET.FindReplaceDialog
 
         public void ShowReplace(bool replace, string findText)
         {
-            labelReplace.Visible = textReplace.Visible = buttonReplace.Visible = buttonReplaceAll.Visible = replace;
             if (!string.IsNullOrEmpty(findText) && findText.IndexOf('\n') < 0)
                 textFind.Text = findText;
             labelStatus.Text = "";
-            textFind.Focus();
+            // Find and replace share the window, as in the library; ShowReplace only starts in the replace box.
+            (replace ? textReplace : textFind).Focus();
         }
 
         private void Status(string text)

@@ -440,7 +440,10 @@ namespace PelnoDor.Tests
             w.Click("buttonSearch");
             Form find = Application.OpenForms.OfType<ScintillaNET.FindReplaceDialog.FindReplaceForm>().Single();
             Assert.True(find.Visible);
-            Assert.Equal(2, w.Get<ScintillaNET_FindReplaceDialog.FindReplace>("sqlFindReplace").ReplaceAll("from t", "from u", false));
+            TextBox[] boxes = find.Controls.OfType<TextBox>().ToArray();
+            boxes[0].Text = "from t";
+            boxes[1].Text = "from u";
+            find.Controls.OfType<Button>().Single(b => b.Text == "Replace all").PerformClick();
             Assert.Equal("select a from u;\nselect b from u;", sqlBox.Text);
             find.Close();
 
