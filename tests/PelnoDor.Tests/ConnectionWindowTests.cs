@@ -128,6 +128,10 @@ namespace PelnoDor.Tests
             IntPtr display = XOpenDisplay(IntPtr.Zero);
             XSetInputFocus(display, target.TopLevelControl.Handle, 2, IntPtr.Zero);
             XCloseDisplay(display);
+            // A menu that a test closed by code keeps Mono's keyboard capture, which would swallow the keys: let it go.
+            ToolStrip capture = (ToolStrip)typeof(Application).GetProperty("KeyboardCapture", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            if (capture != null)
+                typeof(ToolStrip).GetProperty("KeyboardActive", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(capture, false);
             target.Focus();
             ApplicationContext loop = new ApplicationContext();
             Queue<string> left = new Queue<string>(keys);
