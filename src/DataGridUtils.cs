@@ -38,7 +38,9 @@ namespace PelnoDor
         {
             for (int i = 0; i < from.Cells.Count; i++)
             {
-                to.Cells[i].Value = from.Cells[i].Value;
+                // A button cell shows its column's text; Mono throws setting one on a clone, which has no column.
+                if (!(to.Cells[i] is DataGridViewButtonCell))
+                    to.Cells[i].Value = from.Cells[i].Value;
             }
         }
 

@@ -62,9 +62,11 @@ namespace PelnoDor {
                 // tree is loaded from disk instead.
                 comboWarehouses.Items.AddRange((from object item in cloningFrom.comboWarehouses.Items select item).ToArray());
                 comboWarehouses.Text = cloningFrom.comboWarehouses.Text;
+                currentWarehouse = comboWarehouses.Text;
 
                 comboDB.Items.AddRange((from object item in cloningFrom.comboDB.Items select item).ToArray());
                 comboDB.Text = cloningFrom.comboDB.Text;
+                comboSchema.Items.AddRange((from object item in cloningFrom.comboSchema.Items select item).ToArray());
                 comboSchema.Text = cloningFrom.comboSchema.Text;
 
                 favorites = AllFavorites.Read(Utils.GetAccountFromServer(myConnectionString.Server), currentRole);

@@ -181,6 +181,11 @@ namespace PelnoDor
                     }
                 }
             }
+            else if (schemaNode.Nodes[folderName] != null && schemaNode.Nodes[folderName].Nodes.Count > 0)
+            {
+                // No row means the server holds none of these objects, so the cached ones were dropped.
+                return true;
+            }
             return false;
         }
 

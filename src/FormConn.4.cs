@@ -562,6 +562,10 @@ namespace PelnoDor
 
             string[] parts = schema.Split('.');
 
+            // A schema that is not in the tree has nothing to refresh.
+            if (dbTreeView.Nodes[parts[0]]?.Nodes[parts[1]] == null)
+                return;
+
             // The refresh icon is set on the UI thread before the background refresh starts.
             dbTreeView.Nodes[parts[0]].Nodes[parts[1]].ImageIndex = imageList.Images.IndexOfKey("schemaRefresh");
             dbTreeView.Nodes[parts[0]].Nodes[parts[1]].SelectedImageIndex =

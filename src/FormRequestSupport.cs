@@ -29,9 +29,14 @@ namespace PelnoDor
             }
             try
             {
-                System.Diagnostics.Process.Start("mailto:" + labelEmail.Text +
+                string mail = "mailto:" + labelEmail.Text +
                     "?subject=" + Uri.EscapeDataString("PelnoDor " + Utils.GetVersion() + " - Feedback & Support") +
-                    "&body=" + Uri.EscapeDataString(textMessage.Text));
+                    "&body=" + Uri.EscapeDataString(textMessage.Text);
+                // Mono does not hand a link to the desktop's opener itself
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    System.Diagnostics.Process.Start("xdg-open", "\"" + mail + "\"");
+                else
+                    System.Diagnostics.Process.Start(mail);
             }
             catch (Exception)
             {

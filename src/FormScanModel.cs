@@ -741,6 +741,7 @@ namespace PelnoDor
                 }
                 catch (Exception)
                 {
+                    ToggleProcessing(false);
                     MessageBox.Show($"Failed to upload files.", "Error");
                 }
 

@@ -243,7 +243,7 @@ namespace PelnoDor
             }
 
             // remove "table" prefix
-            tableName = Regex.Replace(tableName, @"(TABLE)\s*(.*)", "$2",RegexOptions.IgnoreCase).Trim();
+            tableName = Regex.Replace(tableName, @"^(TABLE)\b\s*(.*)", "$2",RegexOptions.IgnoreCase).Trim();
             tableName = Regex.Replace(tableName, @"(.*)\s*(\(new\)|\(ren\)|\(del\))", "$1", RegexOptions.IgnoreCase).Trim();
 
             tableName = GetValidIdentifier(tableName,convertToUpper, convertCamelToSnake);

@@ -142,6 +142,8 @@ namespace PelnoDor.Tests
             DataGridView grid = Field<DataGridView>(conn, "dataGridResult");
             string shown = null;
             Timer t = Answer<FormShowSQL>(f => { shown = Field<TextBox>(f, "textSQL").Text; f.Close(); });
+            // A click first makes the button's cell current, entering its row.
+            grid.CurrentCell = grid.Rows[row].Cells["ACTION"];
             typeof(FormConn).GetMethod("dataGridResult_CellClick", Any).Invoke(conn,
                 new object[] { grid, new DataGridViewCellEventArgs(grid.Columns["ACTION"].Index, row) });
             Done(t);
@@ -230,7 +232,7 @@ namespace PelnoDor.Tests
                 Assert.Contains(" 2 objects", summary);
                 DataGridView grid = Field<DataGridView>(left, "dataGridResult");
                 Assert.Equal(2, grid.Rows.Count);
-                Assert.Contains("-- Source and destination objects match.", Details(left, 0));
+                Assert.Contains("-- Source and destination objects match.", Details(left, 1));
 
                 // A destination schema the other window does not hold reports every object as
                 // missing and frees the background slot.

@@ -203,6 +203,80 @@ namespace PelnoDor.Tests
             Assert.Equal(Leaves(w.Conn.tvOriginal.Nodes), Leaves(tree.Nodes));
         }
 
+        [Fact]
+        public void TableCreatedInASchemaNotInTheTreeLeavesTheTreeAlone()
+        {
+            w.WaitFor(() => !w.Main.BackgroundTaskIsRunning);
+            w.Click("buttonAddSQL");
+            w.Get<ScintillaNET.Scintilla>("sqlBox").Text = "use database DEMO_DB;\ncreate schema TMPX;\ncreate table TMPX.T1 (ID integer);";
+            w.Click("buttonExecute");
+            try
+            {
+                Assert.All(w.Results, r => Assert.Equal("", r.exceptionMessage));
+                // The background timer takes the queued schema and finds it is not in the tree.
+                w.WaitFor(() => w.Get<Queue<string>>("schemasToRefresh").Count == 0);
+                Assert.Null(w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["TMPX"]);
+            }
+            finally
+            {
+                SnowflakeConnection other = w.Warehouse();
+                other.UseDatabase("DEMO_DB");
+                Assert.Equal("", other.ExecuteQuery("drop table TMPX.T1").exceptionMessage + other.ExecuteQuery("drop schema TMPX").exceptionMessage);
+            }
+        }
+
+        [Fact]
+        public void DroppingTheLastViewOfASchemaRemovesItsFolder()
+        {
+            w.WaitFor(() => !w.Main.BackgroundTaskIsRunning);
+            SnowflakeConnection other = w.Warehouse();
+            other.UseDatabase("DEMO_DB");
+            Assert.Equal("", other.ExecuteQuery("create table PUBLIC.LAST_T (ID integer)").exceptionMessage);
+            Assert.Equal("", other.ExecuteQuery("create view PUBLIC.LAST_V as select ID from PUBLIC.LAST_T").exceptionMessage);
+            try
+            {
+                w.Select("DEMO_DB", "PUBLIC");
+                w.Click("RefreshThisBranch");
+                w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["PUBLIC"].Nodes["Views"]?.Nodes["LAST_V"] != null && !w.Main.BackgroundTaskIsRunning);
+
+                // Auto-refresh takes the schema of the executed drop up again.
+                w.Click("buttonAddSQL");
+                w.Get<ScintillaNET.Scintilla>("sqlBox").Text = "drop view DEMO_DB.PUBLIC.LAST_V";
+                w.Click("buttonExecute");
+                w.WaitFor(() => w.Get<Queue<string>>("schemasToRefresh").Count == 0 && !w.Main.BackgroundTaskIsRunning);
+                Assert.Null(w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["PUBLIC"].Nodes["Views"]);
+            }
+            finally
+            {
+                other.ExecuteQuery("drop view if exists PUBLIC.LAST_V");
+                other.ExecuteQuery("drop table PUBLIC.LAST_T");
+            }
+        }
+
+        [Fact]
+        public void CloneOpensOnTheSourceWarehouseDatabaseAndSchema()
+        {
+            w.WaitFor(() => !w.Main.BackgroundTaskIsRunning);
+            w.Get<ToolStripComboBox>("comboWarehouses").SelectedItem = "REPORTING_WH";
+            w.Get<ToolStripComboBox>("comboDB").SelectedItem = "DEMO_DB";
+            w.Get<ToolStripComboBox>("comboSchema").SelectedItem = "SALES";
+            w.Click("buttonClone");
+            FormConn clone = w.Main.MdiChildren.OfType<FormConn>().Last();
+            try
+            {
+                Assert.NotSame(w.Conn, clone);
+                Assert.Equal("REPORTING_WH", clone.sc.GetCurrentWarehouse());
+                Assert.Equal(w.Conn.sc.GetCurrentRole(), clone.sc.GetCurrentRole());
+                Assert.Equal("SALES", clone.sc.ExecuteQuery("select current_schema()").dt.Rows[0][0].ToString());
+                Assert.Contains("PUBLIC", w.Get<ToolStripComboBox>("comboSchema", clone).Items.Cast<string>());
+            }
+            finally
+            {
+                clone.Close();
+                w.Get<ToolStripComboBox>("comboWarehouses").SelectedItem = "COMPUTE_WH";
+            }
+        }
+
         private static IEnumerable<string> Leaves(TreeNodeCollection nodes)
         {
             foreach (TreeNode n in nodes)

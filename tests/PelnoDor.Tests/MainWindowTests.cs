@@ -310,6 +310,41 @@ namespace PelnoDor.Tests
         }
 
         [Fact]
+        public void FeedbackIsHandedToTheMailProgram()
+        {
+            // The desktop's opener gives the link to the program in BROWSER, which writes it down.
+            string opened = Path.Combine(Path.GetTempPath(), "pelnodor-mail-" + Guid.NewGuid().ToString("N"));
+            File.WriteAllText(opened + ".sh", "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            Process.Start("chmod", "+x " + opened + ".sh").WaitForExit();
+            Environment.SetEnvironmentVariable("BROWSER", opened + ".sh");
+            try
+            {
+                FormMain main = ShowMain();
+                seen.Clear();
+                Answering(() => Get<ToolStripMenuItem>(main, "requestSupport").PerformClick(), f =>
+                {
+                    if (f is FormRequestSupport)
+                    {
+                        Get<TextBox>(f, "textMessage").Text = "Hello support";
+                        return "Send";
+                    }
+                    // A message means the mail was not handed over; the dialog is given up.
+                    Application.OpenForms.OfType<FormRequestSupport>().Single().DialogResult = DialogResult.Cancel;
+                    return "OK";
+                });
+                Assert.Single(seen);
+                Pump(() => File.Exists(opened) && File.ReadAllText(opened).Trim() != "", 20);
+                Assert.StartsWith("mailto:info@vendor.example?subject=PelnoDor", File.ReadAllText(opened));
+                Assert.Contains("&body=Hello%20support", File.ReadAllText(opened));
+                main.Close();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("BROWSER", null);
+            }
+        }
+
+        [Fact]
         public void DarkModeIsKeptAcrossRuns()
         {
             FormMain main = ShowMain();

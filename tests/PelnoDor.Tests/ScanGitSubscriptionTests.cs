@@ -121,7 +121,7 @@ namespace PelnoDor.Tests
             string folder = PictureFolder();
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
             string first = Picture(folder, "model" + tag + "a.png", new[] { "CUSTOMERS", "ID NUMBER", "NAME VARCHAR" }, new[] { "ORDERS", "ID NUMBER", "TOTAL NUMBER" });
-            string second = Picture(folder, "model" + tag + "b.png", new[] { "PRODUCTS", "ID NUMBER", "TITLE VARCHAR" }, new[] { "SUPPLIERS", "ID NUMBER", "CITY VARCHAR" });
+            string second = Picture(folder, "model" + tag + "b.png", new[] { "PRODUCTS", "ID NUMBER", "TITLE VARCHAR" }, new[] { "BUS_TIMETABLE", "ID NUMBER", "CITY VARCHAR" });
 
             var cs = new ConnectionString { Name = "Scan", Server = "localhost", Username = "scan" + tag, Database = "DEMO_DB" };
             var sc = new SnowflakeConnection("Driver={SnowflakeDSIIDriver};Server=localhost;Port=" + Port + ";Database=DEMO_DB;Uid=DEMO_USER;Pwd=Demo-2024;", 30);
@@ -204,7 +204,7 @@ namespace PelnoDor.Tests
                 answers.Enqueue("buttonOkToAll");
                 Call(scan, "buttonImportSelected_Click");
                 Assert.Contains("2 tables were imported.", dialogs.Messages);
-                Assert.Equal(new[] { "ORDERS", "PRODUCTS", "SUPPLIERS" }, diagram.Nodes.OfType<TableNode>().Select(t => t.CaptionPlainText.Replace(" (new)", "")).OrderBy(n => n));
+                Assert.Equal(new[] { "BUS_TIMETABLE", "ORDERS", "PRODUCTS" }, diagram.Nodes.OfType<TableNode>().Select(t => t.CaptionPlainText.Replace(" (new)", "")).OrderBy(n => n));
 
                 // Closing keeps the groups with the pictures; opening again resumes the session.
                 Call(scan, "buttonClose_Click");
@@ -248,6 +248,37 @@ namespace PelnoDor.Tests
                 Call(scan, "buttonPaste_Click");
                 Assert.Equal(new[] { "The clipboard does not contain an image." }, dialogs.Messages);
                 Assert.Equal("0", Field<TextBox>(scan, "textNumberOfImages").Text);
+            }
+        }
+
+        // A file that is no picture fails to upload and leaves the dialog usable.
+        [Fact]
+        public void UploadOfAFileThatIsNoPictureFailsAndEndsProcessing()
+        {
+            // Kept out of the folder the dialog opens in, whose pictures Mono's dialog would make thumbnails of.
+            PictureFolder();
+            string notes = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pelnodor-notes-" + Guid.NewGuid().ToString("N"))).FullName, "notes.jpg");
+            File.WriteAllText(notes, "not a picture");
+            var cs = new ConnectionString { Name = "Upload", Server = "localhost", Username = "upload" + Guid.NewGuid().ToString("N").Substring(0, 6), Database = "DEMO_DB" };
+            var sc = new SnowflakeConnection("Driver={SnowflakeDSIIDriver};Server=localhost;Port=" + Port + ";Database=DEMO_DB;Uid=DEMO_USER;Pwd=Demo-2024;", 30);
+            var diagram = new Diagram();
+            using (var dialogs = new Dialogs())
+            using (var scan = new FormScanModel(cs, sc, diagram, new DiagramView { Diagram = diagram }, new ToolStripComboBox(), new ToolStripComboBox(), new TreeView(),
+                       SystemFonts.DefaultFont, new ImageList(), Cripto.Encrypt("sas", "")))
+            {
+                // The file is typed into the open dialog and opened.
+                OpenFileDialog open = Field<OpenFileDialog>(scan, "openImage");
+                dialogs.Handler = f =>
+                {
+                    Field<ComboBox>(open, "fileNameComboBox").Text = notes;
+                    Field<Button>(open, "openSaveButton").PerformClick();
+                    return true;
+                };
+                scan.Show();
+                Call(scan, "buttonUpload_Click");
+                Assert.Equal(new[] { "Failed to upload files." }, dialogs.Messages);
+                Assert.True(Field<GroupBox>(scan, "groupDesktop").Enabled);
+                Assert.False(Field<Label>(scan, "labelProcessing").Visible);
             }
         }
 
