@@ -1079,11 +1079,8 @@ namespace PelnoDor
         MessageBox.Show(url, "Error");
         return;
       }
-      // Open the page in a browser; Mono does not hand a URL to the desktop's opener itself
-      if (Environment.OSVersion.Platform == PlatformID.Unix)
-        System.Diagnostics.Process.Start("xdg-open", url);
-      else
-        System.Diagnostics.Process.Start(url);
+      // Open the page in a browser
+      Utils.OpenWithDesktop(url);
     }
 
     private void textBoxCustomer_Enter(object sender, EventArgs e)

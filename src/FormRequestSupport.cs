@@ -29,14 +29,9 @@ namespace PelnoDor
             }
             try
             {
-                string mail = "mailto:" + labelEmail.Text +
+                Utils.OpenWithDesktop("mailto:" + labelEmail.Text +
                     "?subject=" + Uri.EscapeDataString("PelnoDor " + Utils.GetVersion() + " - Feedback & Support") +
-                    "&body=" + Uri.EscapeDataString(textMessage.Text);
-                // Mono does not hand a link to the desktop's opener itself
-                if (Environment.OSVersion.Platform == PlatformID.Unix)
-                    System.Diagnostics.Process.Start("xdg-open", "\"" + mail + "\"");
-                else
-                    System.Diagnostics.Process.Start(mail);
+                    "&body=" + Uri.EscapeDataString(textMessage.Text));
             }
             catch (Exception)
             {
