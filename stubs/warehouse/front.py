@@ -774,6 +774,19 @@ class Session:
         renamed = re.search(r'(?is)\brename\s+to\s+(\S+)\s*$', sql) if words[:2] == ['alter', 'table'] else None
         if renamed and len(split_name(renamed.group(1))) > 1:     # Snowflake names the new table in full
             return self.rewrite(tokenize(sql[:renamed.start(1)] + split_name(renamed.group(1))[-1]))
+        column = re.match(r'(?is)\s*alter\s+table\s+((?:"(?:[^"]|"")*"|[^"\s])+)\s+alter\s+column\s+'
+                          r'((?:"(?:[^"]|"")*"|[^"\s])+)\s+(?:unset\s+comment|comment\s+(.*?))\s*$', sql)
+        if column:      # a column's comment: PostgreSQL's COMMENT ON COLUMN
+            return Plan(self.rewrite(tokenize('comment on column %s.%s is %s' % (column.group(1), column.group(2),
+                        column.group(3) or 'null'))).sql, self.rewrite(tokenize(column.group(1))).db)
+        pk = re.match(r'(?is)\s*alter\s+table\s+(.+?)\s+drop\s+primary\s+key\s*$', sql)
+        if pk:          # PostgreSQL drops a primary key by its constraint's name
+            rel = self.rewrite(tokenize(pk.group(1)))
+            con = self.backend(rel.db).query("select conname from pg_constraint where conrelid = $1::regclass and "
+                                             "contype = 'p'", [rel.sql])
+            if not con:
+                raise SFError("SQL compilation error:\nTable '%s' has no primary key." % pk.group(1).upper())
+            return Plan('alter table %s drop constraint %s' % (rel.sql, quote_pg(con[0][0])), rel.db)
         if words[:2] in (['drop', 'table'], ['undrop', 'table']):
             return Plan(local=('status', self.drop_table, words[0], text(s[2:])))
         schema = re.match(r'(?is)(\s*(?:create|drop)\s+schema\s+(?:if\s+(?:not\s+)?exists\s+)?)'
@@ -784,8 +797,18 @@ class Session:
             a, end = args_of(s, 2)
             if end == len(s) - 1 and len(a) == 2:
                 return Plan(local=('GET_DDL', self.get_ddl, arg_getter(a[0]), arg_getter(a[1])))
+        toks, after = column_extras(toks)
         plan = self.rewrite(column_types(toks))
+        if after:
+            return Plan(local=('status', self.run_all, plan.db,
+                               [plan.sql] + [self.rewrite(column_types(tokenize(x))).sql for x in after]))
         return plan if binds else self.positional(plan)
+
+    def run_all(self, db, stmts):
+        """The PostgreSQL statements one Snowflake statement takes, run in turn."""
+        for stmt in stmts:
+            self.backend(db).query(stmt)
+        return [('status', 25)], [['Statement executed successfully.']]
 
     def positional(self, plan):
         """$n in a statement sent without binds: the n-th column of the table in FROM, as in Snowflake."""
@@ -1265,6 +1288,35 @@ def column_types(toks):
         if pg != words[k]:
             out[i] = Tok('raw', pg)
     return out
+
+
+def column_extras(toks):
+    """A column's COMMENT '...' and AUTOINCREMENT in CREATE TABLE / ADD COLUMN, taken out of the statement: the
+    statement and the ones to run after it, COMMENT ON COLUMN and, for AUTOINCREMENT (a bigserial column, for its
+    own sequence), the column's type and nullability given back."""
+    s = [i for i, t in enumerate(toks) if t.kind not in ('ws', 'comment')]
+    words = [toks[i].low for i in s]
+    if words[:1] not in (['create'], ['alter']) or 'table' not in words[:5]:
+        return toks, []
+    f = e = words.index('table') + 1
+    while e + 2 < len(s) and words[e + 1] == '.':
+        e += 2
+    table, out, after, col, depth = text(toks[x] for x in s[f:e + 1]), list(toks), [], None, 0
+    for k, i in enumerate(s):
+        depth += (words[k] == '(') - (words[k] == ')')
+        if k and toks[i].kind in ('ident', 'qident') and (words[k - 1] == 'column' or words[k - 1] in ('(', ',')
+                                                          and depth == 1):
+            j = s[k + 1] if k + 1 < len(s) else i
+            col, typ = toks[i].text, (j, close_paren(toks, s[k + 2]) if k + 2 < len(s) and words[k + 2] == '(' else j)
+        elif words[k] == 'autoincrement' and col:
+            after.append('alter table %s alter column %s type %s%s' % (table, col, text(toks[typ[0]:typ[1] + 1]),
+                         '' if words[k - 1] == 'null' else ', alter column %s drop not null' % col))
+            out[typ[0]:typ[1] + 1] = [Tok('raw', 'bigserial')] + [Tok('raw', '')] * (typ[1] - typ[0])
+            out[i] = Tok('raw', '')
+        elif words[k] == 'comment' and col and k + 1 < len(s) and toks[s[k + 1]].kind == 'str':
+            after.append('comment on column %s.%s is %s' % (table, col, toks[s[k + 1]].text))
+            out[i] = out[s[k + 1]] = Tok('raw', '')
+    return out, after
 
 
 def alias_subqueries(toks):

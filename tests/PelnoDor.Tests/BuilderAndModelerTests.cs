@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -332,6 +333,60 @@ namespace PelnoDor.Tests
             Assert.Same(w.Get<TabPage>("tabSQL"), w.Get<TabControl>("tabControl").SelectedTab);
             Assert.Contains("RENAME TO DEMO_DB.SALES.PURCHASES", sql);
             Assert.Contains("ADD COLUMN NOTE VARCHAR(200)", sql);
+        }
+
+        [Fact]
+        public void ModelerDdlRunsInTheSqlTabWithAutoincrementCommentsAndKeys()
+        {
+            string name = "RETURNS_" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper(), table = "DEMO_DB.SALES." + name;
+            AddSales();
+            Answer(() => Click("buttonAddTable_Click"), f =>
+            {
+                DataGridView grid = Field<DataGridView>(f, "dataGridTable");
+                int i = grid.Rows.Add();
+                grid[0, i].Value = "ID";
+                grid[3, i].Value = "NUMBER";
+                grid[1, i].Value = grid[2, i].Value = grid[6, i].Value = true;
+                grid[5, i].Value = "Return's key \\ id";
+                FillTable(name, ("REASON", "VARCHAR", "100", false))(f);
+            });
+            Click("buttonMoveDDLScriptToSQL_Click");
+            w.Click("buttonExecute");
+            try
+            {
+                Assert.All(w.Results, r => Assert.Equal("", r.exceptionMessage));
+                Assert.Equal("", w.Conn.sc.ExecuteQuery("insert into " + table + " (REASON) values ('late')").exceptionMessage);
+                Assert.Equal(new object[] { 1m }, w.Conn.sc.ExecuteQuery("select ID from " + table).dt.Select().Select(r => r["ID"]));
+                DataRow id = w.Conn.sc.DescribeTable(table).Select()[0];
+                Assert.Equal(new object[] { "NUMBER(38,0)", "Y", "Return's key \\ id" }, new[] { id["type"], id["primary key"], id["comment"] });
+
+                // The table, read back into the modeler from the tree, gets a new comment and primary key.
+                erd.ClearAll();
+                w.Select("DEMO_DB", "SALES");
+                w.Click("RefreshThisBranch");
+                w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["SALES"].Nodes["Tables"]?.Nodes[name] != null && !w.Main.BackgroundTaskIsRunning);
+                w.Select("DEMO_DB", "SALES", "Tables", name);
+                Click("AddObjToERD_Click");
+                RightClick(erdView, Table(name), -1);
+                Answer(() => Click("erdEditTable_Click"), f =>
+                {
+                    DataGridView grid = Field<DataGridView>(f, "dataGridTable");
+                    grid[5, 0].Value = "Key";
+                    grid[1, 1].Value = true;
+                    Press(f, "buttonOK_Click");
+                });
+                Click("buttonMoveDDLScriptToSQL_Click");
+                w.Click("buttonExecute");
+                Assert.All(w.Results, r => Assert.Equal("", r.exceptionMessage));
+                Assert.Equal(new object[] { "Y", "Key", "Y", DBNull.Value }, w.Conn.sc.DescribeTable(table).Select().SelectMany(r => new[] { r["primary key"], r["comment"] }));
+            }
+            finally
+            {
+                w.Conn.sc.ExecuteQuery("drop table " + table);
+                w.Select("DEMO_DB", "SALES");
+                w.Click("RefreshThisBranch");
+                w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["SALES"].Nodes["Tables"]?.Nodes[name] == null && !w.Main.BackgroundTaskIsRunning);
+            }
         }
 
         [Fact]
