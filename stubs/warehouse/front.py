@@ -1003,13 +1003,20 @@ class Session:
         schema = pg_name(parts[-2]) if len(parts) > 1 else be.query('select current_schema()')[0][0]
         rel = pg_name(parts[-1])
         exists = be.query('select 1 from pg_tables where schemaname = $1 and tablename = $2', [schema, rel])
+        parts = lambda table: [r[0] for r in be.query(
+            "select relname from pg_class where oid in (select indexrelid from pg_index where indrelid = $1::regclass) or "
+            "(relkind = 'S' and oid in (select objid from pg_depend where refobjid = $1::regclass and deptype = 'a'))",
+            [quote_pg(schema) + '.' + quote_pg(table)])]
         if how == 'drop':
             if not exists:
                 if m:
                     return ok
                 raise SFError("SQL compilation error:\nTable '%s' does not exist or not authorized." % name.strip().upper())
-            kept = '%s.%s.%d' % (schema, rel, time.time() * 1e6)
+            stamp = '.%d' % (time.time() * 1e6)
+            kept = schema + '.' + rel + stamp
             be.query('create schema if not exists "sf$dropped"')
+            for part in parts(rel):     # its key indexes and sequences go along, named apart from earlier ones
+                be.query('alter table %s.%s rename to %s' % (quote_pg(schema), quote_pg(part), quote_pg(part + stamp)))
             be.query('alter table %s.%s rename to %s' % (quote_pg(schema), quote_pg(rel), quote_pg(kept)))
             be.query('alter table %s.%s set schema "sf$dropped"' % (quote_pg(schema), quote_pg(kept)))
             return ok
@@ -1021,6 +1028,10 @@ class Session:
             raise SFError('Table %s did not exist or was purged.' % name.strip().upper())
         be.query('alter table "sf$dropped".%s set schema %s' % (quote_pg(kept[0][0]), quote_pg(schema)))
         be.query('alter table %s.%s rename to %s' % (quote_pg(schema), quote_pg(kept[0][0]), quote_pg(rel)))
+        stamp = kept[0][0][kept[0][0].rindex('.'):]
+        for part in parts(rel):
+            if part.endswith(stamp):
+                be.query('alter table %s.%s rename to %s' % (quote_pg(schema), quote_pg(part), quote_pg(part[:-len(stamp)])))
         return ok
 
     def show(self, s, words, sql):
@@ -1301,21 +1312,26 @@ def column_extras(toks):
     f = e = words.index('table') + 1
     while e + 2 < len(s) and words[e + 1] == '.':
         e += 2
-    table, out, after, col, depth = text(toks[x] for x in s[f:e + 1]), list(toks), [], None, 0
+    table, out, after, col, colk, depth = text(toks[x] for x in s[f:e + 1]), list(toks), [], None, None, 0
+    keys, nullable = [], []     # primary-key columns stay NOT NULL
     for k, i in enumerate(s):
         depth += (words[k] == '(') - (words[k] == ')')
-        if k and toks[i].kind in ('ident', 'qident') and (words[k - 1] == 'column' or words[k - 1] in ('(', ',')
-                                                          and depth == 1):
+        if words[k - 1:k + 1] == ['primary', 'key']:
+            keys += [words[x] for x in range(k + 2, len(s)) if toks[s[x]].kind in ('ident', 'qident') and
+                     ')' not in words[k + 2:x]] if words[k + 1:k + 2] == ['('] else [colk]
+        elif k and toks[i].kind in ('ident', 'qident') and (words[k - 1] == 'column' or words[k - 1] in ('(', ',')
+                                                            and depth == 1):
             j = s[k + 1] if k + 1 < len(s) else i
-            col, typ = toks[i].text, (j, close_paren(toks, s[k + 2]) if k + 2 < len(s) and words[k + 2] == '(' else j)
+            col, colk, typ = toks[i].text, words[k], (j, close_paren(toks, s[k + 2]) if k + 2 < len(s) and words[k + 2] == '(' else j)
         elif words[k] == 'autoincrement' and col:
-            after.append('alter table %s alter column %s type %s%s' % (table, col, text(toks[typ[0]:typ[1] + 1]),
-                         '' if words[k - 1] == 'null' else ', alter column %s drop not null' % col))
+            after.append('alter table %s alter column %s type %s' % (table, col, text(toks[typ[0]:typ[1] + 1])))
+            nullable += [] if words[k - 1] == 'null' else [(col, colk)]
             out[typ[0]:typ[1] + 1] = [Tok('raw', 'bigserial')] + [Tok('raw', '')] * (typ[1] - typ[0])
             out[i] = Tok('raw', '')
         elif words[k] == 'comment' and col and k + 1 < len(s) and toks[s[k + 1]].kind == 'str':
             after.append('comment on column %s.%s is %s' % (table, col, toks[s[k + 1]].text))
             out[i] = out[s[k + 1]] = Tok('raw', '')
+    after += ['alter table %s alter column %s drop not null' % (table, c) for c, ck in nullable if ck not in keys]
     return out, after
 
 

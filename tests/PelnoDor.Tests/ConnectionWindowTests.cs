@@ -340,12 +340,15 @@ namespace PelnoDor.Tests
         {
             string run = Guid.NewGuid().ToString("N").Substring(0, 8), table = "DEMO_DB.PUBLIC.TYPES_" + run;
             w.Click("buttonAddSQL");
+            // A table made again under a dropped one's name, with the same key, is dropped too.
+            string key = ", constraint PK_" + run + " primary key (ID));\n";
             w.Get<ScintillaNET.Scintilla>("sqlBox").Text = "create schema SALES_DB.S" + run + ";\ndrop schema SALES_DB.S" + run + ";\ncreate table " + table +
-                " (AMOUNT number(8,2), QTY number, NOTE varchar(16777216), SEEN timestamp_ntz(9));\ndesc table " + table + ";\ndrop table " + table + ";";
+                " (ID number autoincrement, AMOUNT number(8,2), QTY number, NOTE varchar(16777216), SEEN timestamp_ntz(9)" + key + "desc table " + table +
+                ";\ndrop table " + table + ";\ncreate table " + table + " (ID number autoincrement" + key + "drop table " + table + ";";
             w.Click("buttonExecute");
 
-            Assert.Equal(new[] { "", "", "", "", "" }, w.Results.Select(r => r.exceptionMessage));
-            Assert.Equal(new[] { "NUMBER(8,2)", "NUMBER(38,0)", "VARCHAR(16777216)", "TIMESTAMP_NTZ(9)" }, w.Results[3].dt.Rows.Cast<DataRow>().Select(r => r["type"]));
+            Assert.Equal(new[] { "", "", "", "", "", "", "" }, w.Results.Select(r => r.exceptionMessage));
+            Assert.Equal(new[] { "NUMBER(38,0)", "NUMBER(8,2)", "NUMBER(38,0)", "VARCHAR(16777216)", "TIMESTAMP_NTZ(9)" }, w.Results[3].dt.Rows.Cast<DataRow>().Select(r => r["type"]));
         }
 
         [Fact]
