@@ -335,7 +335,7 @@ namespace PelnoDor
 
         private void openGitFolder_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(GetGitStatus().folder);
+            Utils.OpenWithDesktop(GetGitStatus().folder);
         }
 
         private void openGitFolderInCMD_Click(object sender, EventArgs e)

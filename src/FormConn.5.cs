@@ -720,7 +720,7 @@ namespace PelnoDor
                 DialogResult dr = MessageBox.Show("Open PDF file with default viewer?", "Confirmation required", MessageBoxButtons.YesNo);
                 if (dr != DialogResult.Yes)
                     return;
-                System.Diagnostics.Process.Start(saveScript.FileName);
+                Utils.OpenWithDesktop(saveScript.FileName);
             }
         }
 

@@ -117,8 +117,7 @@ namespace PelnoDor
             {
                 if (MessageBox.Show("Open PDF file with default viewer?", "Confirmation required", MessageBoxButtons.YesNo) != DialogResult.Yes)
                     return;
-                ProcessStartInfo info = new ProcessStartInfo(saveScript.FileName);
-                Process.Start(info);
+                Utils.OpenWithDesktop(saveScript.FileName);
             }
         }
         private void copyToClipboardBuilder_Click(object sender, EventArgs e)

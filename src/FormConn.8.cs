@@ -649,7 +649,7 @@ namespace PelnoDor {
                     return;
                 }
 
-                System.Diagnostics.Process.Start(saveScript.FileName);
+                Utils.OpenWithDesktop(saveScript.FileName);
             }
         }
 

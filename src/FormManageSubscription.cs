@@ -1059,7 +1059,7 @@ namespace PelnoDor
 
     private void linkEmail_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
-      System.Diagnostics.Process.Start("mailto:" + linkEmail.Text);
+      Utils.OpenWithDesktop("mailto:" + linkEmail.Text);
     }
 
     private void buttonManageBilling_Click(object sender, EventArgs e)

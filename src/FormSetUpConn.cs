@@ -327,7 +327,7 @@ namespace PelnoDor
 		private void labelLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			labelLink.LinkVisited = true;
-			Process.Start(labelLink.Text);
+			Utils.OpenWithDesktop(labelLink.Text);
 		}
 
 		/// <summary>

@@ -159,7 +159,7 @@ namespace PelnoDor
         private void buttonFileExplorer_Click(object sender, EventArgs e)
         {
             // Starting a folder path opens it with the shell's default handler, File Explorer.
-            System.Diagnostics.Process.Start(textLocalRepo.Text);
+            Utils.OpenWithDesktop(textLocalRepo.Text);
         }
 
         private void buttonCMD_Click(object sender, EventArgs e)
