@@ -607,7 +607,8 @@ namespace PelnoDor
 
         /// <summary>
         /// Joins each key (bold) column of origin to the column of destination named after
-        /// origin's table and that column. Returns the number of links kept.
+        /// origin's table and that column, unless that column is destination's own whole key.
+        /// Returns the number of links kept.
         /// </summary>
         private int AutoLinkSimilar(QueryBuilder builder, TableNode origin, TableNode destination)
         {
@@ -618,7 +619,7 @@ namespace PelnoDor
                 if (!IsBold(origin[0, i].Font))
                     continue;
                 string similar = DiagUtils.GetSimilarColumn(destination, originTable, origin[0, i].PlainText);
-                if (similar.Length > 0 && !similar.Equals(origin[0, i].PlainText) && AutoLink(builder, origin, i, destination, FindBuilderRow(destination, similar)))
+                if (similar.Length > 0 && !similar.Equals(origin[0, i].PlainText) && !IsOwnKey(destination, FindBuilderRow(destination, similar)) && AutoLink(builder, origin, i, destination, FindBuilderRow(destination, similar)))
                     count++;
             }
             return count;
@@ -642,6 +643,16 @@ namespace PelnoDor
         private static bool IsBold(Font font)
         {
             return font != null && font.Bold;
+        }
+
+        /// <summary>Whether the row is the table's whole key: its only key (bold) column.</summary>
+        private static bool IsOwnKey(TableNode table, int row)
+        {
+            int keys = 0;
+            for (int i = 0; i < table.Rows.Count; i++)
+                if (IsBold(table[0, i].Font))
+                    keys++;
+            return keys == 1 && IsBold(table[0, row].Font);
         }
 
         private void diagramControl_LinkCreated(object sender, LinkEventArgs e)

@@ -103,9 +103,9 @@ namespace PelnoDor.Tests
         // QUERY BUILDER
 
         /// <summary>Adds the table from the tree's menu, as "Add to Query Builder" does.</summary>
-        TableNode Add(string name)
+        TableNode Add(string name, string schema = "SALES")
         {
-            w.Select("DEMO_DB", "SALES", "Tables", name);
+            w.Select("DEMO_DB", schema, "Tables", name);
             Click("AddObjToQueryBuilder_Click");
             return (TableNode)builder.Nodes[builder.Nodes.Count - 1];
         }
@@ -130,6 +130,42 @@ namespace PelnoDor.Tests
             Assert.Same(orders, link.Origin);
             Assert.Equal("ID", orders[0, link.OriginIndex].PlainText);
             Assert.Equal("ORDER_ID", items[0, link.DestinationIndex].PlainText);
+
+            // The other table's own key is not "named after" this one: ORD_LINE.LINE_ID is not joined to ORD_HEAD.ORD_ID.
+            SnowflakeConnection other = w.Warehouse();
+            other.UseDatabase("DEMO_DB");
+            other.ExecuteQuery("create table PUBLIC.ORD_HEAD (ORD_ID number primary key, CLIENT varchar)");
+            other.ExecuteQuery("create table PUBLIC.ORD_LINE (LINE_ID number primary key, ORD_ID number, QTY number)");
+            other.ExecuteQuery("insert into PUBLIC.ORD_HEAD values (1, 'A'), (2, 'B')");
+            other.ExecuteQuery("insert into PUBLIC.ORD_LINE values (10, 1, 5), (11, 1, 6), (12, 2, 7)");
+            try
+            {
+                w.WaitFor(() => !w.Main.BackgroundTaskIsRunning);
+                w.Select("DEMO_DB");
+                w.Click("RefreshThisBranch");
+                w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["PUBLIC"].Nodes["Tables"]?.Nodes["ORD_LINE"] != null && !w.Main.BackgroundTaskIsRunning);
+                foreach (string mode in new[] { "Auto-link", "Auto-link PK" })
+                {
+                    builder.ClearAll();
+                    w.Get<ToolStripComboBox>("comboMatch").Text = mode;
+                    TableNode head = Add("ORD_HEAD", "PUBLIC");
+                    TableNode line = Add("ORD_LINE", "PUBLIC");
+                    link = Assert.Single(builder.Links);
+                    Assert.Same(head, link.Origin);
+                    Assert.Equal("ORD_ID ORD_ID", head[0, link.OriginIndex].PlainText + " " + line[0, link.DestinationIndex].PlainText);
+                    Select(head, "CLIENT");
+                    Select(line, "QTY");
+                    Assert.Equal(3, other.ExecuteQuery(Query()).dt.Rows.Count);
+                }
+            }
+            finally
+            {
+                other.ExecuteQuery("drop table PUBLIC.ORD_LINE");
+                other.ExecuteQuery("drop table PUBLIC.ORD_HEAD");
+                w.Select("DEMO_DB");
+                w.Click("RefreshThisBranch");
+                w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["PUBLIC"].Nodes["Tables"]?.Nodes["ORD_LINE"] == null && !w.Main.BackgroundTaskIsRunning);
+            }
         }
 
         [Fact]
