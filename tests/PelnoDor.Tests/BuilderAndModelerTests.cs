@@ -140,9 +140,7 @@ namespace PelnoDor.Tests
             other.ExecuteQuery("insert into PUBLIC.ORD_LINE values (10, 1, 5), (11, 1, 6), (12, 2, 7)");
             try
             {
-                w.WaitFor(() => !w.Main.BackgroundTaskIsRunning);
-                w.Select("DEMO_DB");
-                w.Click("RefreshThisBranch");
+                w.RefreshBranch("DEMO_DB");
                 w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["PUBLIC"].Nodes["Tables"]?.Nodes["ORD_LINE"] != null && !w.Main.BackgroundTaskIsRunning);
                 foreach (string mode in new[] { "Auto-link", "Auto-link PK" })
                 {
@@ -162,8 +160,7 @@ namespace PelnoDor.Tests
             {
                 other.ExecuteQuery("drop table PUBLIC.ORD_LINE");
                 other.ExecuteQuery("drop table PUBLIC.ORD_HEAD");
-                w.Select("DEMO_DB");
-                w.Click("RefreshThisBranch");
+                w.RefreshBranch("DEMO_DB");
                 w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["PUBLIC"].Nodes["Tables"]?.Nodes["ORD_LINE"] == null && !w.Main.BackgroundTaskIsRunning);
             }
         }
@@ -426,8 +423,7 @@ namespace PelnoDor.Tests
 
                 // The table, read back into the modeler from the tree, gets a new comment and primary key.
                 erd.ClearAll();
-                w.Select("DEMO_DB", "SALES");
-                w.Click("RefreshThisBranch");
+                w.RefreshBranch("DEMO_DB", "SALES");
                 w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["SALES"].Nodes["Tables"]?.Nodes[name] != null && !w.Main.BackgroundTaskIsRunning);
                 w.Select("DEMO_DB", "SALES", "Tables", name);
                 Click("AddObjToERD_Click");
@@ -447,8 +443,7 @@ namespace PelnoDor.Tests
             finally
             {
                 w.Conn.sc.ExecuteQuery("drop table " + table);
-                w.Select("DEMO_DB", "SALES");
-                w.Click("RefreshThisBranch");
+                w.RefreshBranch("DEMO_DB", "SALES");
                 w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["SALES"].Nodes["Tables"]?.Nodes[name] == null && !w.Main.BackgroundTaskIsRunning);
             }
         }

@@ -90,6 +90,14 @@ namespace PelnoDor.Tests
             return node;
         }
 
+        /// <summary>Refreshes the branch from the tree's menu once no background task would refuse it.</summary>
+        public void RefreshBranch(params string[] path)
+        {
+            WaitFor(() => !Main.BackgroundTaskIsRunning);
+            Select(path);
+            Click("RefreshThisBranch");
+        }
+
         public List<ResultSet> Results => Get<List<ResultSet>>("listResults");
 
         /// <summary>Answers the next message boxes with the given result while action runs.</summary>
@@ -180,13 +188,11 @@ namespace PelnoDor.Tests
             other.UseDatabase("DEMO_DB");
             Assert.Equal("", other.ExecuteQuery("create schema TMP_BRANCH").exceptionMessage);
 
-            w.Select("DEMO_DB");
-            w.Click("RefreshThisBranch");
+            w.RefreshBranch("DEMO_DB");
             w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["TMP_BRANCH"] != null && !w.Main.BackgroundTaskIsRunning);
 
             Assert.Equal("", other.ExecuteQuery("drop schema TMP_BRANCH").exceptionMessage);
-            w.Select("DEMO_DB");
-            w.Click("RefreshThisBranch");
+            w.RefreshBranch("DEMO_DB");
             w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["TMP_BRANCH"] == null && !w.Main.BackgroundTaskIsRunning);
             Assert.NotNull(w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["SALES"].Nodes["Tables"].Nodes["ORDERS"]);
 
@@ -235,8 +241,7 @@ namespace PelnoDor.Tests
             Assert.Equal("", other.ExecuteQuery("create view PUBLIC.LAST_V as select ID from PUBLIC.LAST_T").exceptionMessage);
             try
             {
-                w.Select("DEMO_DB", "PUBLIC");
-                w.Click("RefreshThisBranch");
+                w.RefreshBranch("DEMO_DB", "PUBLIC");
                 w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["PUBLIC"].Nodes["Views"]?.Nodes["LAST_V"] != null && !w.Main.BackgroundTaskIsRunning);
 
                 // Auto-refresh takes the schema of the executed drop up again.
@@ -358,9 +363,7 @@ namespace PelnoDor.Tests
             other.UseDatabase("DEMO_DB");
             other.ExecuteQuery("create table PUBLIC.EDIT_ME (ID integer primary key, NAME varchar(20))");
             other.ExecuteQuery("insert into PUBLIC.EDIT_ME values (1, 'one'), (2, 'two')");
-            w.WaitFor(() => !w.Main.BackgroundTaskIsRunning);
-            w.Select("DEMO_DB");
-            w.Click("RefreshThisBranch");
+            w.RefreshBranch("DEMO_DB");
             w.WaitFor(() => w.Conn.tvOriginal.Nodes["DEMO_DB"].Nodes["PUBLIC"].Nodes["Tables"]?.Nodes["EDIT_ME"] != null && !w.Main.BackgroundTaskIsRunning);
             w.Get<ToolStripComboBox>("comboDB").Text = "DEMO_DB";
             w.Get<ToolStripComboBox>("comboSchema").Text = "PUBLIC";
