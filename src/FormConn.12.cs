@@ -619,7 +619,8 @@ namespace PelnoDor
                 if (!IsBold(origin[0, i].Font))
                     continue;
                 string similar = DiagUtils.GetSimilarColumn(destination, originTable, origin[0, i].PlainText);
-                if (similar.Length > 0 && !similar.Equals(origin[0, i].PlainText) && !IsOwnKey(destination, FindBuilderRow(destination, similar)) && AutoLink(builder, origin, i, destination, FindBuilderRow(destination, similar)))
+                int row = FindBuilderRow(destination, similar);
+                if (similar.Length > 0 && !similar.Equals(origin[0, i].PlainText) && !IsOwnKey(destination, row) && AutoLink(builder, origin, i, destination, row))
                     count++;
             }
             return count;
