@@ -1003,7 +1003,7 @@ class Session:
         schema = pg_name(parts[-2]) if len(parts) > 1 else be.query('select current_schema()')[0][0]
         rel = pg_name(parts[-1])
         exists = be.query('select 1 from pg_tables where schemaname = $1 and tablename = $2', [schema, rel])
-        parts = lambda table: [r[0] for r in be.query(
+        owned = lambda table: [r[0] for r in be.query(
             "select relname from pg_class where oid in (select indexrelid from pg_index where indrelid = $1::regclass) or "
             "(relkind = 'S' and oid in (select objid from pg_depend where refobjid = $1::regclass and deptype = 'a'))",
             [quote_pg(schema) + '.' + quote_pg(table)])]
@@ -1015,7 +1015,7 @@ class Session:
             stamp = '.%d' % (time.time() * 1e6)
             kept = schema + '.' + rel + stamp
             be.query('create schema if not exists "sf$dropped"')
-            for part in parts(rel):     # its key indexes and sequences go along, named apart from earlier ones
+            for part in owned(rel):     # its key indexes and sequences go along, named apart from earlier ones
                 be.query('alter table %s.%s rename to %s' % (quote_pg(schema), quote_pg(part), quote_pg(part + stamp)))
             be.query('alter table %s.%s rename to %s' % (quote_pg(schema), quote_pg(rel), quote_pg(kept)))
             be.query('alter table %s.%s set schema "sf$dropped"' % (quote_pg(schema), quote_pg(kept)))
@@ -1029,7 +1029,7 @@ class Session:
         be.query('alter table "sf$dropped".%s set schema %s' % (quote_pg(kept[0][0]), quote_pg(schema)))
         be.query('alter table %s.%s rename to %s' % (quote_pg(schema), quote_pg(kept[0][0]), quote_pg(rel)))
         stamp = kept[0][0][kept[0][0].rindex('.'):]
-        for part in parts(rel):
+        for part in owned(rel):
             if part.endswith(stamp):
                 be.query('alter table %s.%s rename to %s' % (quote_pg(schema), quote_pg(part), quote_pg(part[:-len(stamp)])))
         return ok
