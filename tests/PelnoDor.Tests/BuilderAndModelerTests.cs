@@ -278,13 +278,8 @@ namespace PelnoDor.Tests
         public void ExportedPdfIsOpenedWithTheDesktopViewer()
         {
             Add("ORDERS");
-            // The desktop's opener gives the file to the program in BROWSER, which writes it down.
-            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pelnodor-pdf-" + Guid.NewGuid().ToString("N"))).FullName;
-            string pdf = Path.Combine(dir, "builder.pdf"), opened = Path.Combine(dir, "opened");
-            File.WriteAllText(opened + ".sh", "#!/bin/sh\necho \"$1\" > " + opened + "\n");
-            System.Diagnostics.Process.Start("chmod", "+x " + opened + ".sh").WaitForExit();
-            Environment.SetEnvironmentVariable("BROWSER", opened + ".sh");
-            try
+            string pdf = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pelnodor-pdf-" + Guid.NewGuid().ToString("N"))).FullName, "builder.pdf");
+            using (var desktop = new DesktopOpener())
             {
                 SaveFileDialog save = w.Get<SaveFileDialog>("saveScript");
                 List<string> titles = Answer(() => Click("buttonPDFBuilder_Click"), f =>
@@ -293,12 +288,8 @@ namespace PelnoDor.Tests
                     ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(save)).PerformClick();
                 }, f => f.DialogResult = DialogResult.Yes);
                 Assert.Equal("Confirmation required", titles.Last());
-                w.WaitFor(() => File.Exists(opened) && File.ReadAllText(opened).Trim() != "");
-                Assert.Equal(pdf, File.ReadAllText(opened).Trim());
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("BROWSER", null);
+                w.WaitFor(() => desktop.Opened != "");
+                Assert.Equal(pdf, desktop.Opened);
             }
         }
 

@@ -13,6 +13,30 @@ using Xunit;
 namespace PelnoDor.Tests
 {
     /// <summary>
+    /// While it lives, what the program hands to the desktop's opener (xdg-open) goes to the program in BROWSER,
+    /// which writes it down.
+    /// </summary>
+    public sealed class DesktopOpener : IDisposable
+    {
+        readonly string file = Path.Combine(Path.GetTempPath(), "pelnodor-opened-" + Guid.NewGuid().ToString("N"));
+
+        public DesktopOpener()
+        {
+            File.WriteAllText(file + ".sh", "#!/bin/sh\necho \"$1\" > " + file + "\n");
+            Process.Start("chmod", "+x " + file + ".sh").WaitForExit();
+            Environment.SetEnvironmentVariable("BROWSER", file + ".sh");
+        }
+
+        /// <summary>The document or link handed over; "" until one is.</summary>
+        public string Opened => File.Exists(file) ? File.ReadAllText(file).Trim() : "";
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("BROWSER", null);
+        }
+    }
+
+    /// <summary>
     /// One connection window on the warehouse stand-in (port in PGPORT), opened behind the licence
     /// check as the connect dialog does, shared by the tests of its jobs.
     /// </summary>

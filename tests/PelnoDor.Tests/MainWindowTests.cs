@@ -312,12 +312,7 @@ namespace PelnoDor.Tests
         [Fact]
         public void FeedbackIsHandedToTheMailProgram()
         {
-            // The desktop's opener gives the link to the program in BROWSER, which writes it down.
-            string opened = Path.Combine(Path.GetTempPath(), "pelnodor-mail-" + Guid.NewGuid().ToString("N"));
-            File.WriteAllText(opened + ".sh", "#!/bin/sh\necho \"$1\" > " + opened + "\n");
-            Process.Start("chmod", "+x " + opened + ".sh").WaitForExit();
-            Environment.SetEnvironmentVariable("BROWSER", opened + ".sh");
-            try
+            using (var desktop = new DesktopOpener())
             {
                 FormMain main = ShowMain();
                 seen.Clear();
@@ -333,14 +328,10 @@ namespace PelnoDor.Tests
                     return "OK";
                 });
                 Assert.Single(seen);
-                Pump(() => File.Exists(opened) && File.ReadAllText(opened).Trim() != "", 20);
-                Assert.StartsWith("mailto:info@vendor.example?subject=PelnoDor", File.ReadAllText(opened));
-                Assert.Contains("&body=Hello%20support", File.ReadAllText(opened));
+                Pump(() => desktop.Opened != "", 20);
+                Assert.StartsWith("mailto:info@vendor.example?subject=PelnoDor", desktop.Opened);
+                Assert.Contains("&body=Hello%20support", desktop.Opened);
                 main.Close();
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("BROWSER", null);
             }
         }
 

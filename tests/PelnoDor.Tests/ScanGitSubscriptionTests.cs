@@ -400,12 +400,8 @@ namespace PelnoDor.Tests
             string email = "admin" + tag + "@corp" + tag + ".example";
             string appData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PelnoDor", "connStrings.json");
             string savedConnections = File.Exists(appData) ? File.ReadAllText(appData) : null;
-            string opened = Path.Combine(Path.GetTempPath(), "pelnodor-browser-" + tag);
-            string browser = opened + ".sh";
-            File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" > " + opened + "\n");
-            Process.Start("chmod", "+x " + browser).WaitForExit();
-            Environment.SetEnvironmentVariable("BROWSER", browser);
 
+            using (var desktop = new DesktopOpener())
             using (var dialogs = new Dialogs())
             using (var form = new FormManageSubscription())
             {
@@ -491,8 +487,8 @@ namespace PelnoDor.Tests
                     Assert.Equal("Count: 1", Field<Label>(form, "labelAdoptionCount").Text);
                     Assert.Equal("2", report.Rows[0].Cells["COUNT"].Value.ToString());
                     Click(form, "buttonManageBilling");
-                    dialogs.WaitFor(() => File.Exists(opened) && File.ReadAllText(opened).Trim() != "", 20);
-                    Assert.Equal("https://billing.example/portal/" + tag, File.ReadAllText(opened).Trim());
+                    dialogs.WaitFor(() => desktop.Opened != "", 20);
+                    Assert.Equal("https://billing.example/portal/" + tag, desktop.Opened);
 
                     // The membership: the usernames of the member, saved.
                     grid.CurrentCell = grid.Rows[1].Cells["ID"];
@@ -507,7 +503,6 @@ namespace PelnoDor.Tests
                 }
                 finally
                 {
-                    Environment.SetEnvironmentVariable("BROWSER", null);
                     if (savedConnections != null)
                         File.WriteAllText(appData, savedConnections);
                     else
