@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using System;
 using System.Reflection;
 using System.Net.Http;
@@ -18,14 +19,8 @@ namespace PelnoDor {
                 Version version = Assembly.GetEntryAssembly().GetName().Version;
                 string fileVersion = version.Major.ToString() + "." + version.Minor.ToString() + "." + version.Build.ToString() + "." + version.Revision.ToString();
 
-                nlqInput = nlqInput.Replace("\"", "\\\"");
-                nlqTrigger = nlqTrigger.Replace("\"", "\\\"");
-
-                hcontent = new StringContent(Cripto.Encrypt("{\"account\":\"" + account +
-                    "\",\"username\":\"" + username +
-                    "\",\"version\":\"" + fileVersion +
-                    "\",\"nlqInput\":\"" + nlqInput +
-                    "\",\"nlqTrigger\":\"" + nlqTrigger + "\"}", "<request-key>"), Encoding.UTF8);
+                hcontent = new StringContent(Cripto.Encrypt(JsonConvert.SerializeObject(new {
+                    account, username, version = fileVersion, nlqInput, nlqTrigger }), "<request-key>"), Encoding.UTF8);
                 var response = client.PostAsync(urlServerOpenAI, hcontent);
                 response.Wait();
 

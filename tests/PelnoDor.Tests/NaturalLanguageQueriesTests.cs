@@ -19,6 +19,10 @@ namespace PelnoDor.Tests
             string sql = NaturalLanguageQueries.GetSqlFromNlq("acct", "user", input, "SELECT\n");
 
             Assert.Equal("-- Write a query that returns every customer\nSELECT ID, NAME\nFROM SALES.PUBLIC.CUSTOMERS", sql);
+
+            // A definition holding a backslash (a Windows path in a comment) reaches the server as it is.
+            sql = NaturalLanguageQueries.GetSqlFromNlq("acct", "user", input.Replace("NAME VARCHAR(100)", "PATH VARCHAR(100) COMMENT 'C:\\exports\\daily'"), "SELECT\n");
+            Assert.Equal("-- Write a query that returns every customer\nSELECT ID, PATH\nFROM SALES.PUBLIC.CUSTOMERS", sql);
         }
 
         [Fact]
