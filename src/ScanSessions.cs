@@ -17,12 +17,13 @@ namespace PelnoDor {
             ScanSessionStatus ss = new ScanSessionStatus();
             try {
                 HttpContent hcontent;
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
                 client.DefaultRequestHeaders.Accept.Clear();
 
-                hcontent = new StringContent(Cripto.Encrypt("{\"account\":\"" + account + "\",\"username\":\"" + username + "\"}", "<request-key>"), Encoding.UTF8);
+                hcontent = new StringContent(Cripto.Encrypt(JsonConvert.SerializeObject(new { account, username }), "<request-key>"), Encoding.UTF8);
                 var response = client.PostAsync(urlScanSessionOpen, hcontent);
-                response.Wait(20000);
+                if (!response.Wait(20000))
+                    return ss;
 
                 var result = response.Result.Content.ReadAsStringAsync();
                 result.Wait();
@@ -40,7 +41,7 @@ namespace PelnoDor {
             string urlScanSessionClose = "https://functions.example/api/ScanSessionClose?code=<function-key>";
             try {
                 HttpContent hcontent;
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
                 client.DefaultRequestHeaders.Accept.Clear();
 
                 hcontent = new StringContent(Cripto.Encrypt("{\"scanSession\":\"" + scanSession + "\"}", "<request-key>"), Encoding.UTF8);
@@ -64,7 +65,7 @@ namespace PelnoDor {
 
             try {
                 HttpContent hcontent;
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
                 client.DefaultRequestHeaders.Accept.Clear();
 
                 hcontent = new StringContent(Cripto.Encrypt("{\"scanSession\":\"" + scanSession + "\", \"items\":\"" + items + "\", \"newCount\":" + newCount.ToString() + "}", "<request-key>"), Encoding.UTF8);
@@ -102,7 +103,7 @@ namespace PelnoDor {
             ScanSessionStatus ss = new ScanSessionStatus();
             try {
                 HttpContent hcontent;
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
                 client.DefaultRequestHeaders.Accept.Clear();
 
                 hcontent = new StringContent(Cripto.Encrypt("{\"scanSession\":\"" + scanSession + "\"}", "<request-key>"), Encoding.UTF8);
@@ -130,8 +131,8 @@ namespace PelnoDor {
                 byte[] bytesImage = Utils.GetBytesFromImage(image);
                 string device = RuntimeEnvironment.OperatingSystem + " " + RuntimeEnvironment.OperatingSystemVersion;
 
-                HttpClient httpClient = new HttpClient();
-                MultipartFormDataContent form = new MultipartFormDataContent();
+                using HttpClient httpClient = new HttpClient();
+                using MultipartFormDataContent form = new MultipartFormDataContent();
                 form.Add(new StringContent(scanSession), "ScanSession");
                 form.Add(new StringContent(device), "Device");
                 form.Add(new ByteArrayContent(bytesImage, 0, bytesImage.Length), "File", filename);
@@ -145,6 +146,7 @@ namespace PelnoDor {
             }
             catch (Exception) {
                 // Connection to server failed, return false
+                Cursor.Current = Cursors.Default;
             }
             return false;
         }
@@ -156,7 +158,7 @@ namespace PelnoDor {
             DataTable dt = new DataTable();
             try {
                 HttpContent hcontent;
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
                 client.DefaultRequestHeaders.Accept.Clear();
 
                 hcontent = new StringContent(Cripto.Encrypt("{\"scanSession\":\"" + scanSession + "\",\"lastRecord\":" + lastRecord.ToString() + "}", "<request-key>"), Encoding.UTF8);
@@ -183,7 +185,7 @@ namespace PelnoDor {
 
             try {
                 HttpContent hcontent;
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
                 client.DefaultRequestHeaders.Accept.Clear();
 
                 hcontent = new StringContent(Cripto.Encrypt(scanDetails, "<request-key>"), Encoding.UTF8);
