@@ -13,7 +13,7 @@ namespace PelnoDor {
             try {
                 HttpContent hcontent;
 
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
 
                 client.DefaultRequestHeaders.Accept.Clear();
                 Version version = Assembly.GetEntryAssembly().GetName().Version;
