@@ -310,7 +310,9 @@ namespace PelnoDor
 
             if (File.Exists(localFilename))
             {
-                pictureScan.Image = new Bitmap(File.OpenRead(localFilename));
+                Image previous = pictureScan.Image;
+                pictureScan.Image = new Bitmap(new MemoryStream(File.ReadAllBytes(localFilename)));
+                previous?.Dispose();
                 labelImageNumber.Text = $"Image {id}";
             }
             else
@@ -320,10 +322,12 @@ namespace PelnoDor
                     Directory.CreateDirectory(folderScans);
 
                     string urlBlob = "https://scanstore.example/scanned-images/" + blobFilename + "?" + blobSasReadKey;
-                    WebClient myWebClient = new WebClient();
+                    using WebClient myWebClient = new WebClient();
                     myWebClient.DownloadFile(urlBlob, localFilename);
 
-                    pictureScan.Image = new Bitmap(File.OpenRead(localFilename));
+                    Image previous = pictureScan.Image;
+                    pictureScan.Image = new Bitmap(new MemoryStream(File.ReadAllBytes(localFilename)));
+                    previous?.Dispose();
                     labelImageNumber.Text = $"Image {id}";
                 }
                 catch (Exception)
@@ -694,7 +698,7 @@ namespace PelnoDor
 
                     foreach (var imgName in openImage.FileNames)
                     {
-                        Image image = Image.FromFile(imgName);
+                        using Image image = Image.FromFile(imgName);
                         string resultName = GetFileName(imgName);
 
                         if (await ScanSession.UploadImage(sss.ScanSession, image, resultName))
@@ -935,7 +939,7 @@ namespace PelnoDor
             //Draw on the picture box directly ------------------------------------
             foreach (ScannedObject objectJson in scannedObjects.items)
             {
-                var pen = new Pen(Blue, 3);
+                using var pen = new Pen(Blue, 3);
 
                 int x1 = ToInt32(objectJson.x1 * pictureScan.Width / scanningMap.docX);
                 int y1 = ToInt32(objectJson.y1 * pictureScan.Height / scanningMap.docY);
@@ -954,7 +958,7 @@ namespace PelnoDor
                 int x2 = Max(drawFromX, drawToX);
                 int y2 = Max(drawFromY, drawToY);
 
-                var pen = new Pen(Red, 3);
+                using var pen = new Pen(Red, 3);
                 var rect = new Rectangle(x1, y1, x2 - x1, y2 - y1);
                 e.Graphics.DrawRectangle(pen, rect);
             }
