@@ -289,6 +289,10 @@ namespace PelnoDor
             string tableOrView = s.Substring(s.IndexOf("(") + 1).Replace(")", "").ToUpper();
             string err = "";
             string ddl = sc.GetDDL(objectName, tableOrView, ref err);
+            if (!string.IsNullOrEmpty(err))
+            {
+                MessageBox.Show(err, "Error");
+            }
 
             ddl = Parser.GetFullyQualifiedDDLTableOrView(ddl, components[0], components[1]);
             return ddl;
