@@ -496,12 +496,13 @@ namespace PelnoDor
 
             try
             {
+                this.gitRepo?.Dispose();
+                this.gitRepo = null;
                 if (Directory.Exists(this.LocalRepo))
                 {
                     Utils.RecursiveDeleteFolder(new DirectoryInfo(this.LocalRepo));
                 }
                 this.LocalRepo = "";
-                this.gitRepo = null;
             }
             catch (Exception e1)
             {

@@ -58,6 +58,7 @@ namespace PelnoDor
         {
             if (myRepo.DeleteLocalRepo())
             {
+                repositories.Remove(myRepo);
                 this.SaveRepositories();
                 return true;
             }

@@ -6,6 +6,8 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
@@ -372,6 +374,60 @@ namespace PelnoDor.Tests
                 Call(form, "buttonClone_Click");
                 Assert.Contains("Remote Repository Clone completed.", dialogs.Messages);
                 Assert.True(File.Exists(Path.Combine(elsewhere, "orders.sql")));
+            }
+        }
+
+        [DllImport("libc")]
+        static extern int readlink(string path, byte[] buffer, int size);
+
+        // The files under a folder that this process still holds open, as /proc lists them.
+        static List<string> OpenFilesUnder(string folder)
+        {
+            var open = new List<string>();
+            foreach (string fd in Directory.GetFiles("/proc/self/fd"))
+            {
+                var buffer = new byte[4096];
+                int length = readlink(fd, buffer, buffer.Length);
+                string target = length > 0 ? Encoding.UTF8.GetString(buffer, 0, length) : "";
+                if (target.StartsWith(folder + "/"))
+                    open.Add(target);
+            }
+            return open;
+        }
+
+        // A cloned repository whose status was shown: deleting it lets go of its files and drops it from the saved list.
+        [Fact]
+        public void DeletedRepositoryHoldsNoFilesOpenAndIsNoLongerListed()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string server = "deleted" + tag + ".snowflakecomputing.com";
+            string stored = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PelnoDor", "repositories.json");
+            string saved = File.Exists(stored) ? File.ReadAllText(stored) : null;
+            var source = new Repo { Server = "source", LocalRepo = Path.Combine(Path.GetTempPath(), "pelnodor-source-" + tag) };
+            source.GetLocalRepoFolder();
+            Assert.True(source.Initialize("tester"));
+            try
+            {
+                var repositories = new Repositories();
+                repositories.LoadRepositories();
+                Repo repo = repositories.FindOrCreateRepo(server);
+                string folder = repo.LocalRepo;
+                Assert.True(repo.CloneRepository("file://" + source.LocalRepo, folder));
+                Assert.Equal("master", repo.GetStatus().headBranch);
+
+                Assert.True(repositories.DeleteRepository(repo));
+                Assert.Empty(OpenFilesUnder(folder));
+                Assert.False(Directory.Exists(Path.Combine(folder, ".git")));
+                var reloaded = new Repositories();
+                reloaded.LoadRepositories();
+                Assert.Null(reloaded.FindRepo(server));
+            }
+            finally
+            {
+                if (saved != null)
+                    File.WriteAllText(stored, saved);
+                else
+                    File.Delete(stored);
             }
         }
 
