@@ -41,9 +41,11 @@ namespace PelnoDor
             }
 
             // Setting the text selects the matching entry, which raises SelectedIndexChanged and
-            // writes the same value back.
+            // saves it: the stored value is written back, a value passed in is kept.
             if (string.IsNullOrEmpty(checkForUpdates))
                 comboAutoCheck.Text = Config.GetString("CheckForUpdates", "Daily");
+            else
+                comboAutoCheck.Text = checkForUpdates;
             
             ConfigureDarkMode();
             

@@ -144,6 +144,11 @@ namespace PelnoDor.Tests
             ShowMain().Close();
             Assert.DoesNotContain(seen, s => s.StartsWith("FormUpdater"));
             Assert.Equal(DateTime.Today, Config.GetDate("LastUpdateCheck"));
+
+            // An interval handed to the dialog is the one it shows and keeps.
+            using (var updater = new FormUpdater(false, "Weekly"))
+                Assert.Equal("Weekly", Get<ComboBox>(updater, "comboAutoCheck").Text);
+            Assert.Equal("Weekly", Config.GetString("CheckForUpdates", ""));
         }
 
         [Theory]
