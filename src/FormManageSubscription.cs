@@ -786,12 +786,13 @@ namespace PelnoDor
           if (!Utils.ItemInListStartsWith(connString.Name + " |",
             listCorpConnections.Items.OfType<string>().ToList<string>()))
           {
-            // An entry with an empty domain is still added. The domain message below shows only
-            // when nothing new was imported.
+            // An entry with an empty domain cannot be used and is not added; the domain message
+            // below warns of it.
             string domain = Utils.GetDomain(connString.Username);
             if (String.IsNullOrEmpty(domain))
             {
               errorFindingDomains = true;
+              continue;
             }
 
             // Unchecked Include boxes leave empty slots, so the entry always keeps six fields.
@@ -809,9 +810,10 @@ namespace PelnoDor
       if (importedSomething)
       {
         FlagDirty(true);
-        return;
+        if (!errorFindingDomains)
+          return;
       }
-      else if (errorFindingDomains)
+      if (errorFindingDomains)
       {
         MessageBox.Show("Some SSO connections were found but the domain for those could not be determined. Cannot use those connections.", "Error");
         return;

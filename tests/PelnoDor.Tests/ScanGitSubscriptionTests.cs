@@ -470,7 +470,8 @@ namespace PelnoDor.Tests
                     Assert.False(Field<GroupBox>(form, "groupPin").Visible);
 
                     // The test's own subscriptions: a consulting one it administers (contact details still to be
-                    // confirmed, super admin) and one it is a member of; an SSO connection kept on this machine.
+                    // confirmed, super admin) and one it is a member of; an SSO connection kept on this machine, and one
+                    // whose username names no domain.
                     var admin = new Subscription { SubscriptionId = "A-" + tag, CustomerName = "[TBC] Corp", Type = "CONSULTING", IsSuperAdmin = true,
                         MaxAdminEmails = 3, MaxCorpLicenses = 2, MaxManagedEmailsDomains = 2 };
                     admin.Configuration.AdminEmails = "#" + email + "#";
@@ -488,6 +489,7 @@ namespace PelnoDor.Tests
                     connections.LoadConnStrings();
                     connections.connectionStrings.Add(new ConnectionString { Name = "Sso" + tag, Server = "xy12345.snowflakecomputing.com", Sso = true,
                         Username = "jdoe@corp" + tag + ".example", Warehouse = "WH", Role = "ANALYST", Database = "SALES_DB" });
+                    connections.connectionStrings.Add(new ConnectionString { Name = "NoDomain" + tag, Server = "xy12345.snowflakecomputing.com", Sso = true, Username = "jdoe" });
                     connections.SaveConnStrings();
 
                     Click(form, "buttonSearch");
@@ -519,6 +521,7 @@ namespace PelnoDor.Tests
                     Click(form, "buttonConsAddDomain");
                     tabs.SelectedTab = Field<TabPage>(form, "tabConnections");
                     Click(form, "buttonImportConnStrings");
+                    Assert.Contains("Some SSO connections were found but the domain for those could not be determined. Cannot use those connections.", dialogs.Messages);
                     Assert.True(Field<Panel>(form, "panelActions").Enabled);
                     Click(form, "buttonSave");
                     Assert.Contains("Configuration was saved", dialogs.Messages);
