@@ -165,7 +165,11 @@ namespace PelnoDor
 
             try
             {
-                gitRepo.Network.Remotes.Add("origin", url);
+                // An origin already recorded is pointed at the given URL.
+                if (gitRepo.Network.Remotes["origin"] != null)
+                    gitRepo.Network.Remotes.Update("origin", r => r.Url = url);
+                else
+                    gitRepo.Network.Remotes.Add("origin", url);
             }
             catch (Exception e1)
             {
@@ -461,8 +465,8 @@ namespace PelnoDor
 
                 foreach (var line in lines)
                 {
-                    string l1 = line.Trim().Replace(" ", "").ToLower();
-                    if (l1.StartsWith("url="))
+                    string l1 = line.Trim().Replace(" ", "");
+                    if (l1.ToLower().StartsWith("url="))
                     {
                         return l1.Substring(4);
                     }
@@ -480,6 +484,7 @@ namespace PelnoDor
         {
 
             this.LocalRepo = newLocation;
+            this.gitRepo?.Dispose();
             this.gitRepo = null;
             this.gitUsername = "";
             this.gitPassword = "";
@@ -500,7 +505,8 @@ namespace PelnoDor
                 this.gitRepo = null;
                 if (Directory.Exists(this.LocalRepo))
                 {
-                    Utils.RecursiveDeleteFolder(new DirectoryInfo(this.LocalRepo));
+                    if (!Utils.RecursiveDeleteFolder(new DirectoryInfo(this.LocalRepo)))
+                        throw new IOException("The folder or a file in it could not be removed.");
                 }
                 this.LocalRepo = "";
             }
