@@ -70,8 +70,8 @@ namespace PelnoDor
             labelStatus.Text = gStatus.message;
 
             // This can open the credentials dialog in the middle of a refresh while isRefreshing
-            // is still set. The button states above were already computed from the URL as it was
-            // before any prompt.
+            // is still set. The button states above were computed from the URL as it was before
+            // any prompt; a cancelled prompt clears the URL and sets the field and Sync again.
             ObtainCredentials();
 
             isRefreshing = false;
@@ -92,8 +92,13 @@ namespace PelnoDor
                         myJsonRepo.SaveCredentials(textRemoteRepo.Text, dlg.Username, dlg.Password);
                     }
                     else
+                    {
+                        // Without a URL the field can be typed again, and there is nothing to sync with.
                         textRemoteRepo.Text = "";
-
+                        textRemoteRepo.Enabled = true;
+                        buttonSync.Enabled = false;
+                    }
+                    dlg.Dispose();
                 }
             }
             
