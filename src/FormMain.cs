@@ -284,7 +284,8 @@ namespace PelnoDor
 
         private void buttonCancel_Click(object sender, EventArgs e)
         {
-            if (MessageBox.Show("Are you sure you want to cancel this process?", "Confirm action", MessageBoxButtons.YesNo)== DialogResult.Yes)
+            // A task that finished while the question was open hid the button; nothing is left to cancel.
+            if (MessageBox.Show("Are you sure you want to cancel this process?", "Confirm action", MessageBoxButtons.YesNo)== DialogResult.Yes && buttonCancel.Visible)
             {
                 // Sets both flags: the work stops when its next SetProgressStatus call returns
                 // false or when it polls BackgroundTaskCancelRequested.
