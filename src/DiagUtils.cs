@@ -314,9 +314,8 @@ namespace PelnoDor
 
                 DataTable dt = snow.ReadTablesForSchema(fwc[1]);
 
-                // Union compares whole rows, so a table row repeated across schemas is kept once;
-                // each pass copies everything gathered so far into a new DataTable.
-                allTablesDataTable = allTablesDataTable.AsEnumerable().Union(dt.AsEnumerable()).CopyToDataTable();
+                // Each schema's rows, with their columns, are added to those gathered so far.
+                allTablesDataTable.Merge(dt);
             }
 
             for (int i = 0; i < diagram.Nodes.Count; i++)
@@ -325,10 +324,9 @@ namespace PelnoDor
                 string[] fqnsplit = tagObj.FullyQualifiedName.Split('.');
 
 
-                // Only the table name part is matched, so a table of the same name in another
-                // schema can supply the LAST_ALTERED value; single quotes are doubled to keep the
-                // filter expression valid.
-                DataRow[] rows = allTablesDataTable.Select("TABLE_NAME = '" + fqnsplit[2].Replace("'", "''") + "'");
+                // Schema and table name are matched, the schema without quotes as it was read;
+                // single quotes are doubled to keep the filter expression valid.
+                DataRow[] rows = allTablesDataTable.Select("TABLE_SCHEMA = '" + fqnsplit[1].Replace("\"", "").Replace("'", "''") + "' AND TABLE_NAME = '" + fqnsplit[2].Replace("'", "''") + "'");
 
                 if (rows.Length > 0)
                 {

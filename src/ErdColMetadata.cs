@@ -41,7 +41,7 @@ namespace PelnoDor {
         }
 
 
-        public ErdColMetadata(string json) {
+        public ErdColMetadata(string json) : this() {
             if (!String.IsNullOrEmpty(json)) {
                 this.Deserialize(json);
             }
@@ -174,7 +174,7 @@ namespace PelnoDor {
             }
 
             // <!--<Change CommentModified = "comment..." />-->
-            if (!String.IsNullOrEmpty(this.CommentModified)) {
+            if (!String.IsNullOrEmpty(this.CommentModified) || this.CommentDeleted) {
                 commentChanged = true;
             }
 

@@ -66,7 +66,7 @@ namespace PelnoDor {
                 string txt = field.Trim();
 
                 //Busco si es una definición de campo
-                if (txt.StartsWith("constraint") || txt.StartsWith("primary key") || txt.StartsWith("foreign key")) {
+                if (txt.StartsWith("constraint", StringComparison.OrdinalIgnoreCase) || txt.StartsWith("primary key", StringComparison.OrdinalIgnoreCase) || txt.StartsWith("foreign key", StringComparison.OrdinalIgnoreCase)) {
 
                     //Busco los FK constraints
                     match = Regex.Match(txt, @"(constraint)?( ?\w+)?( ?foreign key)( ?\(.+?\))( ?references)( \w+[.]\w+[.]\w+)( ?\(.+?\))( not enforced)?", flags);
@@ -208,7 +208,7 @@ namespace PelnoDor {
             }
 
             //Create procedure| function schema.tableName
-            match = Regex.Match(ddl, @"\b(procedure|function)[ \t\n\r]+?(\w+)\.(\w+)\b[ \t\n\r]+?\(", flags);
+            match = Regex.Match(ddl, @"\b(procedure|function)[ \t\n\r]+?(\w+)\.(\w+)\b[ \t\n\r]*\(", flags);
 
             if (match.Success) {
 
@@ -220,7 +220,7 @@ namespace PelnoDor {
                 fullyTableName = database + "." + defaultSchema + "." + tableName;
 
                 //Reemplazo nombre de tabla, dejando en su lugar su nombre cuaplificado, respetando el resto
-                Regex bl = new Regex(@"\b(procedure|function)[ \t\n\r]+?(\w+)\.(\w+)\b[ \t\n\r]+?\(", flags);
+                Regex bl = new Regex(@"\b(procedure|function)[ \t\n\r]+?(\w+)\.(\w+)\b[ \t\n\r]*\(", flags);
                 // Type keeps the case it had in the text; a space is inserted before "(".
                 ddl = bl.Replace(ddl, type + " " + fullyTableName + " (");
 
@@ -229,7 +229,7 @@ namespace PelnoDor {
             }
 
             //Create procedure| function tableName
-            match = Regex.Match(ddl, @"\b(procedure|function)[ \t\n\r]+?(\w+)\b[ \t\n\r]+?\(", flags);
+            match = Regex.Match(ddl, @"\b(procedure|function)[ \t\n\r]+?(\w+)\b[ \t\n\r]*\(", flags);
 
             if (match.Success) {
 
@@ -240,7 +240,7 @@ namespace PelnoDor {
                 fullyTableName = database + "." + defaultSchema + "." + tableName;
 
                 //Reemplazo nombre de tabla, dejando en su lugar su nombre cuaplificado, respetando el resto
-                Regex bl = new Regex(@"\b(procedure|function)[ \t\n\r]+?(\w+)\b[ \t\n\r]+?\(", flags);
+                Regex bl = new Regex(@"\b(procedure|function)[ \t\n\r]+?(\w+)\b[ \t\n\r]*\(", flags);
                 ddl = bl.Replace(ddl, type + " " + fullyTableName + " (");
 
                 //Entrego resultado
@@ -539,7 +539,7 @@ namespace PelnoDor {
             flags = RegexOptions.IgnoreCase | RegexOptions.Singleline;
                       
             //La tabla o vista incluye la base y el schema
-            Regex regex1 = new Regex(@"(""?\w+""?\.""?\w+""?\.|""?\w+""?\.)(""?\w+""?)", flags);
+            Regex regex1 = new Regex(@"(?!\d)(""?\w+""?\.""?\w+""?\.|""?\w+""?\.)(""?\w+""?)", flags);
 
             return regex1.Replace(statement, "$2"); ;
         }
@@ -576,7 +576,7 @@ namespace PelnoDor {
             }
 
             //Create table schema.tableName
-            match = Regex.Match(sqlStatement, @"\b(table|view|procedure|function|from)[ \t\n\r]*(if not exists)?[ ]+?""(\w+)""\.""(\w+)""", flags);
+            match = Regex.Match(sqlStatement, @"\b(table|view|procedure|function|from)[ \t\n\r]*(if not exists)?[ \t\n\r]+?""(\w+)""\.""(\w+)""", flags);
 
             if (match.Success) {
                 return new DBQualification(defaultDatabase, match.Groups[3].Value);

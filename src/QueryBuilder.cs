@@ -636,8 +636,12 @@ namespace PelnoDor
             {
                 TableNode tbl = (TableNode)diagramControl.Nodes[i];
                 TableNodeMetadata tblInfo = new TableNodeMetadata(tbl.Tag.ToString());
-                // newTable may be null if no live node matches.
+                // newTable is null if no live node matches, and then no link is copied from it.
                 TableNode newTable = GetTableNode(tblInfo.FullyQualifiedName);
+                if (newTable == null)
+                {
+                    continue;
+                }
                 for (int j = 0; j < tbl.Rows.Count; j++)
                 {
                     for (int k = 0; k < tbl.Rows[j].OutgoingLinks.Count; k++)

@@ -27,7 +27,7 @@ namespace PelnoDor
             HavingValue = "";
         }
 
-        public QueryColMetadata(string json)
+        public QueryColMetadata(string json) : this()
         {
             this.Deserialize(json);
         }

@@ -136,7 +136,7 @@ namespace PelnoDor
             caption = this.GetTableCaption();
         }
 
-        public TableNodeMetadata(string json)
+        public TableNodeMetadata(string json) : this()
         {
             this.Deserialize(json);
         }

@@ -275,6 +275,23 @@ namespace PelnoDor.Tests
         }
 
         [Fact]
+        public void RefreshDropsATableGoneFromTheWarehouseWithItsLinks()
+        {
+            TableNode orders = Add("ORDERS");
+            Add("ORDER_ITEMS");
+            Assert.Same(orders, Assert.Single(builder.Links).Origin);
+            // ORDERS, with its outgoing link, stands for a table dropped since it was added.
+            TableNodeMetadata meta = new TableNodeMetadata(orders.Tag.ToString());
+            meta.FullyQualifiedName = "DEMO_DB.SALES.ORDERS_DROPPED";
+            orders.Tag = meta.Serialize();
+
+            Click("buttonRefreshBuilder_Click");
+
+            Assert.Equal("DEMO_DB.SALES.ORDER_ITEMS", new TableNodeMetadata(Assert.Single(builder.Nodes).Tag.ToString()).FullyQualifiedName);
+            Assert.Empty(builder.Links);
+        }
+
+        [Fact]
         public void ExportedPdfIsOpenedWithTheDesktopViewer()
         {
             Add("ORDERS");

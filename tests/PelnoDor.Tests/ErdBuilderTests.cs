@@ -54,6 +54,31 @@ namespace PelnoDor.Tests
             Assert.Equal(2, meta.NumberOfDBColumns);
             Assert.NotNull(tbl[0, 0].Image);
             Assert.Null(tbl[0, 1].Image);
+
+            // Key clauses written in upper case are read as keys, not as columns.
+            ParsedTable upper = Parser.ParseTableDefinition(Orders.Replace("constraint", "CONSTRAINT").Replace("primary key", "PRIMARY KEY")
+                .Replace("foreign key", "FOREIGN KEY").Replace("references", "REFERENCES"));
+            Assert.Equal(new[] { "ID", "CUSTOMER_ID" }, upper.fields.ConvertAll(f => f.name));
+            Assert.Equal(new[] { "ID" }, upper.pkConstraint.listPK);
+            Assert.Equal("FK_ORDERS_CUSTOMER", Assert.Single(upper.fkConstraints).constraintName);
+        }
+
+        [Fact]
+        public void DiagramTablesChangedOrMissingInTheWarehouseAreListed()
+        {
+            string conn = "Driver={SnowflakeDSIIDriver};Server=localhost;Port=" + (Environment.GetEnvironmentVariable("PGPORT") ?? "54329") +
+                          ";Database=DEMO_DB;Uid=DEMO_USER;Pwd=Demo-2024;";
+            // The first schema read has no tables; ORDERS is in SALES, not in PUBLIC. None was read yet.
+            foreach (string name in new[] { "DEMO_DB.NO_TABLES.ORDERS", "DEMO_DB.PUBLIC.ORDERS", "DEMO_DB.SALES.ORDERS" })
+            {
+                TableNode node = Add("ORDERS", Orders);
+                TableNodeMetadata meta = new TableNodeMetadata(node.Tag.ToString());
+                meta.FullyQualifiedName = name;
+                meta.LastRead = DateTime.MinValue;
+                node.Tag = meta.Serialize();
+            }
+
+            Assert.Equal(new[] { "-DEMO_DB.NO_TABLES.ORDERS", "-DEMO_DB.PUBLIC.ORDERS", "DEMO_DB.SALES.ORDERS" }, DiagUtils.GetNodesToUpdate(diagram, conn, 30));
         }
 
         [Fact]

@@ -34,6 +34,20 @@ namespace PelnoDor.Tests
         }
 
         [Fact]
+        public void StatementNamesAreQualifiedOrStrippedAndNumbersKept()
+        {
+            // A header with the parameter list right after the name is qualified as one with a space.
+            Assert.Equal("CREATE OR REPLACE PROCEDURE DEMO_DB.SALES.ADD_ORDER (ID NUMBER) RETURNS VARCHAR",
+                Parser.GetFullyQualifiedDDLProcOrFunc("CREATE OR REPLACE PROCEDURE ADD_ORDER(ID NUMBER) RETURNS VARCHAR", "DEMO_DB", "SALES"));
+            Assert.Equal("create function DEMO_DB.HR.TAX (x float) returns float as 'x * 0.2'",
+                Parser.GetFullyQualifiedDDLProcOrFunc("create function HR.TAX(x float) returns float as 'x * 0.2'", "DEMO_DB", "SALES"));
+
+            // Dropping database and schema from names leaves decimal numbers as they are.
+            Assert.Equal("select amount * 1.25 from orders o where amount > 10.5",
+                Parser.RemoveDatabaseAndSchemaFromStatement("select o.amount * 1.25 from DEMO_DB.SALES.orders o where o.amount > 10.5"));
+        }
+
+        [Fact]
         public void FolderTagTellsWhetherTheCachedTreeIsStale()
         {
             // IsRefreshNeeded reads only its arguments, so the window is not built.
