@@ -20,6 +20,8 @@ namespace PelnoDor
         List<bool> listOriginalNotNulls = new List<bool>();
         List<string> listOriginalLengths = new List<string>();
         List<string> listOriginalComments = new List<string>();
+        // Diagram rows of deleted new columns, by index in deletion order, removed on OK.
+        List<int> listDeletedRows = new List<int>();
         TableNodeMetadata tm;
         string tableOriginalName = "";
         Font font;
@@ -573,6 +575,7 @@ namespace PelnoDor
                     dataGridTable[4, i].Style = gridStyleMetadata;
 
                     // Autoincrement and default value cannot be edited on existing columns.
+                    gridStyleMetadata = new DataGridViewCellStyle();
                     dataGridTable[6, i].ReadOnly = true;
                     gridStyleMetadata.BackColor = FormMain.darkMode ? Color.DarkGray : Color.LightGray;
                     dataGridTable[6, i].Style = gridStyleMetadata;
@@ -903,6 +906,13 @@ namespace PelnoDor
                 tm.TempType = "TRANSIENT";
             }
 
+            // Deleted new columns leave the diagram now, so its rows line up with the grid again.
+            foreach (int row in listDeletedRows)
+            {
+                tbl.DeleteRow(row);
+            }
+            listDeletedRows.Clear();
+
             // Column name and properties
             ErdColMetadata cm = null;
             bool addedPK = false;
@@ -1106,9 +1116,8 @@ namespace PelnoDor
 
                 // Names are compared as stored and case-sensitively; CellEndEdit has already
                 // applied ConditionalUpper to edited names. Deleted columns keep their original
-                // name, so a new column reusing it is reported. Blank names are collected too, but
-                // a blank duplicate returns "", which callers read as no duplicate.
-                if (listCol.Contains(col))
+                // name, so a new column reusing it is reported. Blank names are never reported.
+                if (col != "" && listCol.Contains(col))
                 {
                     return col;
                 }
@@ -1127,7 +1136,7 @@ namespace PelnoDor
 
         private void buttonUp_Click(object sender, EventArgs e)
         {
-            if (dataGridTable.CurrentRow != null && dataGridTable.CurrentRow.Index > 0)
+            if (dataGridTable.CurrentRow != null && !dataGridTable.CurrentRow.IsNewRow && dataGridTable.CurrentRow.Index > 0)
             {
                 // Uses <= rather than <, so the first new column, at index fixedCols, cannot move
                 // up either. Moving it would push the last existing column down.
@@ -1223,11 +1232,11 @@ namespace PelnoDor
             if (tbl != null)
             {
                 // Just a table structure edition
-                if (tbl.RowCount > e.Row.Index)
+                if (tbl.RowCount - listDeletedRows.Count > e.Row.Index)
                 {                    
-                    // The diagram row at the same index is removed at once, not on OK, so
-                    // cancelling the dialog does not restore it.
-                    tbl.DeleteRow(e.Row.Index);
+                    // The diagram row at the same index is removed on OK, so cancelling the
+                    // dialog keeps it.
+                    listDeletedRows.Add(e.Row.Index);
                 }
             }
         }
@@ -1274,9 +1283,6 @@ namespace PelnoDor
                     {
                         gridStyleMetadata.Font = new Font(font, FontStyle.Regular);
                         gridStyleMetadata.ForeColor = Color.Black;
-                        // Setting the original length back clears the row Tag, the same slot that
-                        // holds RENAMED or DELETED.
-                        dataGridTable.Rows[e.RowIndex].Tag = "";
                     }
                     else
                     {
@@ -1297,9 +1303,6 @@ namespace PelnoDor
                     {
                         gridStyleMetadata.Font = new Font(font, FontStyle.Regular);
                         gridStyleMetadata.ForeColor = Color.Black;
-                        // Setting the original comment back clears the row Tag, the same slot that
-                        // holds RENAMED or DELETED.
-                        dataGridTable.Rows[e.RowIndex].Tag = "";
                     }
                     else
                     {
@@ -1544,7 +1547,6 @@ namespace PelnoDor
                         {
                             gridStyleMetadata.Font = new Font(font, FontStyle.Regular);
                             gridStyleMetadata.ForeColor = Color.Black;
-                            dataGridTable.Rows[e.RowIndex].Tag = "";
                         }
                         else
                         {

@@ -405,6 +405,67 @@ namespace PelnoDor.Tests
         }
 
         [Fact]
+        public void EditedColumnsKeepTheirMarksAndCancelKeepsTheDiagram()
+        {
+            AddSales();
+            TableNode orders = Table("ORDERS");
+            RightClick(erdView, orders, -1);
+            Answer(() => Click("erdEditTable_Click"), FillTable("ORDERS", ("NOTE", "VARCHAR", "200", false)));
+            Assert.Equal(5, orders.Rows.Count);
+
+            // The user deletes the new column's row, then cancels.
+            Exception error = null;
+            Action<Form> deleteNote = f =>
+            {
+                DataGridView grid = Field<DataGridView>(f, "dataGridTable");
+                DataGridViewRowCancelEventArgs e = new DataGridViewRowCancelEventArgs(grid.Rows[4]);
+                f.GetType().GetMethod("dataGridTable_UserDeletingRow", Any).Invoke(f, new object[] { grid, e });
+                Assert.False(e.Cancel);
+                grid.Rows.RemoveAt(4);
+            };
+            RightClick(erdView, orders, -1);
+            Answer(() => Click("erdEditTable_Click"), f => { deleteNote(f); Press(f, "buttonCancel_Click"); });
+            Assert.Equal("NOTE", orders[0, 4].PlainText);
+
+            // Renamed CUSTOMER_ID, its comment and length cells entered and left unchanged; AMOUNT marked
+            // deleted, its length changed and set back; Up pressed on the empty new row.
+            RightClick(erdView, orders, -1);
+            Answer(() => Click("erdEditTable_Click"), f =>
+            {
+                try
+                {
+                    DataGridView grid = Field<DataGridView>(f, "dataGridTable");
+                    Action<int, int> enterAndLeave = (col, row) => { grid.CurrentCell = grid[col, row]; grid.BeginEdit(false); grid.EndEdit(); };
+                    grid[0, 1].Value = "CUST_ID";
+                    enterAndLeave(0, 1);
+                    enterAndLeave(5, 1);
+                    enterAndLeave(4, 1);
+                    f.GetType().GetMethod("dataGridTable_UserDeletingRow", Any).Invoke(f, new object[] { grid, new DataGridViewRowCancelEventArgs(grid.Rows[2]) });
+                    string length = grid[4, 2].Value.ToString();
+                    grid[4, 2].Value = "12,2";
+                    grid[4, 2].Value = length;
+                    deleteNote(f);
+                    int count = grid.Rows.Count;
+                    grid.CurrentCell = grid[0, count - 1];
+                    Press(f, "buttonUp_Click");
+                    Assert.Equal(count, grid.Rows.Count);
+                    Press(f, "buttonOK_Click");
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                    f.DialogResult = DialogResult.Cancel;
+                }
+            });
+            Assert.Null(error);
+            Assert.Equal(4, orders.Rows.Count);
+            string ddl = Ddl().ToUpper();
+            Assert.Contains("RENAME COLUMN CUSTOMER_ID TO CUST_ID;", ddl);
+            Assert.Contains("DROP COLUMN AMOUNT;", ddl);
+            Assert.DoesNotContain("NOTE", ddl);
+        }
+
+        [Fact]
         public void ModelerDdlRunsInTheSqlTabWithAutoincrementCommentsAndKeys()
         {
             string name = "RETURNS_" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper(), table = "DEMO_DB.SALES." + name;
