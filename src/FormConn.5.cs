@@ -89,8 +89,7 @@ namespace PelnoDor
                     }
                 }
                 Cursor.Current = Cursors.WaitCursor;
-                // Load failures are swallowed here: the previous file name and title are kept, and
-                // the diagram may be left partly loaded.
+                // A load failure is reported; the previous file name and title are kept.
                 try
                 {
                     string json = File.ReadAllText(openScript.FileName);
@@ -102,9 +101,9 @@ namespace PelnoDor
                     // freshly opened file as unchanged.
                     diagramControl.Dirty = false;
                     RefreshTitle();
-                } catch (Exception)
+                } catch (Exception ex)
                 {
-                    // ignore
+                    MessageBox.Show("Error opening file " + openScript.FileName + Environment.NewLine + ex.Message, "Error");
                 }
                 Cursor.Current = Cursors.Default;
             } catch (Exception)

@@ -401,11 +401,6 @@ namespace PelnoDor
                 TableNode tableNode = (TableNode)diagramERD.Nodes[i];
                 TableNodeMetadata meta = new TableNodeMetadata(tableNode.Tag.ToString());
                 System.Drawing.RectangleF location = tableNode.GetBounds();
-                // Physical tables are flagged for removal before they are re-read. If the loop
-                // stops early, the tables not yet reached keep their unflagged node and stay as
-                // they were.
-                if (! meta.Logical)
-                    { meta.IsRefreshing = true; tableNode.Tag = meta.Serialize(); }
                 bool cancelled = SetProgressStatus(i, n, "Reading " + meta.FullyQualifiedName);
                 Application.DoEvents();
                 // The loop ends as soon as SetProgressStatus returns false. Nodes already rebuilt
@@ -414,6 +409,11 @@ namespace PelnoDor
                 {
                     break;
                 }
+                // Physical tables are flagged for removal before they are re-read. If the loop
+                // stops early, the tables not yet reached keep their unflagged node and stay as
+                // they were.
+                if (! meta.Logical)
+                    { meta.IsRefreshing = true; tableNode.Tag = meta.Serialize(); }
                 TableNode newNode = null;
 
                 // A pending rename is tried first under the new name. If that gives no node, the
@@ -477,17 +477,22 @@ namespace PelnoDor
             {
                 TableNode tableNode = (TableNode)diagramControl.Nodes[i];
                 TableNodeMetadata meta = new TableNodeMetadata(tableNode.Tag.ToString());
+                bool cancelled = SetProgressStatus(i, n, "Reading " + meta.FullyQualifiedName);
+                Application.DoEvents();
+                if (!cancelled)
+                {
+                    // A cancel keeps the diagram as it was: the replacements added so far are
+                    // removed and the originals already read lose their mark.
+                    while (diagramControl.Nodes.Count > n) { diagramControl.Nodes.Remove(diagramControl.Nodes[n]); }
+                    for (int j = 0; j < i; j++) { TableNodeMetadata read = new TableNodeMetadata(diagramControl.Nodes[j].Tag.ToString()); read.LogicalDeletion = false; diagramControl.Nodes[j].Tag = read.Serialize(); }
+                    Cursor.Current = Cursors.Default;
+                    return;
+                }
                 // Every existing node is marked with LogicalDeletion before its replacement is
                 // added. The sweep further down removes whatever still carries the mark, so the
                 // originals go and the new nodes stay.
                 meta.LogicalDeletion = true;
                 tableNode.Tag = meta.Serialize();
-                bool cancelled = SetProgressStatus(i, n, "Reading " + meta.FullyQualifiedName);
-                Application.DoEvents();
-                if (!cancelled)
-                {
-                    break;
-                }
                 b.AddTable(sc, this.Font, meta.FullyQualifiedName, tableNode.CaptionPlainText, tableNode.GetBounds().Location, tableNode.GetBounds().Height);
 
             }

@@ -272,6 +272,21 @@ namespace PelnoDor.Tests
             builder.LoadFromJson(File.ReadAllText(file));
             File.Delete(file);
             Assert.Equal(expected, Query());
+
+            // A file that is not a diagram is reported when opened; the diagram and its file name stay.
+            string broken = Path.Combine(Path.GetTempPath(), "builder-" + Guid.NewGuid() + ".qbr");
+            File.WriteAllText(broken, "not a diagram");
+            builder.Dirty = false;
+            OpenFileDialog open = w.Get<OpenFileDialog>("openScript");
+            List<string> titles = Answer(() => Click("buttonOpenBuilder_Click"), f =>
+            {
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(open)).Text = broken;
+                ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(open)).PerformClick();
+            }, f => f.DialogResult = DialogResult.OK);
+            File.Delete(broken);
+            Assert.Equal("Error", titles.Last());
+            Assert.Equal(expected, Query());
+            Assert.Equal(file, w.Get<string>("currentFileDiagram"));
         }
 
         [Fact]
@@ -308,6 +323,29 @@ namespace PelnoDor.Tests
                 w.WaitFor(() => desktop.Opened != "");
                 Assert.Equal(pdf, desktop.Opened);
             }
+        }
+
+        /// <summary>Runs the refresh handler with Cancel pressed once the diagram first changes.</summary>
+        void RefreshCancelled(Diagram diagram, string handler)
+        {
+            w.WaitFor(() => !w.Main.BackgroundTaskIsRunning);
+            diagram.Dirty = false;
+            EventHandler cancel = (s, e) => { if (diagram.Dirty) w.Main.cancelNow = true; };
+            diagram.DirtyChanged += cancel;
+            try { Click(handler); }
+            finally { diagram.DirtyChanged -= cancel; w.Main.cancelNow = false; }
+        }
+
+        [Fact]
+        public void CancelledRefreshKeepsEveryTableAndJoin()
+        {
+            TableNode orders = Add("ORDERS");
+            Add("ORDER_ITEMS");
+            Select(orders, "AMOUNT");
+            string expected = Query();
+            RefreshCancelled(builder, "buttonRefreshBuilder_Click");
+            Assert.Equal(2, builder.Nodes.Count);
+            Assert.Equal(expected, Query());
         }
 
         [Fact]
@@ -361,6 +399,15 @@ namespace PelnoDor.Tests
             Click("buttonOrthogonalLayout_Click");
             Click("ButtonToggleLink_Click");
             Assert.Equal("", link.Text);
+        }
+
+        [Fact]
+        public void CancelledModelerRefreshKeepsTheTablesNotYetRead()
+        {
+            AddSales();
+            RefreshCancelled(erd, "buttonRefreshERD_Click");
+            Assert.Equal(new[] { "ORDERS", "ORDER_ITEMS" }, erd.Nodes.OfType<TableNode>().Select(t => new TableNodeMetadata(t.Tag.ToString()).GetTableName()).OrderBy(t => t, StringComparer.Ordinal));
+            Assert.Same(Table("ORDERS"), Assert.Single(erd.Links).Destination);
         }
 
         /// <summary>Fills the new or edit table dialog: name, then rows of name, type, length, not null.</summary>
