@@ -707,9 +707,10 @@ namespace PelnoDor
             {
                 double value1;
                 double value2;
-                // A value that fails to parse counts as 0 for ordering.
-                double.TryParse(e.CellValue1.ToString(), out value1);
-                double.TryParse(e.CellValue2.ToString(), out value2);
+                // The values are written in US format; a value that fails to parse counts as 0 for
+                // ordering.
+                double.TryParse(e.CellValue1.ToString(), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, american, out value1);
+                double.TryParse(e.CellValue2.ToString(), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, american, out value2);
                 e.SortResult = value1.CompareTo(value2);
                 e.Handled = true;
             }
@@ -841,12 +842,17 @@ namespace PelnoDor
                     // Table names are padded to 30 characters so the report lines align.
                     result = result + $"    --> Table {folder.Nodes[i].Text.PadRight(30)} --> " + duplicatesInTable;
                 }
+                else if (!errorMessage.Equals(""))
+                {
+                    // A table that could not be checked is listed with the reason, on one line.
+                    result = result + $"    --> Table {folder.Nodes[i].Text.PadRight(30)} --> " + Utils.CompressText(errorMessage) + Environment.NewLine;
+                }
             }
 
             SetProgressStatus(0, 0, "");
             SetNothingIsRunning();
 
-            if (dupes == 0)
+            if (dupes == 0 && result.Equals(""))
             {
                 MessageBox.Show($"No Primary Key duplicates found for tables under database {folder.Parent.Parent.Text} and schema {folder.Parent.Text}.");
                 return;
@@ -887,6 +893,7 @@ namespace PelnoDor
                     break;
                 }
                 ParsedTable myTable = new ParsedTable();
+                errorMessage = "";
                 string duplicatesInTable = SQLFunctions.FindDuplicatesForTable(localConnection, localFullyQualifiedTable, ref myTable, ref errorMessage);
                 if (!duplicatesInTable.Equals(""))
                 {
@@ -896,11 +903,16 @@ namespace PelnoDor
                     string deDupe = SQLFunctions.ScriptDeduplicate(localConnection, localFullyQualifiedTable, false, myTable, ref errorMessage, dupes);
                     result += deDupe;
                 }
+                // A table that could not be checked or scripted gets a comment with the reason.
+                if (!errorMessage.Equals(""))
+                {
+                    result += "-- ***** Table " + localFullyQualifiedTable + " was not scripted: " + Utils.CompressText(errorMessage) + Environment.NewLine + Environment.NewLine;
+                }
             }
             SetProgressStatus(0, 0, "");
             SetNothingIsRunning();
 
-            if (dupes == 0)
+            if (dupes == 0 && result.Equals(""))
             {
                 MessageBox.Show($"No Primary Key duplicates found for tables under database {folder.Parent.Parent.Text} and schema {folder.Parent.Text}.");
                 return;

@@ -763,7 +763,7 @@ namespace PelnoDor {
 
             MindFusion.Diagramming.ShapeNode clickedNode = (MindFusion.Diagramming.ShapeNode)e.Node;
 
-            if (clickedNode.Tag.Equals("INFO")) {
+            if ("INFO".Equals(clickedNode.Tag)) {
                 RemoveLineageInfo();
                 return;
             }

@@ -189,9 +189,37 @@ namespace PelnoDor.Tests
                     Handler(conn, "FindObjDuplicates_Click");
                     Assert.Contains("DEMO_DB.SALES.ORDERS:" + Environment.NewLine + "Duplicates found for key [CUSTOMER_ID]: 1 keys have been found in 2 records", dialogs.Messages);
 
+                    // A schema scan under a role that may not read one of its tables names that table and
+                    // why, in the report and in the de-dupe script, instead of finding no duplicates.
+                    string locked = "LOCKED_" + run;
+                    Assert.Equal("", conn.sc.ExecuteQuery("create table DEMO_DB.SALES." + locked + " (ID integer primary key)").exceptionMessage);
+                    try
+                    {
+                        TreeNode folder = new TreeNode("DEMO_DB").Nodes.Add("SALES").Nodes.Add("Tables");
+                        folder.Nodes.Add("ORDERS");
+                        folder.Nodes.Add(locked);
+                        typeof(FormConn).GetField("currentRole", Any).SetValue(conn, "ANALYST");
+                        ScintillaNET.Scintilla sqlBox = Field<ScintillaNET.Scintilla>(conn, "sqlBox");
+                        foreach (string scan in new[] { "FindDuplicatesInBackground", "MassiveDeDupeInBackground" })
+                        {
+                            System.Threading.Tasks.Task task = System.Threading.Tasks.Task.Run(() => typeof(FormConn).GetMethod(scan, Any).Invoke(conn, new object[] { folder }));
+                            dialogs.WaitFor(() => task.IsCompleted);
+                            Assert.DoesNotContain(dialogs.Messages, m => m.StartsWith("No Primary Key duplicates found"));
+                            Assert.Contains(locked, sqlBox.Text);
+                            Assert.DoesNotContain("ORDERS", sqlBox.Text);
+                        }
+                        Assert.Contains("-- ***** Table DEMO_DB.SALES." + locked + " was not scripted: ", sqlBox.Text);
+                    }
+                    finally
+                    {
+                        conn.sc.ExecuteQuery("drop table DEMO_DB.SALES." + locked);
+                    }
+
                     // A scan whose role cannot be set ends and leaves the next scan free to start.
                     typeof(FormConn).GetField("currentRole", Any).SetValue(conn, "NO_SUCH_ROLE");
                     typeof(FormConn).GetMethod("FindDuplicatesInBackground", Any).Invoke(conn, new object[] { tables });
+                    Assert.False(main.BackgroundTaskIsRunning);
+                    typeof(FormConn).GetMethod("MassiveDeDupeInBackground", Any).Invoke(conn, new object[] { tables });
                     Assert.False(main.BackgroundTaskIsRunning);
                     conn.Close();
                 }
@@ -239,6 +267,10 @@ namespace PelnoDor.Tests
                 Run("diagramLineage_NodeDoubleClicked", diagram, new NodeEventArgs(orders, MouseButtons.Left));
                 Assert.StartsWith("DDL Script: -- Object name: DEMO_DB.SALES.ORDERS", Assert.Single(shown));
                 Assert.Contains("create or replace TABLE ORDERS", shown[0]);
+                // A click on a shape without a tag is taken as any other.
+                ShapeNode bare = diagram.Factory.CreateShapeNode(new RectangleF(0, 0, 10, 10), null);
+                Run("diagramLineage_NodeClicked", diagram, new NodeEventArgs(bare, MouseButtons.Left));
+                diagram.Nodes.Remove(bare);
 
                 // Re-run from the node under the last right click.
                 RectangleF b = orders.GetBounds();
