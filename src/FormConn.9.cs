@@ -538,6 +538,7 @@ namespace PelnoDor
             FormScanModel frm = new FormScanModel(myConnectionString, sc, diagramERD, diagramViewERD, comboDB, comboSchema, tvOriginal, Font, imageList, myLicenseStatus.BlobSasScannedImagesReadKey);
             frm.StartPosition = FormStartPosition.CenterParent;
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void ScanDataModel_Click(object sender, EventArgs e)
@@ -640,16 +641,17 @@ namespace PelnoDor
             bool convertRows = checkConvertRows.Checked;
             bool convertTime = checkConvertTime.Checked;
 
-            // The default is 1000 when the limit box is empty. Thousands separators are stripped,
-            // so "5,000" becomes 5000.
+            // The default is 1000 when the limit box is empty or not a number. Thousands
+            // separators are stripped, so "5,000" becomes 5000.
             int rowsLimit = 1000;
-            if (!string.IsNullOrEmpty(comboHistoryPrefilterLimit.Text)) { rowsLimit = Convert.ToInt32(comboHistoryPrefilterLimit.Text.Replace(",", "")); }
+            if (!int.TryParse(comboHistoryPrefilterLimit.Text.Replace(",", ""), out rowsLimit)) { rowsLimit = 1000; }
 
             long minSize = 0;
             if (!string.IsNullOrEmpty(comboHistoryQueryBytes.Text)) { minSize = Utils.GetSizeOfBytes(comboHistoryQueryBytes.Text); }
 
+            // A minimum that is not a number counts as 0, as an unreadable size does.
             int minRows = 0;
-            if (!string.IsNullOrEmpty(comboHistoryRows.Text)) { minRows = Convert.ToInt32(comboHistoryRows.Text.Replace(",", "")); }
+            if (!string.IsNullOrEmpty(comboHistoryRows.Text)) { int.TryParse(comboHistoryRows.Text.Replace(",", ""), out minRows); }
 
             // The query runs off the UI thread. The loop below pumps messages every 100 ms so the
             // Cancel button still responds, and it resets the wait cursor, which DoEvents may

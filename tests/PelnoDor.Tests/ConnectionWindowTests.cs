@@ -465,6 +465,24 @@ namespace PelnoDor.Tests
             w.Click("buttonExecuteHistory");
             Assert.Equal("", w.Results.Single().exceptionMessage);
             Assert.Equal(0, w.Results.Single().dt.Rows.Count);
+
+            // a limit or minimum that is not a number is taken as none, and the buttons come back
+            ComboBox limit = w.Get<ComboBox>("comboHistoryPrefilterLimit"), rows = w.Get<ComboBox>("comboHistoryRows");
+            string limitWas = limit.Text;
+            limit.Text = "all";
+            rows.Text = "some";
+            try
+            {
+                w.Get<TextBox>("textHistorySQL").Text = "history marker";
+                w.Click("buttonExecuteHistory");
+                Assert.True(w.Results.Single().dt.Rows.Count >= 1, w.Results.Single().exceptionMessage);
+                Assert.True(w.Get<ToolStripItem>("buttonExecuteHistory").Enabled);
+            }
+            finally
+            {
+                limit.Text = limitWas;
+                rows.Text = "";
+            }
         }
 
         [Fact]
