@@ -748,11 +748,8 @@ namespace PelnoDor {
             int imgSchemaRefresh = imageList.Images.IndexOfKey("schemaRefresh");
 
             SnowflakeConnection sc2 = new SnowflakeConnection(myConnectionString.GetConnectionString(myLicenseStatus), globalTimeout);
-            if (!sc2.UseRole(currentRole)) {
-                return 0;
-            }
-
-            if (!sc2.UseDatabase(root.Text)) {
+            if (!sc2.UseRole(currentRole) || !sc2.UseDatabase(root.Text)) {
+                sc2.Disconnect();
                 return 0;
             }
 

@@ -108,12 +108,10 @@ namespace PelnoDor
             dbTreeView.EndInvoke(result);
 
             // A separate connection is opened per schema and switched to its role, database and
-            // schema. If any switch fails the method returns false, and the wiped folders stay
-            // removed.
+            // schema. If any switch fails the connection is closed and the method returns false,
+            // and the wiped folders stay removed.
             sc2 = new SnowflakeConnection(myConnectionString.GetConnectionString(myLicenseStatus), globalTimeout);
-            if (!sc2.UseRole(currentRole)) { return false; }
-            if (!sc2.UseDatabase(schemaNode.Parent.Text)) { return false; }
-            if (!sc2.UseSchema(schemaNode.Text)) { return false; }
+            if (!sc2.UseRole(currentRole) || !sc2.UseDatabase(schemaNode.Parent.Text) || !sc2.UseSchema(schemaNode.Text)) { sc2.Disconnect(); return false; }
 
             if (deleteTables)
             {
