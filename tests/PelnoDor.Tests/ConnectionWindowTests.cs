@@ -202,6 +202,8 @@ namespace PelnoDor.Tests
         public ConnectionWindowTests(SqlWindow window)
         {
             w = window;
+            // The window's jobs start from its SQL tab, whichever tab a test of the shared window left open.
+            w.Get<TabControl>("tabControl").SelectedTab = w.Get<TabPage>("tabSQL");
         }
 
         [Fact]
