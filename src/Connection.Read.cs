@@ -559,8 +559,7 @@ namespace PelnoDor
         /// <summary>
         /// Builds a frequency list for one column, most common values first. The column, the object
         /// and distinctLimit are all placed into the SQL text, so they must already be valid SQL
-        /// fragments; distinctLimit must be a number. This method never calls Connect, so it
-        /// depends on conn already being open.
+        /// fragments; distinctLimit must be a number.
         /// </summary>
         public DataTable ReadDistribution(string fullyQualifiedObject, string column, string distinctLimit, bool getLength)
         {
@@ -568,6 +567,9 @@ namespace PelnoDor
 
             try
             {
+                if (!Connect(ref errMsg))
+                    return dt;
+
                 string lenPart = "";
 
                 if (getLength)

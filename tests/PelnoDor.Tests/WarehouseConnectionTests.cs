@@ -74,5 +74,17 @@ namespace PelnoDor.Tests
             Assert.Equal("Y", dt.Rows[0]["primary key"]);
             Assert.Equal("N", dt.Rows[1]["primary key"]);
         }
+
+        [Fact]
+        public void DistributionOfAColumnReconnectsAClosedSession()
+        {
+            SnowflakeConnection sc = Open();
+            sc.Disconnect();
+
+            DataTable dt = sc.ReadDistribution("DEMO_DB.SALES.ORDER_ITEMS", "LINE_NO", "10", false);
+
+            Assert.Equal(new[] { 1L, 2L }, dt.Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r["VALUE"])));
+            Assert.Equal(3L, Convert.ToInt64(dt.Rows[0]["COUNT"]));
+        }
     }
 }
