@@ -226,9 +226,7 @@ namespace PelnoDor
                 if (e.Message.StartsWith("ERROR [08001]"))
                 {
                     Disconnect();
-                    // The retry passes "" for the schema, so after a reconnect the result covers
-                    // every schema rather than only the one asked for.
-                    return ReadAlteredTableSchemas(database,"");
+                    return ReadAlteredTableSchemas(database, schema);
                 }
             }
 
@@ -260,7 +258,7 @@ namespace PelnoDor
                 if (e.Message.StartsWith("ERROR [08001]"))
                 {
                     Disconnect();
-                    return ReadAlteredViewSchemas(database, "");
+                    return ReadAlteredViewSchemas(database, schema);
                 }
             }
 
@@ -292,7 +290,7 @@ namespace PelnoDor
                 if (e.Message.StartsWith("ERROR [08001]"))
                 {
                     Disconnect();
-                    return ReadAlteredProcedureSchemas(database, "");
+                    return ReadAlteredProcedureSchemas(database, schema);
                 }
             }
 
@@ -324,7 +322,7 @@ namespace PelnoDor
                 if (e.Message.StartsWith("ERROR [08001]"))
                 {
                     Disconnect();
-                    return ReadAlteredFunctionSchemas(database, "");
+                    return ReadAlteredFunctionSchemas(database, schema);
                 }
             }
 
@@ -375,7 +373,7 @@ namespace PelnoDor
                 if (e.Message.StartsWith("ERROR [08001]"))
                 {
                     Disconnect();
-                    return ReadAlteredObjectSchemas(database, "");
+                    return ReadAlteredObjectSchemas(database, schema);
                 }
             }
 

@@ -162,15 +162,19 @@ class Backend:
                 return
 
     def exchange(self, data):
-        """Sends messages ending in Sync or Query and returns every answer up to ReadyForQuery."""
-        self.sock.sendall(data)
-        out = []
-        while True:
-            t, p = read_msg(self.sock)
-            if t == b'Z':
-                self.status = p
-                return out
-            out.append((t, p))
+        """Sends messages ending in Sync or Query and returns every answer up to ReadyForQuery. A backend
+        that has gone away (e.g. pg_terminate_backend) is answered as Snowflake answers a dropped session."""
+        try:
+            self.sock.sendall(data)
+            out = []
+            while True:
+                t, p = read_msg(self.sock)
+                if t == b'Z':
+                    self.status = p
+                    return out
+                out.append((t, p))
+        except (EOFError, ConnectionError):
+            raise SFError('Session no longer exists. New login required to access the service.', '08001')
 
     def query(self, sql, params=()):
         """Runs one statement with text parameters and returns its rows; raises on error."""

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using PelnoDor;
 using Xunit;
@@ -24,6 +26,18 @@ namespace PelnoDor.Tests
             string err = "";
             Assert.True(sc.Connect(ref err), err);
             return sc;
+        }
+
+        /// <summary>
+        /// Ends the session's work on the server side (its PostgreSQL backend in the stand-in), so the next
+        /// statement is answered as Snowflake answers a dropped session: ERROR [08001].
+        /// </summary>
+        static void DropSession(SnowflakeConnection sc)
+        {
+            object pid = sc.ExecuteQuery("select pg_backend_pid()").dt.Rows[0][0];
+            int port = int.Parse(Environment.GetEnvironmentVariable("PGPORT") ?? "54329") + 1;
+            string socketDir = Path.Combine(Environment.GetEnvironmentVariable("WAREHOUSE_DATA") ?? "/tmp/pelnodor-warehouse", "run");
+            Process.Start("psql", "-h " + socketDir + " -p " + port + " -U postgres -d postgres -Atc \"select pg_terminate_backend(" + pid + ")\"").WaitForExit();
         }
 
         [Fact]
@@ -73,6 +87,31 @@ namespace PelnoDor.Tests
             Assert.Equal(new[] { "ID", "REGION_CODE", "OPENED" }, dt.Rows.Cast<DataRow>().Select(r => (string)r["name"]));
             Assert.Equal("Y", dt.Rows[0]["primary key"]);
             Assert.Equal("N", dt.Rows[1]["primary key"]);
+        }
+
+        [Fact]
+        public void AlteredTablesOfOneSchemaAreReadAgainForThatSchemaAfterADroppedSession()
+        {
+            SnowflakeConnection sc = Open();
+            DropSession(sc);
+
+            DataTable dt = sc.ReadAlteredTableSchemas("DEMO_DB", "SALES");
+
+            DataRow sales = Assert.Single(dt.Rows.Cast<DataRow>());
+            Assert.Equal("SALES", sales["TABLE_SCHEMA"]);
+            Assert.Equal(2L, Convert.ToInt64(sales["COUNT"]));
+        }
+
+        [Fact]
+        public void AlteredObjectsOfOneSchemaAreReadAgainForThatSchemaAfterADroppedSession()
+        {
+            SnowflakeConnection sc = Open();
+            DropSession(sc);
+
+            DataTable dt = sc.ReadAlteredObjectSchemas("DEMO_DB", "SALES");
+
+            Assert.NotEmpty(dt.Rows);
+            Assert.All(dt.Rows.Cast<DataRow>(), r => Assert.Equal("SALES", r["SCHEMA"]));
         }
 
         [Fact]
