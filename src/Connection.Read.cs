@@ -845,10 +845,10 @@ namespace PelnoDor
                 OdbcDataReader r = c.ExecuteReader();
                 dt.Load(r);
 
-                // Keeps only user-defined functions. If none exist, CopyToDataTable throws on the
-                // empty row set. That is caught, and dt still holds the unfiltered result at that
-                // point.
-                dt = dt.Select("isbuiltin='N'").CopyToDataTable();
+                // Keeps only user-defined functions. With none, the table keeps its columns and no
+                // rows, since CopyToDataTable throws on an empty row set.
+                DataRow[] userFunctions = dt.Select("is_builtin='N'");
+                dt = userFunctions.Length > 0 ? userFunctions.CopyToDataTable() : dt.Clone();
             }
             catch (Exception e)
             {

@@ -1074,7 +1074,11 @@ class Session:
             kind = 'p' if what == 'procedures' else 'f'
             types = ("(select coalesce(string_agg(" + BASE_TYPE('at', 'VARCHAR') + ", ', ' order by i.n), '') from "
                      "unnest(p.proargtypes::oid[]) with ordinality as i(typ, n) join pg_type at on at.oid = i.typ)")
-            sql = ("select %s as created_on, %s as name, %s as schema_name, 'N' as is_builtin, "
+            # like Snowflake, SHOW FUNCTIONS also lists built-in functions (here two of them)
+            where = USER_SCHEMAS if what != 'functions' else \
+                "(%s or n.nspname = 'pg_catalog' and p.proname in ('lower', 'upper'))" % USER_SCHEMAS
+            sql = ("select %s as created_on, %s as name, %s as schema_name, "
+                   "case when n.nspname = 'pg_catalog' then 'Y' else 'N' end as is_builtin, "
                    "case when p.prokind = 'a' then 'Y' else 'N' end as is_aggregate, 'N' as is_ansi, "
                    "p.pronargs - p.pronargdefaults as min_num_arguments, p.pronargs as max_num_arguments, "
                    "%s || '(' || %s || ') RETURN ' || %s as arguments, "
@@ -1084,7 +1088,7 @@ class Session:
                    "from pg_proc p join pg_namespace n on n.oid = p.pronamespace join pg_language l on l.oid = p.prolang "
                    "join pg_type rt on rt.oid = p.prorettype where p.prokind = '%s' and %s order by 3, 2"
                    % (COMMIT_TS('p.xmin'), SF('p.proname::text'), SF('n.nspname::text'), SF('p.proname::text'),
-                      types, BASE_TYPE('rt', 'VARCHAR'), SF('current_database()'), kind, USER_SCHEMAS))
+                      types, BASE_TYPE('rt', 'VARCHAR'), SF('current_database()::text'), kind, where))
             return Plan(sql, in_db if in_db != self.db else None, upper=False)
         return Plan(sql)     # SHOW of a PostgreSQL setting
 

@@ -125,5 +125,14 @@ namespace PelnoDor.Tests
             Assert.Equal(new[] { 1L, 2L }, dt.Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r["VALUE"])));
             Assert.Equal(3L, Convert.ToInt64(dt.Rows[0]["COUNT"]));
         }
+
+        [Fact]
+        public void FunctionsOfADatabaseAreItsUserDefinedOnes()
+        {
+            SnowflakeConnection sc = Open();
+
+            Assert.Equal(new[] { "ORDER_TOTAL" }, sc.ReadFunctions("DEMO_DB").Rows.Cast<DataRow>().Select(r => (string)r["name"]));
+            Assert.Empty(sc.ReadFunctions("SALES_DB").Rows);
+        }
     }
 }
