@@ -113,9 +113,7 @@ namespace PelnoDor
         {
             try
             {
-                // Reports into the errMsg field, not into errorMessage, so a failed connect
-                // returns 0 and leaves the caller's message empty.
-                if (!Connect(ref errMsg))
+                if (!Connect(ref errorMessage))
                     return 0;
 
                 // The name goes into the SQL text unchanged, so it must already be quoted and
@@ -593,8 +591,8 @@ namespace PelnoDor
 
 
         /// <summary>
-        /// Quotes are removed here and the stripped database name is also used in the FROM clause.
-        /// A name that only resolves when quoted, such as one with mixed case, can fail there.
+        /// Quotes are removed here for the bound values; the FROM clause quotes the database name
+        /// again where needed, such as one with mixed case.
         /// </summary>
         public DataTable ReadMetadataForTable(string database, string schema, string table)
         {
@@ -610,7 +608,7 @@ namespace PelnoDor
                     return dt;
 
                 OdbcCommand c = new OdbcCommand(@"select row_count, bytes, retention_time
-                        from " + database + @".information_schema.tables where table_catalog = ?
+                        from " + Utils.AddQuotesWhenNeeded(database) + @".information_schema.tables where table_catalog = ?
                         and table_schema = ? and table_name = ?", conn);
                 c.Parameters.AddWithValue("@database", database);
                 c.Parameters.AddWithValue("@schema", schema);
@@ -925,6 +923,7 @@ namespace PelnoDor
                         dt.Rows.Add(row);
                     }
                 }
+                r.Close();
             }
             catch (Exception e)
             {
@@ -1147,8 +1146,7 @@ namespace PelnoDor
 
         /// <summary>
         /// origDatabase keeps its quotes for the FROM clause, while the stripped copy is bound for
-        /// the table_catalog comparison. The retry passes the stripped name, so after a reconnect
-        /// the FROM clause is built from the unquoted form.
+        /// the table_catalog comparison.
         /// </summary>
         public DataTable ReadColumns(string origDatabase, string schema, string obj)
         {
@@ -1184,7 +1182,7 @@ namespace PelnoDor
                 if (e.Message.StartsWith("ERROR [08001]"))
                 {
                     Disconnect();
-                    return ReadColumns(database,schema,obj);
+                    return ReadColumns(origDatabase,schema,obj);
                 }
             }
 
