@@ -22,5 +22,25 @@ namespace PelnoDor.Tests
             Assert.True(Config.GetBoolean(key + "Bool"));
             Assert.Equal("none", Config.GetString(key + "Missing", "none"));
         }
+
+        [Fact]
+        public void SettingsAreKeptOnAFirstRunBeforeTheFolderExists()
+        {
+            string config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            string fresh = Path.Combine(Path.GetTempPath(), "pelnodor-first-run-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", fresh);
+            try
+            {
+                Config.SetString("CheckForUpdates", "Weekly");
+
+                Assert.Equal("Weekly", Config.GetString("CheckForUpdates"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+                if (Directory.Exists(fresh))
+                    Directory.Delete(fresh, true);
+            }
+        }
     }
 }
