@@ -224,13 +224,13 @@ namespace PelnoDor {
                 return;
             }
 
-            bool somethingHappened = false;
+            bool enabledCancelHere = false;
 
             // The button is disabled again at the end only if this method enabled it. A caller
             // that already enabled it keeps control of it.
             if (!buttonCancelLineage.Enabled) {
                 buttonCancelLineage.Enabled = true;
-                somethingHappened = true;
+                enabledCancelHere = true;
             }
 
             ClearResults();
@@ -255,7 +255,7 @@ namespace PelnoDor {
                 ShowResult(0, false);
             }
 
-            if (somethingHappened) {
+            if (enabledCancelHere) {
                 buttonCancelLineage.Enabled = false;
                 Cursor.Current = Cursors.Default;
             }
@@ -336,11 +336,11 @@ namespace PelnoDor {
         private void OpenDataLineage_Click(object sender, EventArgs e) {
             tabControl.SelectTab(tabDataLineage);
 
-            TreeNode selectedNode2 = dbTreeView.SelectedNode;
+            TreeNode selectedNode = dbTreeView.SelectedNode;
 
-            string fullyQualifiedObject2 = selectedNode2.Parent.Parent.Parent.Text + "." + selectedNode2.Parent.Parent.Text + "." + selectedNode2.Text;
+            string fullyQualifiedObject = selectedNode.Parent.Parent.Parent.Text + "." + selectedNode.Parent.Parent.Text + "." + selectedNode.Text;
 
-            RunLineage(fullyQualifiedObject2, Utils.RemoveMetadata(dbTreeView.SelectedNode.Tag.ToString()));
+            RunLineage(fullyQualifiedObject, Utils.RemoveMetadata(dbTreeView.SelectedNode.Tag.ToString()));
         }
 
         private void recoverReplacedTableToolStripMenuItem_Click(object sender, EventArgs e) {

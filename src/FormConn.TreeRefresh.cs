@@ -196,7 +196,7 @@ namespace PelnoDor {
         private void SortSchemasInTree() {
             for (int dbCounter = 0; dbCounter < dbTreeView.Nodes.Count; dbCounter++) {
                 List<string> schemaNames = new List<string>();
-                bool hadDefOfAutocloneSchema = false;
+                bool hadInformationSchema = false;
 
                 for (int schemaCounter = 0; schemaCounter < dbTreeView.Nodes[dbCounter].Nodes.Count; schemaCounter++) {
                     TreeNode tnSchema = dbTreeView.Nodes[dbCounter].Nodes[schemaCounter];
@@ -205,13 +205,13 @@ namespace PelnoDor {
                     if (!name.Equals("INFORMATION_SCHEMA")) {
                         schemaNames.Add(name);
                     } else {
-                        hadDefOfAutocloneSchema = true;
+                        hadInformationSchema = true;
                     }
                 }
 
                 schemaNames.Sort();
 
-                if (hadDefOfAutocloneSchema) {
+                if (hadInformationSchema) {
                     schemaNames.Add("INFORMATION_SCHEMA");
                 }
 
@@ -560,20 +560,20 @@ namespace PelnoDor {
                 string schemaName = dr["NAME"].ToString();
 
                 // Database
-                TreeNode tnDickDatabase = dbTreeView.Nodes[databaseName];
-                if (tnDickDatabase == null) {
-                    tnDickDatabase = new TreeNode(databaseName, imgDatabase, imgDatabase) {
+                TreeNode tnDatabase = dbTreeView.Nodes[databaseName];
+                if (tnDatabase == null) {
+                    tnDatabase = new TreeNode(databaseName, imgDatabase, imgDatabase) {
                         Name = databaseName,
                         Tag = ".DATABASE",
                         ContextMenuStrip = contextMenuBranch
                     };
 
-                    InsertDatabase(tnDickDatabase);
+                    InsertDatabase(tnDatabase);
                     modifiedTree = true;
                 }
 
                 // Schema
-                TreeNode tnSchema = tnDickDatabase.Nodes[schemaName];
+                TreeNode tnSchema = tnDatabase.Nodes[schemaName];
                 // A new schema node gets the refresh icon and a last update of DateTime.MinValue.
                 // That marks it as never scanned, so SchemaRefreshIconExists and the daily check
                 // in FormConn_Load will pick it up.
@@ -588,7 +588,7 @@ namespace PelnoDor {
                         ContextMenuStrip = contextMenuBranch
                     };
 
-                    InsertSchema(tnDickDatabase.Name, tnSchema);
+                    InsertSchema(tnDatabase.Name, tnSchema);
                     modifiedTree = true;
                 }
             }

@@ -185,7 +185,7 @@ namespace PelnoDor
         /// summary, errorMessage holds the reason; otherwise the summary and the two line lists
         /// describe the difference. Both names are expected as database.schema.object.
         /// </summary>
-        private bool CompareObjects(SnowflakeConnection scSource, string objSource, SnowflakeConnection scDest, string objDest, string objsType, ref string errorMessage, ref string comparisonSummary, ref List<string> comparisonLinesSource, ref List<string> comparisonLinesDest, bool ignoreQualification)
+        private bool CompareObjects(SnowflakeConnection scSource, string objSource, SnowflakeConnection scDest, string objDest, string objectType, ref string errorMessage, ref string comparisonSummary, ref List<string> comparisonLinesSource, ref List<string> comparisonLinesDest, bool ignoreQualification)
         {
             string[] sourceParts = objSource.Split('.');
             string[] destParts = objDest.Split('.');
@@ -201,7 +201,7 @@ namespace PelnoDor
 
             errorMessage = "";
 
-            string sourceDDL = scSource.GetDDL(objSource, objsType, ref errorMessage);
+            string sourceDDL = scSource.GetDDL(objSource, objectType, ref errorMessage);
             string ddlSource = "";
 
             if (!string.IsNullOrEmpty(errorMessage))
@@ -210,7 +210,7 @@ namespace PelnoDor
                 return false;
             }
 
-            string destDDL = scDest.GetDDL(objDest, objsType, ref errorMessage);
+            string destDDL = scDest.GetDDL(objDest, objectType, ref errorMessage);
             string ddlDest = "";
 
             if (!string.IsNullOrEmpty(errorMessage))
@@ -228,7 +228,7 @@ namespace PelnoDor
 
             // For tables, trailing commas are dropped so that adding or removing the last column
             // does not make the line before it differ too.
-            if (objsType.Equals("TABLE"))
+            if (objectType.Equals("TABLE"))
             {
                 // remove commas at the end of lines
                 sourceDDL = sourceDDL.Replace(",\r\n", "\r\n");
@@ -646,11 +646,11 @@ namespace PelnoDor
 
             // Counts rows per shortened summary so that errors differing only after the cut-off
             // are grouped together.
-            var output1 = dt.AsEnumerable()
+            var summaryCounts = dt.AsEnumerable()
                .GroupBy(p => p.Field<string>("SHORTER_SUMMARY"))
                .ToDictionary(p => p.Key, p => p.Count());
 
-            foreach (KeyValuePair<string, int> pair in output1)
+            foreach (KeyValuePair<string, int> pair in summaryCounts)
             {
                 // Dot leaders pad each label to 54 characters, for example "Match found ......"
                 // followed by the count.
