@@ -289,11 +289,11 @@ namespace PelnoDor
                         continue;
                     }
 
-                    // Despite the name, this holds milliseconds. Each rate below is credits per
-                    // second, so the value is divided by 1000 first.
-                    double elapsedTimeSeconds = Convert.ToDouble(row["TOTAL_ELAPSED_TIME"]);
+                    // Each rate below is credits per second, so the milliseconds are divided by
+                    // 1000 first.
+                    double elapsedTimeMilliseconds = Convert.ToDouble(row["TOTAL_ELAPSED_TIME"]);
 
-                    if (elapsedTimeSeconds <= 0)
+                    if (elapsedTimeMilliseconds <= 0)
                     {
                         row["WH_CREDITS"] = 0m;
                         continue;
@@ -306,34 +306,34 @@ namespace PelnoDor
                     switch (row["WAREHOUSE_SIZE"] as string)
                     {
                         case "X-Small":
-                            whCredits = (elapsedTimeSeconds / 1000) * 0.0003;
+                            whCredits = (elapsedTimeMilliseconds / 1000) * 0.0003;
                             break;
                         case "Small":
-                            whCredits = (elapsedTimeSeconds / 1000) * 0.0006;
+                            whCredits = (elapsedTimeMilliseconds / 1000) * 0.0006;
                             break;
                         case "Medium":
-                            whCredits = (elapsedTimeSeconds / 1000) * 0.0011;
+                            whCredits = (elapsedTimeMilliseconds / 1000) * 0.0011;
                             break;
                         case "Large":
-                            whCredits = (elapsedTimeSeconds / 1000) * 0.0022;
+                            whCredits = (elapsedTimeMilliseconds / 1000) * 0.0022;
                             break;
                         case "X-Large":
-                            whCredits = (elapsedTimeSeconds / 1000) * 0.0044;
+                            whCredits = (elapsedTimeMilliseconds / 1000) * 0.0044;
                             break;
                         case "2X-Large":
-                            whCredits = (elapsedTimeSeconds / 1000) * 0.0089;
+                            whCredits = (elapsedTimeMilliseconds / 1000) * 0.0089;
                             break;
                         case "3X-Large":
-                            whCredits = (elapsedTimeSeconds / 1000) * 0.0178;
+                            whCredits = (elapsedTimeMilliseconds / 1000) * 0.0178;
                             break;
                         case "4X-Large":
-                            whCredits = (elapsedTimeSeconds / 1000) * 0.0356;
+                            whCredits = (elapsedTimeMilliseconds / 1000) * 0.0356;
                             break;
                         case "5X-Large":
-                            whCredits = (elapsedTimeSeconds / 1000) * 0.0711;
+                            whCredits = (elapsedTimeMilliseconds / 1000) * 0.0711;
                             break;
                         case "6X-Large":
-                            whCredits = (elapsedTimeSeconds / 1000) * 0.1422;
+                            whCredits = (elapsedTimeMilliseconds / 1000) * 0.1422;
                             break;
                     }
 

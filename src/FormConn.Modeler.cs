@@ -401,11 +401,11 @@ namespace PelnoDor
                 TableNode tableNode = (TableNode)diagramERD.Nodes[i];
                 TableNodeMetadata meta = new TableNodeMetadata(tableNode.Tag.ToString());
                 System.Drawing.RectangleF location = tableNode.GetBounds();
-                bool cancelled = SetProgressStatus(i, n, "Reading " + meta.FullyQualifiedName);
+                bool keepGoing = SetProgressStatus(i, n, "Reading " + meta.FullyQualifiedName);
                 Application.DoEvents();
                 // The loop ends as soon as SetProgressStatus returns false. Nodes already rebuilt
                 // keep their replacements and the rest stay untouched.
-                if (!cancelled)
+                if (!keepGoing)
                 {
                     break;
                 }
@@ -477,9 +477,9 @@ namespace PelnoDor
             {
                 TableNode tableNode = (TableNode)diagramControl.Nodes[i];
                 TableNodeMetadata meta = new TableNodeMetadata(tableNode.Tag.ToString());
-                bool cancelled = SetProgressStatus(i, n, "Reading " + meta.FullyQualifiedName);
+                bool keepGoing = SetProgressStatus(i, n, "Reading " + meta.FullyQualifiedName);
                 Application.DoEvents();
-                if (!cancelled)
+                if (!keepGoing)
                 {
                     // A cancel keeps the diagram as it was: the replacements added so far are
                     // removed and the originals already read lose their mark.

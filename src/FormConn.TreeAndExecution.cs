@@ -21,7 +21,7 @@ namespace PelnoDor
             int folderClosed = imageList.Images.IndexOfKey("folderClosed");
             int folderOpened = imageList.Images.IndexOfKey("folderOpened");
             int funcImage = imageList.Images.IndexOfKey("func");
-            bool needsRefresh = false;
+            bool modifiedSomethingInSchema = false;
             DataTable dtFuncs = sc2.ReadFunctionsForSchema(schemaNode.Text);
             if (dtFuncs.Rows.Count > 0)
             {
@@ -63,11 +63,11 @@ namespace PelnoDor
                 tnChild.ContextMenuStrip = this.contextMenuProc;
                 IAsyncResult result = dbTreeView.BeginInvoke(new MyDelegateFolder(DelegateFolder), schemaNode.Parent.Name, schemaNode.Name, @"Functions", tnChild);
                 dbTreeView.EndInvoke(result);
-                needsRefresh = true;
+                modifiedSomethingInSchema = true;
             }
             // This is true only when at least one function node was added. An empty schema returns
             // false and no folder is created.
-            return needsRefresh;
+            return modifiedSomethingInSchema;
         }
 
         private bool RefreshObjectsForSchema(TreeNode schemaNode, int schemaCounter, int totalSchemas, bool showProgressBar = false)
@@ -76,7 +76,7 @@ namespace PelnoDor
             int schemaImage = imageList.Images.IndexOfKey("schema");
             IAsyncResult result;
             SnowflakeConnection sc2;
-            bool needsRefresh = false;
+            bool modifiedSomethingInSchema = false;
 
             // INFORMATION_SCHEMA is never recached once it has children; only its icon and
             // last-update tag are reset.
@@ -116,22 +116,22 @@ namespace PelnoDor
             if (deleteTables)
             {
                 if (showProgressBar) { SetProgressStatus(1, 4, "Reading tables"); }
-                if (RefreshTables(sc2, schemaNode)) { needsRefresh = true; }
+                if (RefreshTables(sc2, schemaNode)) { modifiedSomethingInSchema = true; }
             }
             if (deleteViews)
             {
                 if (showProgressBar) { SetProgressStatus(2, 4, "Reading views"); }
-                if (RefreshViews(sc2, schemaNode)) { needsRefresh = true; }
+                if (RefreshViews(sc2, schemaNode)) { modifiedSomethingInSchema = true; }
             }
             if (deleteProcedures)
             {
                 if (showProgressBar) { SetProgressStatus(3, 4, "Reading stored procedures"); }
-                if (RefreshProcedures(sc2, schemaNode)) { needsRefresh = true; }
+                if (RefreshProcedures(sc2, schemaNode)) { modifiedSomethingInSchema = true; }
             }
             if (deleteFunctions)
             {
                 if (showProgressBar) { SetProgressStatus(4, 4, "Reading functions"); }
-                if (RefreshFunctions(sc2, schemaNode)) { needsRefresh = true; }
+                if (RefreshFunctions(sc2, schemaNode)) { modifiedSomethingInSchema = true; }
             }
 
             // The icon is reset after disconnecting, which replaces the "schemaRefresh" image
@@ -139,7 +139,7 @@ namespace PelnoDor
             sc2.Disconnect();
             result = dbTreeView.BeginInvoke(new MyIconSchema(ChangeIconSchema), schemaNode.Parent.Name, schemaNode.Name, schemaImage);
             dbTreeView.EndInvoke(result);
-            return needsRefresh;
+            return modifiedSomethingInSchema;
         }
 
         public bool IsRefreshNeeded(DataTable alteredSchemas, TreeNode schemaNode, string folderName, string filter)
@@ -156,11 +156,11 @@ namespace PelnoDor
                 "TYPE = '" + filter + "'");
             if (rows.GetLength(0) > 0)
             {
-                int localObjectCount = Convert.ToInt32(rows[0]["COUNT"]);
+                int remoteObjectCount = Convert.ToInt32(rows[0]["COUNT"]);
                 int cachedObjectCount = schemaNode.Nodes[folderName] != null ? schemaNode.Nodes[folderName].Nodes.Count : 0;
                 // A differing count means objects were added or dropped, so the cache is stale
                 // whatever the timestamps say.
-                if (localObjectCount != cachedObjectCount)
+                if (remoteObjectCount != cachedObjectCount)
                 {
                     return true;
                 }
@@ -345,7 +345,7 @@ namespace PelnoDor
             string metaData = "";
 
             string extraMetaData = "";
-            TableMetadata sm = new TableMetadata();
+            TableMetadata tm = new TableMetadata();
 
             string objectName = e.Node.Text;
             string objectType = Utils.RemoveMetadata(e.Node.Tag.ToString());
@@ -371,13 +371,13 @@ namespace PelnoDor
                     if (objectType.Equals("TABLE"))
                     {
                         metaData = Utils.GetMetadata(e.Node.Tag.ToString());
-                        sm.Deserialize(metaData);
-                        String tbFormattedSize = Utils.SizeSuffix(sm.Bytes, 1);
+                        tm.Deserialize(metaData);
+                        String tbFormattedSize = Utils.SizeSuffix(tm.Bytes, 1);
                         extraMetaData = "-- Dbase : " + database + Environment.NewLine +
                             "-- Schem : " + schema + Environment.NewLine +
-                            "-- Rows  : " + sm.RowCount.ToString("N0", american) + Environment.NewLine +
+                            "-- Rows  : " + tm.RowCount.ToString("N0", american) + Environment.NewLine +
                             "-- Size  : " + tbFormattedSize + Environment.NewLine +
-                            "-- Reten : " + sm.RetentionTime.ToString() + " days, since " + DateTime.Today.AddDays(-sm.RetentionTime).ToString("yyyy-MM-dd") +
+                            "-- Reten : " + tm.RetentionTime.ToString() + " days, since " + DateTime.Today.AddDays(-tm.RetentionTime).ToString("yyyy-MM-dd") +
                             Environment.NewLine + Environment.NewLine;
                     }
 
