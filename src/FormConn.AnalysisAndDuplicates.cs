@@ -50,7 +50,7 @@ namespace PelnoDor
 
             TableNode n = (TableNode)diagramERD.GetNodeAt(pDoc);
 
-            FormERDNewTable f = new FormERDNewTable(sc, diagramERD, diagramViewERD, comboDB, comboSchema, tvOriginal, this.Font, imageList, (TableNode)n)
+            FormERDNewTable f = new FormERDNewTable(sc, diagramERD, diagramViewERD, comboDB, comboSchema, tvOriginal, this.Font, imageList, n)
             {
                 StartPosition = FormStartPosition.CenterParent
             };
@@ -58,7 +58,7 @@ namespace PelnoDor
 
             // After the edit dialog closes, links into the table are re-attached and the node
             // height shrunk to its contents.
-            ErdBuilder.AdjustIncomingLinks(diagramERD, (TableNode)n);
+            ErdBuilder.AdjustIncomingLinks(diagramERD, n);
 
             DiagUtils.DecreaseTableHeight(diagramViewERD, diagramERD, lastClickedPoint);
         }
@@ -401,7 +401,7 @@ namespace PelnoDor
                 // Percentage of all returned rows, rounded to two decimals; for example 25 of 200
                 // gives 12.5. When the sum failed and totalCount stayed 0, the division yields
                 // infinity or NaN rather than throwing, because it is done in double.
-                double percentage = Math.Round(((double)100 * (double)localCount) / (double)totalCount, 2);
+                double percentage = Math.Round((100d * localCount) / totalCount, 2);
 
                 dataGridAnalysis.Rows.Add();
                 for (int i = 0; i < dt.Columns.Count - 1; i++)
@@ -860,7 +860,7 @@ namespace PelnoDor
 
             // The report is built on the UI thread through BeginInvoke; EndInvoke makes this
             // worker wait until it has been shown.
-            IAsyncResult iar = (IAsyncResult)this.dbTreeView.BeginInvoke(new MyDelegateSQL(this.ShowDuplicates), new object[] { result, localDatabase, localSchema, dupes });
+            IAsyncResult iar = this.dbTreeView.BeginInvoke(new MyDelegateSQL(this.ShowDuplicates), new object[] { result, localDatabase, localSchema, dupes });
             dbTreeView.EndInvoke(iar);
         }
         private void MassiveDeDupeInBackground(TreeNode folder)
@@ -918,7 +918,7 @@ namespace PelnoDor
                 return;
             }
 
-            IAsyncResult iar = (IAsyncResult)this.dbTreeView.BeginInvoke(new MyDelegateSQL(this.ShowDeDupeScript), new object[] { result, localDatabase, localSchema, dupes });
+            IAsyncResult iar = this.dbTreeView.BeginInvoke(new MyDelegateSQL(this.ShowDeDupeScript), new object[] { result, localDatabase, localSchema, dupes });
             dbTreeView.EndInvoke(iar);
         }
         private void ShowDuplicates(string result, string database, string schema, int tableCount)
