@@ -127,8 +127,7 @@ namespace PelnoDor
             {
                 return;
             }
-            MindFusion.Drawing.Brush oldBrush;
-            oldBrush = diagramControl.BackBrush;
+            MindFusion.Drawing.Brush oldBrush = diagramControl.BackBrush;
             diagramControl.ResizeToFitItems(10);
             // The image gets a white background for the copy; the previous brush is put back once
             // the bitmap exists.
@@ -165,8 +164,7 @@ namespace PelnoDor
             // node name of tvOriginal.
             foreach (TreeNode no in tvOriginal.Nodes[comboDataDB.Text].Nodes)
             {
-                string schemaName;
-                schemaName = no.Text;
+                string schemaName = no.Text;
                 comboDataSchema.Items.Add(schemaName);
                 if(schemaName.Equals(currentSchemaData))
                 {
@@ -201,8 +199,7 @@ namespace PelnoDor
             comboHistorySchema.Items.Add("");
             foreach (TreeNode no in tvOriginal.Nodes[comboHistoryDB.Text].Nodes)
             {
-                string schemaName;
-                schemaName = no.Text;
+                string schemaName = no.Text;
                 comboHistorySchema.Items.Add(schemaName);
                 if (schemaName.Equals(currentSchemaHistory))
                 {

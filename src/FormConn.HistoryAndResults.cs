@@ -510,8 +510,7 @@ namespace PelnoDor
                     alter table <table> rename to
                     */
 
-                    RegexOptions options = RegexOptions.None;
-                    options = RegexOptions.IgnoreCase | RegexOptions.Singleline;
+                    RegexOptions options = RegexOptions.IgnoreCase | RegexOptions.Singleline;
                     // Matches create [or replace] [transient|temp|temporary] or drop/undrop,
                     // followed by table, function, view or procedure. It also matches alter table
                     // ... rename. Case and line breaks are ignored.

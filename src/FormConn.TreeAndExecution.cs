@@ -732,8 +732,7 @@ namespace PelnoDor
 
         private void ExecuteQuery(string selection, string defaultDatabase, string defaultSchema)
         {
-            RegexOptions options = RegexOptions.None;
-            options = RegexOptions.IgnoreCase | RegexOptions.Singleline;
+            RegexOptions options = RegexOptions.IgnoreCase | RegexOptions.Singleline;
             Regex regex_CE = new Regex(@"\b(create procedure)\b|\b(create or replace procedure)\b|" +
                 @"\b(create function)\b|\b(create or replace function)\b", options);
             Match match_CE_Start = regex_CE.Match(selection);
@@ -755,11 +754,10 @@ namespace PelnoDor
 
                 listResults.Clear();
 
-                string statement = selection;
                 set = new ResultSet();
-                set.query = Utils.CompressText(statement);
+                set.query = Utils.CompressText(selection);
                 DateTime timeStart = DateTime.Now;
-                QueryResult qr = sc.ExecuteQuery(statement);
+                QueryResult qr = sc.ExecuteQuery(selection);
                 set.dt = qr.dt;
                 set.recordsAffected = qr.recordsAffected;
                 set.exceptionMessage = qr.exceptionMessage;
