@@ -8,7 +8,7 @@ using System.Windows.Forms;
 namespace PelnoDor
 {
     /// <summary>
-    /// Main Form
+    /// Connection window
     /// </summary>
     public partial class FormConn : Form
     {
