@@ -126,7 +126,7 @@ namespace PelnoDor
             {
                 // Integer percentage, rounded down: currNum 3 of totNum 8 gives 37, so the label
                 // reads "37% " plus the message.
-                int percDone = (int)Math.Floor((((double)currNum / (double)totNum)) * 100);
+                int percDone = (int)Math.Floor(((double)currNum / totNum) * 100);
                 // Only the first 100 characters of the message are shown, so a long message cannot
                 // stretch the tool strip.
                 string visibleText = percDone.ToString() + "% " + message.Substring(0, Math.Min( 100, message.Length)) + "...";

@@ -177,8 +177,7 @@ namespace PelnoDor
 			buttonConnect.Enabled = true;
 			buttonDelete.Enabled = true;
 			if (!string.IsNullOrEmpty(selectedConnection)) {
-				int index = -1;
-				index = listConnections.Items.IndexOf(selectedConnection);
+				int index = listConnections.Items.IndexOf(selectedConnection);
 				// Setting SelectedIndex after Items.Clear fires SelectedIndexChanged, which fills
 				// the fields from the chosen entry.
 				listConnections.SelectedIndex=index >= 0 ? index : 0;

@@ -349,8 +349,7 @@ namespace PelnoDor
 
             try
             {
-                var t = gitRepo.Head.TrackingDetails;
-                var count = t.AheadBy;
+                var count = gitRepo.Head.TrackingDetails.AheadBy;
                 if (count != null)
                 {
                     return (int)count;

@@ -148,7 +148,6 @@ namespace PelnoDor
 
         public static string SetCustomerDetails(CustomerPayload cp)
         {
-            var result = new Subscription();
             string ams = "https://licensing-functions.example/api/SetCustomerDetails?code=<FUNCTION_KEY>";
 
             try
@@ -217,7 +216,6 @@ namespace PelnoDor
 
         public static string ConfigureSubscription(SubscriptionPayload sp)
         {
-            var result = new Subscription();
             string ams = "https://licensing-functions.example/api/ConfigureSubscription?code=<FUNCTION_KEY>";
 
             try
