@@ -27,8 +27,8 @@ namespace PelnoDor
         private void FormSetUpConn_Load(object sender, EventArgs e)
 		{
             // Null when no default is stored, and then the first connection is selected.
-            string ccName = Config.GetString("DefaultConnectionString", null);
-            LoadConnStrings(ccName);
+            string defaultConnection = Config.GetString("DefaultConnectionString", null);
+            LoadConnStrings(defaultConnection);
         }
 
 		private void radioButtonSSO_CheckedChanged(object sender, EventArgs e) {

@@ -464,10 +464,10 @@ namespace PelnoDor
 
                 foreach (var line in lines)
                 {
-                    string l1 = line.Trim().Replace(" ", "");
-                    if (l1.ToLower().StartsWith("url="))
+                    string setting = line.Trim().Replace(" ", "");
+                    if (setting.ToLower().StartsWith("url="))
                     {
-                        return l1.Substring(4);
+                        return setting.Substring(4);
                     }
                 }
             }
