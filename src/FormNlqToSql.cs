@@ -194,8 +194,8 @@ namespace PelnoDor
 
             supportingObjects += "### " + textNlq.Text + "\n";
 
-            string pyramidOfLies = comboType.Text + "\n";
-            string result = NaturalLanguageQueries.GetSqlFromNlq(account, username, supportingObjects, pyramidOfLies);
+            string nlqTrigger = comboType.Text + "\n";
+            string result = NaturalLanguageQueries.GetSqlFromNlq(account, username, supportingObjects, nlqTrigger);
 
             // Only one leading and one trailing double quote is removed. For example, "\"SELECT
             // 1\"" becomes "SELECT 1".
