@@ -937,14 +937,14 @@ namespace PelnoDor
         private void pictureScan_Paint(object sender, PaintEventArgs e)
         {
             //Draw on the picture box directly ------------------------------------
-            foreach (ScannedObject objectJson in scannedObjects.items)
+            foreach (ScannedObject scannedObject in scannedObjects.items)
             {
                 using var pen = new Pen(Blue, 3);
 
-                int x1 = ToInt32(objectJson.x1 * pictureScan.Width / scanningMap.docX);
-                int y1 = ToInt32(objectJson.y1 * pictureScan.Height / scanningMap.docY);
-                int x2 = ToInt32(objectJson.x2 * pictureScan.Width / scanningMap.docX);
-                int y2 = ToInt32(objectJson.y2 * pictureScan.Height / scanningMap.docY);
+                int x1 = ToInt32(scannedObject.x1 * pictureScan.Width / scanningMap.docX);
+                int y1 = ToInt32(scannedObject.y1 * pictureScan.Height / scanningMap.docY);
+                int x2 = ToInt32(scannedObject.x2 * pictureScan.Width / scanningMap.docX);
+                int y2 = ToInt32(scannedObject.y2 * pictureScan.Height / scanningMap.docY);
 
                 var rect = new Rectangle(x1, y1, x2 - x1, y2 - y1);
                 e.Graphics.DrawRectangle(pen, rect);
