@@ -291,7 +291,7 @@ namespace PelnoDor
 
             Cursor.Current = Cursors.WaitCursor; // Main cursor
 
-            int id = Convert.ToInt32(listImages.SelectedItems[0].Text.ToString());
+            int id = Convert.ToInt32(listImages.SelectedItems[0].Text);
             int myIndex = listImages.SelectedIndices[0];
             AnalyzeImage(id, myIndex);
 
@@ -855,7 +855,7 @@ namespace PelnoDor
                 {
                     listImages.SelectedItems.Clear();
                     listImages.Items[i].Selected = true;
-                    int imageNumber = Convert.ToInt32(item.Text.ToString());
+                    int imageNumber = Convert.ToInt32(item.Text);
 
                     bool result = ImportTables(imageNumber, totalItems + 1, selectedCount,
                         ref okToAll, ref leftPos, ref topPos, ref importCount);
