@@ -124,7 +124,6 @@ namespace PelnoDor {
 
         public static async Task<bool> UploadImage(string scanSession, Image image, string filename) {
             string urlScanSessionUploadImage = "https://functions.example/api/ScanSessionUploadImage?code=<function-key>";
-            ScanSessionStatus ss = new ScanSessionStatus();
             try {
                 Cursor.Current = Cursors.WaitCursor;
 
