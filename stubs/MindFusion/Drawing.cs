@@ -25,7 +25,7 @@ namespace MindFusion.Drawing
     public enum ImageAlign { TopLeft, MiddleRight }
 }
 
-// FormScanning.cs aliases MindFusion.Drawing.Font without using it, while other files import MindFusion.Drawing next
+// ScannedTables.cs aliases MindFusion.Drawing.Font without using it, while other files import MindFusion.Drawing next
 // to System.Drawing and write Font unqualified: a namespace of that name lets the alias resolve and leaves Font
 // unambiguous in those files (a using directive imports types, not namespaces).
 namespace MindFusion.Drawing.Font
