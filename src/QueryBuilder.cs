@@ -37,7 +37,6 @@ namespace PelnoDor
                 for (int i = 0; i < diagramControl.Nodes.Count; i++)
                 {
                     TableNode tbl = (TableNode)diagramControl.Nodes[i];
-                    TableNodeMetadata tblMetadata = new TableNodeMetadata(tbl.Tag.ToString());
                     if (!processedIds.Contains(i))
                     {
                         List<int> predecessors = GetPredecessors(tbl);
@@ -59,9 +58,7 @@ namespace PelnoDor
                 for (int j = 0; j < tbl.Rows[i].IncomingLinks.Count; j++)
                 {
                     DiagramLink dl = tbl.Rows[i].IncomingLinks[j];
-                    TableNodeMetadata tc = new TableNodeMetadata(dl.Origin.Tag.ToString());
                     int id = diagramControl.Nodes.IndexOf(dl.Origin);
-                    string originName = tc.FullyQualifiedName;
                     if (!predecessors.Contains(id))
                         predecessors.Add(id);
                 }
@@ -206,7 +203,6 @@ namespace PelnoDor
                         TableNode destTbl = (TableNode)dl.Destination;
                         originColName = originTbl[0, dl.OriginIndex].Text;
                         destColName = destTbl[0, dl.DestinationIndex].Text;
-                        TableNodeMetadata originInfo = new TableNodeMetadata(dl.Origin.Tag.ToString());
                         int indexOfOrigin = diagramControl.Nodes.IndexOf(dl.Origin);
                         // The origin alias is its position in join order plus one. GetBuilderOrder
                         // places the origin before this table, so the index is found.
