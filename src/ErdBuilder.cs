@@ -125,7 +125,7 @@ namespace PelnoDor
                 foreach (TableRelationship r in fk.Relationships.Where(r => !columns.Contains(r.OriginColumn)))
                     notes.Add(objectType + " " + table + ": foreign key column " + r.OriginColumn + " is not among its columns.");
             ApplyColumnDecoration(tbl, imageList, font);
-            tbl.Resize(Convert.ToInt32(maxWidth / 3), height);
+            tbl.Resize(maxWidth / 3, height);
             return tbl;
         }
 

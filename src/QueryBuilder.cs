@@ -381,7 +381,7 @@ namespace PelnoDor
             {
                 foreach (DiagramLink dl in destination.Rows[i].OutgoingLinks)
                 {
-                    if ((TableNode)dl.Destination == origin) return true;
+                    if (dl.Destination == origin) return true;
                     else
                     {
                         TableNode tbl = (TableNode)dl.Destination;
@@ -400,7 +400,7 @@ namespace PelnoDor
             {
                 for (int j = 0; j < destination.Rows[i].OutgoingLinks.Count; j++)
                 {
-                    if ((TableNode)destination.Rows[i].OutgoingLinks[j].Destination == origin) return true;
+                    if (destination.Rows[i].OutgoingLinks[j].Destination == origin) return true;
                 }
             }
             return false;
@@ -576,7 +576,7 @@ namespace PelnoDor
             }
             // The widest measured pixel width is divided by 3 to get the node width in diagram
             // units.
-            tbl.Resize(Convert.ToInt32(maxWidth / 3), height);
+            tbl.Resize(maxWidth / 3, height);
             return tbl;
         }
         /// <summary>
