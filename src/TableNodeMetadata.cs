@@ -39,7 +39,7 @@ namespace PelnoDor
 
         public bool IsColumnPK(string column, bool onlyFullPK = false)
         {
-            var pk = new TablePKConstraint();
+            TablePKConstraint pk;
 
             if (PKNewConstraint.ListPK.Count > 0 || PKNewConstraint.LogicalDeletion)
             {
@@ -62,7 +62,7 @@ namespace PelnoDor
 
         public void GetColumnDecoration(string column, System.Windows.Forms.ImageList imageList, System.Drawing.Font font, ref System.Drawing.Image image, ref System.Drawing.Font textBold, ref MindFusion.Drawing.Brush textColor)
         {
-            var pk = new TablePKConstraint();
+            TablePKConstraint pk;
 
             if (PKNewConstraint.ListPK.Count > 0 || PKNewConstraint.LogicalDeletion)
             {
