@@ -604,7 +604,7 @@ namespace PelnoDor
                 bool addedPK = false;
 
                 // Get changes history for the column
-                cm.RetrieveChanges(tm, ref deleted, ref changed, ref newNotNull, ref addedPK, ref changedLength, ref changedComment);                
+                cm.RetrieveChanges(tm, ref deleted, ref changed, ref addedPK, ref newNotNull, ref changedLength, ref changedComment);                
 
                 // Set column styling based on changes history
                 if (deleted)
