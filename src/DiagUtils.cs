@@ -283,10 +283,10 @@ namespace PelnoDor
                 string[] fqnsplit = tagObj.FullyQualifiedName.Split('.');
                 // Keeps database.schema from a name like DB.SCHEMA.TABLE; a name with fewer than
                 // two dots throws IndexOutOfRangeException.
-                string fwc = fqnsplit[0] + "." + fqnsplit[1];
-                if (!connList.Contains(fwc))
+                string databaseSchema = fqnsplit[0] + "." + fqnsplit[1];
+                if (!connList.Contains(databaseSchema))
                 {
-                    connList.Add(fwc);
+                    connList.Add(databaseSchema);
                 }
             }
 
@@ -308,11 +308,11 @@ namespace PelnoDor
             DataTable allTablesDataTable = new DataTable();
             foreach (string key in allTables)
             {
-                string[] fwc = key.Split('.');                
+                string[] databaseSchema = key.Split('.');                
 
-                snow.UseDatabase(fwc[0]);
+                snow.UseDatabase(databaseSchema[0]);
 
-                DataTable dt = snow.ReadTablesForSchema(fwc[1]);
+                DataTable dt = snow.ReadTablesForSchema(databaseSchema[1]);
 
                 // Each schema's rows, with their columns, are added to those gathered so far.
                 allTablesDataTable.Merge(dt);
