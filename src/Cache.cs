@@ -63,7 +63,7 @@ namespace PelnoDor
             try
             {
                 // Folder
-                string targetPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\PelnoDor\Cache"; ;
+                string targetPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\PelnoDor\Cache";
 
                 if (!System.IO.Directory.Exists(targetPath))
                     return true;

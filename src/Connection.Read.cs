@@ -1019,7 +1019,6 @@ namespace PelnoDor
         /// </summary>
         public string GetDDL(string objectName, string objectType, ref string errorMessage)
         {
-            string str = "";
             try
             {
                 if (!Connect(ref errMsg))
@@ -1043,7 +1042,7 @@ namespace PelnoDor
                 errorMessage = e.Message;
             }
 
-            return str;
+            return "";
         }
 
         public DataTable DescribeTable(string fullyQualifiedTable)
@@ -1335,8 +1334,7 @@ namespace PelnoDor
 
                 foreach (DataRow row in dt.Rows)
                 {
-                    RegexOptions options = RegexOptions.None;
-                    options = RegexOptions.IgnoreCase | RegexOptions.Singleline;
+                    RegexOptions options = RegexOptions.IgnoreCase | RegexOptions.Singleline;
 
                     // regex1 matches a fully qualified target. regex2 matches schema.table and also
                     // needs the row's database to match. regex3 matches a bare table name and needs

@@ -142,7 +142,6 @@ namespace PelnoDor
 
                     string messagesJson = System.IO.File.ReadAllText(file.FullName);
 
-                    SimpleChatGPTSession simpleSession = new SimpleChatGPTSession();
                     ChatGPTSession session = new ChatGPTSession(JsonConvert.DeserializeObject<SimpleChatGPTSession>(messagesJson));
                     listChatSessions.Add(session);
 
