@@ -1293,17 +1293,17 @@ namespace PelnoDor
 
             string[] tokens = fullyQualifiedTable.Split('.');
 
-            DateTime dt1 = GetLastAlteredForTable(tokens[0], tokens[1], tokens[2]);
+            DateTime lastAltered = GetLastAlteredForTable(tokens[0], tokens[1], tokens[2]);
 
-            if (dt1.Equals(DateTime.MinValue))
+            if (lastAltered.Equals(DateTime.MinValue))
                 return "";
 
             string t1, t2;
 
             // The "zzz" offset keeps the local time zone in the text, so to_timestamp_ltz reads
             // the same instant.
-            t1 = dt1.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm:ss.fff zzz");
-            t2 = dt1.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss.fff zzz");
+            t1 = lastAltered.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm:ss.fff zzz");
+            t2 = lastAltered.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss.fff zzz");
 
             try
             {
