@@ -1,7 +1,7 @@
 namespace PelnoDor.Properties
 {
     /// <summary>
-    /// Strongly typed access to Properties/Resources.resx (the images are blank placeholders).
+    /// Strongly typed access to Properties/Resources.resx.
     /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     internal class Resources
